@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace AddFriend
+{
+    [System.Serializable]
+    public class CharacterData
+    {
+        public Sprite avatar;
+        public GameObject model;
+    }
+}

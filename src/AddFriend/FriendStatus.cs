@@ -1,0 +1,12 @@
+/*
+ * Marks a friend as online, offline or unknown.
+ */
+namespace AddFriend
+{
+    public enum FriendStatus: int
+    {
+        ONLINE,
+        OFFLINE,
+        UNKNOWN
+    }
+}

@@ -1,0 +1,9 @@
+using DraneTia;
+
+namespace Brirovel.UI
+{
+    public class ReleaseNoteListViewController : ListViewController<ReleaseNoteInfo>
+    {
+        
+    }
+}

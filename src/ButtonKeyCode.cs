@@ -1,0 +1,26 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ButtonKeyCode : MonoBehaviour
+{
+    [SerializeField] private TMP_Text txtDes;
+    [SerializeField] private Text txtNotify;
+    [SerializeField] private Transform notify;
+
+    private Button _btn;
+    private UnityEngine.Events.UnityAction _onClick;
+
+    public UnityEngine.Events.UnityAction OnClick {
+        get { return _onClick; }
+        set {
+            _onClick = value;
+            _btn = GetComponent<Button> ();
+            _btn.onClick.AddListener (_onClick);
+        }
+    }
+
+    private void Start()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ConnectionCheckerRegister : MonoBehaviour
+{
+    void Start()
+    {
+        StartCoroutine(ConnectionChecker.Instance.CheckInternetConnection());
+    }
+}

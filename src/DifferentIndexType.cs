@@ -1,0 +1,9 @@
+/*
+ * Describes how a compared index changed, or that comparing was not possible.
+ */
+using UnityEngine;
+
+public enum DifferentIndexType
+{
+    INCREASE, REDUCE, NOT_CHANGE, CAN_NOT_COMPARE
+}

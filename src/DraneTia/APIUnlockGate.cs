@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.Networking;
+
+namespace DraneTia
+{
+    public class APIUnlockGate : MonoBehaviour
+    {
+    }
+}

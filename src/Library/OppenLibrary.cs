@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Library
+{
+    public class OppenLibrary : MonoBehaviour
+    {
+        [SerializeField] Button acceptBnt;
+        private void OnEnable()
+        {
+            acceptBnt.onClick.AddListener(OppenLib);
+        }
+        public void OppenLib()
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Library
+{
+    public class TouchLibraryNPC : MonoBehaviour
+    {
+    }
+}

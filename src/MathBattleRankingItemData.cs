@@ -1,0 +1,12 @@
+using DG.Tweening;
+using Brirovel.Common.ObjPool;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class MathBattleRankingItemData
+{
+    public string name;
+    public int score;
+    public float time = 0;
+}

@@ -1,0 +1,13 @@
+using DraneTia;
+using DraneTia.UI;
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "NpcInMapItem", menuName = "Item/Npc", order = 1)]
+public class NpcInmapInfo : ScriptableObject
+{
+    public string nameId;
+    public string IdNpc;
+    public string nameNpc;
+    public Vector3 posInMap;
+    public Sprite imgAvatar;
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class ShopBuyItem
+{
+    public string marketPlaceItemId;
+    public int amount;
+}

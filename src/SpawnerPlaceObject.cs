@@ -1,0 +1,23 @@
+/*
+ * Exposes the most recently awakened component through a static Instance and overwrites any
+ * earlier one. It has no lookup or creation fallback.
+ */
+using System;
+using com.ootii.Messages;
+using DG.Tweening;
+using Brirovel.Common.Constants;
+using Brirovel.Common.Models;
+using Brirovel.Common.Photon;
+using Brirovel.CustomAttribute;
+
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public class SpawnerPlaceObject : MonoBehaviour
+{
+    public static SpawnerPlaceObject Instance { get; private set; }
+
+    void Awake() {
+        Instance = this;
+    }
+}

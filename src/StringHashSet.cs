@@ -1,0 +1,7 @@
+/*
+ * Declares a concrete serializable hash set of strings that Unity can save.
+ */
+using UnityEngine;
+
+[System.Serializable]
+public class StringHashSet : SerializableHashSet<string> {};

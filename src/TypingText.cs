@@ -1,0 +1,10 @@
+/*
+ * Marks the state of typed text: none, correct, incorrect, idle or timed out.
+ */
+using DG.Tweening;
+using UnityEngine;
+
+public enum TypingText
+{
+    None, Correct, Incorrect, Idle, TimeOut
+}

@@ -1,0 +1,34 @@
+/*
+ * Hides a collectible as soon as a Player-tagged collider enters its trigger, then plays a sound
+ * and removes the object.
+ */
+using UnityEngine;
+
+public class vPickupItem : MonoBehaviour
+{
+    private AudioSource _audioSource;
+
+    public AudioClip _audioClip;
+
+    public GameObject _particle;
+ 
+    void Start()
+    {
+        _audioSource = GetComponent<AudioSource>();
+    }
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.CompareTag("Player"))
+        {
+            foreach (Renderer _renderer in GetComponentsInChildren<Renderer>())
+            {
+                _renderer.enabled = false;
+            }
+            _audioSource.PlayOneShot(_audioClip);
+            // The delay equals the clip length, so a 2 s clip finishes playing before the object
+            // and its AudioSource are destroyed.
+            Destroy(gameObject, _audioClip.length);
+        }
+    }
+}
