@@ -5,12 +5,8 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using DraneTia;
 using DraneTia.APIDataType;
-using DraneTia.Sailing;
 using Library;
-using Brirovel.Abstraction;
 using Brirovel.Room;
-using Brirovel.SkyMavis;
-using Brirovel.VivoxSystem;
 using Newtonsoft.Json;
 using PlayFab;
 using PlayFab.ClientModels;
@@ -21,7 +17,6 @@ using UnityEngine.UI;
 using LevelStatus = DraneTia.LevelStatus;
 using UserInfo = DraneTia.APIDataType.UserInfo;
 using Brirovel.ClientSocket;
-using Brirovel.PlayfabAuthen;
 
 public static class API
 {
@@ -129,7 +124,7 @@ public static class API
         var request = APIRequest.Call("/configuration/is-account-create-lobby?userId=", Endpoints.GET, (string res) =>
         {
             DataAPI<bool> receData = JsonConvert.DeserializeObject<DataAPI<bool>>(res);
-            Singleton<RoomData>.Instance.Mode = receData.data ? RoomMode.Private : RoomMode.Normal;
+            Singleton<RoomData>.Instance.Mode = receData.data ? RoomMode.TICKET : RoomMode.NORMAL;
             GetMaps();
         });
     }
@@ -185,7 +180,7 @@ public static class API
                 new SyncSocket();
             }
             DomainInfo domain = receData.data;
-            Singleton<Config>.Instance.SpawnerPlace = new Vector3(domain.playerPositionX, domain.playerPositionY, domain.playerPositionZ);
+            Singleton<Config>.Instance.SpawnerPlace = new Vector3((float)domain.playerPositionX, (float)domain.playerPositionY, (float)domain.playerPositionZ);
             
             UserSocketClient.SendLoginRequest(domain.playerPositionX, domain.playerPositionY, domain.playerPositionZ);
         });
@@ -321,7 +316,7 @@ public static class API
         });
     }
 
-    public static void PostTriggerNPC(string mapId, string npcId, int value, int gold, int exp)
+    public static void PostTriggerNPC(string mapId, string npcId, int value = 1, int gold = 0, int exp = 0)
     {
         string json = JsonConvert.SerializeObject(1);
         var request = APIRequest.Call("/dailyquest/trigger-npc?MapId={0}&NPCId={1}&Value={2}&Gold={3}&Exp={4}"
@@ -334,7 +329,7 @@ public static class API
             json,
             (string res) =>
             {
-                Quest.DailyQuestManager.Instance.HandleTriggerNPC(res);
+                DailyQuestManager.Instance.HandleTriggerNPC(res);
             });
     }
 
@@ -353,7 +348,7 @@ public static class API
         Singleton<LoadingManager>.Instance.Show(true, timeOut: 3f);
         var request = APIRequest.Call("/dailyquest/user-daily-quest", Endpoints.GET, (string res) =>
         {
-            Quest.DailyQuestManager.Instance.HandleDailyQuestData(res);
+            DailyQuestManager.Instance.HandleDailyQuestData(res);
         });
     }
     
@@ -362,7 +357,7 @@ public static class API
         Singleton<LoadingManager>.Instance.Show(true, timeOut: 3f);
         var request = APIRequest.Call("/achievements?isAllLevel=", isAllLevel.ToString(), Endpoints.GET, "",(string res) =>
         {
-            Quest.DailyQuestManager.Instance.HandleDailyAchievement(res);
+            DailyQuestManager.Instance.HandleDailyAchievement(res);
         });
     }
     
@@ -377,7 +372,7 @@ public static class API
 
         var request = APIRequest.Call("/achievement", "", Endpoints.PUT, JsonConvert.SerializeObject(beUpdateAchievement), (string res) =>
         {
-            Quest.DailyQuestManager.Instance.HandlePutAchievement(res);
+            DailyQuestManager.Instance.HandlePutAchievement(res);
         });
     }
 
@@ -386,7 +381,7 @@ public static class API
         Singleton<LoadingManager>.Instance.Show(true, timeOut: 3f);
         var request = APIRequest.Call("/dailyquest/receive-reward?type=", item.Data.type.ToString(), Endpoints.POST, "",(string res) =>
         {
-            Quest.DailyQuestManager.Instance.HandleDailyRewardItem(res, item);
+            DailyQuestManager.Instance.HandleDailyRewardItem(res, item);
         });
     }
 
@@ -401,7 +396,7 @@ public static class API
         
         var request = APIRequest.Call("/achievement", "", Endpoints.PUT, JsonConvert.SerializeObject(data), (string res) =>
         {
-            Quest.DailyQuestManager.Instance.HandleAchievementRewardItem(res, item);
+            DailyQuestManager.Instance.HandleAchievementRewardItem(res, item);
         });
     }
 
@@ -410,7 +405,7 @@ public static class API
         Singleton<LoadingManager>.Instance.Show(true, timeOut: 3f);
 
         var request = APIRequest.Call("/achievements/reward", "", Endpoints.PUT, JsonConvert.SerializeObject(data), 
-            Singleton<Quest.DailyQuestManager>.Instance.HandleAchievementRewardGift);
+            Singleton<DailyQuestManager>.Instance.HandleAchievementRewardGift);
     }
     #endregion
 

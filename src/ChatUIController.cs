@@ -1,5 +1,3 @@
-using DraneTia.Manager;
-using DraneTia.UI;
 using UnityEngine.Events;
 using UnityEngine.UI;
 

@@ -13,7 +13,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using DraneTia;
-using DraneTia.APIType;
 using DraneTia.APIDataType;
 using Brirovel.Common.DTO;
 using Brirovel.Common.Enum;
@@ -22,6 +21,7 @@ using UnityEngine;
 using static Chat.ChatData;
 
 using Random = UnityEngine.Random;
+using UserInfo = DraneTia.APIDataType.UserInfo;
 
 /// <summary>
 /// One row of the language JSON. Localizes stores the vn text at index 0 and the en text at index 1
@@ -675,7 +675,7 @@ public class Notice : Singleton<Notice>
     /// Shows a popup with caller-supplied texts and callbacks. isHideConfirm is passed on to
     /// NoticePopup.Init.
     /// </summary>
-    public void Show(string tittle, string content, string confirm, string cancel, Action onConfirm, Action onCancel, bool isHideConfirm = false)
+    public void Show(string tittle, string content, string confirm = "", string cancel = "Đóng", Action onLeftClick = null, Action onRightClick = null, bool isHideConfirm = false)
     {
         if (_popup == null)
         {
@@ -694,7 +694,7 @@ public class Notice : Singleton<Notice>
 
 		_popup.gameObject.SetActive(true);
 
-		_popup.Init(tittle, content, confirm, cancel, onConfirm, onCancel, isHideConfirm);
+		_popup.Init(tittle, content, confirm, cancel, onLeftClick, onRightClick, isHideConfirm);
     }
     /// <summary>
     /// Simple notice whose body comes from the localization table. An empty key, or a key missing

@@ -16,7 +16,7 @@ public class ConnectionChecker : Singleton<ConnectionChecker>
    {
       if (_isStopChecking) yield break;
       
-      var request = new UnityWebRequest("http://google.com");
+      var request = new UnityWebRequest(Constants.CONNECTION_CHECK_URL);
       {
          request.timeout = 1;
          

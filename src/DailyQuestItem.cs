@@ -144,12 +144,12 @@ public class DailyQuestItem : MonoBehaviour, IPointerEnterHandler, IPointerExitH
 
     public void OnPointerEnter(PointerEventData eventData)
     {
-        EventManager.OnShowDescribe?.Invoke(_data.description, describePos);
+        QuestAchievement.EventManager.OnShowDescribe?.Invoke(_data.description, describePos);
     }
 
     public void OnPointerExit(PointerEventData eventData)
     {
-        EventManager.OnHideDescribe?.Invoke();
+        QuestAchievement.EventManager.OnHideDescribe?.Invoke();
     }
 
     public void SetButtonClaimWhenRewarded()

@@ -1,4 +1,3 @@
-using DraneTia.UI;
 using UnityEngine.Events;
 using UnityEngine.UI;
 

@@ -17,6 +17,8 @@ public class GetConfig : MonoBehaviour
             string[] lines = File.ReadAllLines(configPath);
             Constants.URL_BASE = lines[0];
             Constants.REALTIME_SOCKET_BASE = lines[1];
+            if (lines.Length > 2) Constants.CONNECTION_CHECK_URL = lines[2];
+            if (lines.Length > 3) Constants.HOST_TESTING_LOGGER = Constants.HOST_PRO_LOGGER = lines[3];
             Debug.LogError("URL_BASE: " + Constants.URL_BASE);
             Debug.LogError("SOCKET_BASE: " + Constants.REALTIME_SOCKET_BASE);
         }

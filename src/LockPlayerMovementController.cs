@@ -2,7 +2,6 @@
  * Counts open popups and locks the local player's third-person movement while the count is above
  * zero. Each Add must be paired with one Minus.
  */
-using Game.Control;
 using UnityEngine;
 
 public class LockPlayerMovementController : MonoBehaviour

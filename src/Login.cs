@@ -9,7 +9,6 @@ using DraneTia;
 using DraneTia.APIDataType;
 using Brirovel.ClientSocket;
 using Brirovel.Common.Enum;
-using Brirovel.ServerType;
 using Newtonsoft.Json;
 using TMPro;
 using UnityEngine;
@@ -300,7 +299,7 @@ public class Login : MonoBehaviour
         Singleton<Config>.Instance.UserName = ipfUserName.text.Trim();
         Singleton<Config>.Instance.Password = ipfPassword.text;
         API.LoginAPI(
-            body: JsonConvert.SerializeObject(
+            json: JsonConvert.SerializeObject(
                 new User(Singleton<Config>.Instance.UserName, Singleton<Config>.Instance.Password)),
             () =>
             {
@@ -322,7 +321,7 @@ public class Login : MonoBehaviour
         Singleton<Config>.Instance.UserName = userNameSaved.text;
         Singleton<Config>.Instance.Password = PlayerPrefs.GetString(OLD_PASSWORD);
         API.LoginAPI(
-            body: JsonConvert.SerializeObject(
+            json: JsonConvert.SerializeObject(
                 new User(Singleton<Config>.Instance.UserName, Singleton<Config>.Instance.Password)),
             () =>
             {

@@ -11,7 +11,6 @@ using Brirovel;
 using Duck.Http.Service;
 using static MainMenuUIManager;
 using UnityEngine.Events;
-using Brirovel.ChatSystem;
 public class MainMenuUIManager : MonoBehaviour
 {
     #region Instance

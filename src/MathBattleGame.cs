@@ -9,11 +9,9 @@ using Brirovel.ClientSocket;
 using Brirovel.Common;
 using Brirovel.Common.DTO;
 using Brirovel.Common.Enum;
-using Brirovel.Manager.Character;
 using Brirovel.Room;
 using Newtonsoft.Json;
 using TMPro;
-using TypeWarGame.Service;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -237,7 +235,7 @@ public class MathBattleGame : MonoBehaviour
             Singleton<Notice>.Instance.Show("Thông báo", "Gặp lỗi kết nối tới máy chủ!", "", "Về sảnh",
                 onLeftClick: null,
                 onRightClick: OnClickConfirm);
-        }, timeOutInSecond: 30f);
+        }, timeOut: 30f);
 
         if (Singleton<MathBattleGameCollectData>.Instance.KeyPlayerDisplayName
             .Equals(Singleton<Config>.Instance.UserInfo.displayName))
@@ -438,7 +436,7 @@ public class MathBattleGame : MonoBehaviour
                         Singleton<MathBattleGameCollectData>.Instance.IsReconnect = false;
                         OnClickConfirm();
                     });
-            }, timeOutInSecond: 30f);
+            }, timeOut: 30f);
 
             if (Singleton<MathBattleSocketClient>.Instance.ConnectToMathBattleSocketServer(Singleton<MathBattleGameCollectData>.Instance.MathBattle_PORT,
                     Singleton<MathBattleGameCollectData>.Instance.MathBattle_URL))
@@ -794,7 +792,7 @@ public class MathBattleGame : MonoBehaviour
 
     private void ShowChatPane()
     {
-        Singleton<LoadingManager>.Instance.Show(false, timeOutInSecond: 5f);
+        Singleton<LoadingManager>.Instance.Show(false, timeOut: 5f);
         Singleton<SceneBase>.Instance.LoadScene("Chat", LoadSceneMode.Additive);
     }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Core.Face;
 using Cysharp.Threading.Tasks;
 using Duck.Http;
 using DraneTia.APIDataType;
@@ -9,16 +8,15 @@ using Brirovel.ClientSocket;
 using Brirovel.Common;
 using Brirovel.Common.DTO;
 using Brirovel.Common.Enum;
-using Brirovel.Common.ObjPool;
 using Brirovel.Room;
 using Newtonsoft.Json;
 using TMPro;
-using _1.Scripts.Chat;
 using UniRx;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using UserInfo = Brirovel.Common.DTO.UserInfo;
 
 public class MathBattleGameCollectData : Singleton<MathBattleGameCollectData>
 {
@@ -89,7 +87,7 @@ public class MathBattleGameCollectData : Singleton<MathBattleGameCollectData>
 
         Debug.LogError("SceneStatus" + Config.Instance.SceneStatus.ToString());
 
-        if (Config.Instance.SceneStatus == SceneStatus.IS_IN_MAIN_SCENE)
+        if (Config.Instance.SceneStatus == SceneStatus.IN_MAIN_SCENE)
         {
             Config.Instance.SceneStatus = SceneStatus.IS_LEAVING_MAIN_SCENE;
             SceneBase.Instance.LoadScene("MathBattleGame", LoadSceneMode.Single);
@@ -183,7 +181,7 @@ public class MathBattleGameCollectData : Singleton<MathBattleGameCollectData>
                 MathBattleGame.Instance.RenderPlayer(ListMathBattlePlayer);
             }
 
-            if (Config.Instance.SceneStatus == SceneStatus.IS_IN_MAIN_SCENE)
+            if (Config.Instance.SceneStatus == SceneStatus.IN_MAIN_SCENE)
             {
                 Config.Instance.SceneStatus = SceneStatus.IS_LEAVING_MAIN_SCENE;
                 SceneBase.Instance.LoadScene("MathBattleGame", LoadSceneMode.Single);

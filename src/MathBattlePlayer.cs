@@ -1,15 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Numerics;
-using Core.UI;
 using DG.Tweening;
-using DraneTia.MathBattleGame;
-using Global.AnimationCustom;
-using Brirovel.ClientRestAPI;
 using Brirovel.Common;
 using Brirovel.Common.DTO;
 using Brirovel.Common.Enum;
-using Models;
 using Newtonsoft.Json;
 using TMPro;
 using UnityEngine;

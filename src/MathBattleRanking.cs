@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using DG.Tweening;
 using Brirovel.Common.DTO;
-using Brirovel.Common.ObjPool;
 using PlayFab.ClientModels;
 using TMPro;
 using UnityEngine;

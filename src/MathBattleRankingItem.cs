@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using Brirovel.Common.ObjPool;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Brirovel.Common.ObjPool;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

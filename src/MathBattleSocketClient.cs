@@ -2,7 +2,6 @@ using DraneTia;
 using Brirovel.ClientSocket;
 using Brirovel.Common;
 using Brirovel.Common.DTO;
-using Brirovel.Player;
 using Brirovel.Room;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

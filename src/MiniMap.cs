@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DraneTia;
-using DraneTia.Manager;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,5 +1,4 @@
 using System;
-using DraneTia.Manager;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

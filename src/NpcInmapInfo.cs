@@ -1,5 +1,4 @@
 using DraneTia;
-using DraneTia.UI;
 using UnityEngine;
 
 [CreateAssetMenu(fileName = "NpcInMapItem", menuName = "Item/Npc", order = 1)]

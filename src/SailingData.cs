@@ -19,6 +19,7 @@ using Brirovel.Room;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UserInfo = Brirovel.Common.DTO.UserInfo;
 
 public class SailingData : Singleton<SailingData>
 {

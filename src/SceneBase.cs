@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 public class SceneBase : Singleton<SceneBase>
 {
     List<string> _scenes = new List<string>() { "Login" };
-    public void LoadScene(string sceneName, LoadSceneMode mode, bool isAsync = true)
+    public void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Additive, bool isAsync = true)
     {
         if (ContainScene(sceneName))
         {

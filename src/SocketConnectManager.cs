@@ -3,7 +3,6 @@
  * this singleton. Show must run before SetStatus, because only the _status getter fills
  * _txtStatus.
  */
-using DraneTia.Share.Language;
 using TMPro;
 using UnityEngine;
 

@@ -6,9 +6,6 @@ using System;
 using com.ootii.Messages;
 using DG.Tweening;
 using Brirovel.Common.Constants;
-using Brirovel.Common.Models;
-using Brirovel.Common.Photon;
-using Brirovel.CustomAttribute;
 
 using UnityEngine;
 using Object = UnityEngine.Object;

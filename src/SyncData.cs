@@ -8,7 +8,6 @@ using System.Linq;
 using DraneTia;
 using System.Collections.Generic;
 using com.ootii.Messages;
-using Brirovel.Common.Photon;
 using Photon.Pun;
 using PlayFab.AuthenticationModels;
 using UnityEngine;

@@ -4,7 +4,6 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using DraneTia.Share.Language;
 using TMPro;
 
 public class TextLocalize : MonoBehaviour

@@ -8,7 +8,6 @@ using Brirovel.Common;
 using Brirovel.Room;
 using Newtonsoft.Json;
 using TMPro;
-using UICanvas;
 using UnityEngine;
 using UnityEngine.UI;
 using Random = System.Random;
@@ -620,6 +619,16 @@ public partial class TypingGame : MonoBehaviour
     {
         _ballonData = data;
         HandleDataBalloonOffline();
+    }
+
+    private void HandleDataBalloonOffline()
+    {
+        _dataBalloonOffline = _ballonData.ballons;
+        _numberQuestion = Mathf.Min(_ballonData.numberOfQuestion, _dataBalloonOffline.Count);
+        _numberPass = _ballonData.numberOfCorrectWordsToPass;
+        _curIndexQuestion = 0;
+        SetTextReward();
+        InitBalloon(_dataBalloonOffline[_curIndexQuestion]);
     }
     
     

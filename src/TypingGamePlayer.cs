@@ -1,7 +1,6 @@
 /*
  * Adds nothing to UserInfo; a typing player is just that type.
  */
-using Game.Control;
 using Brirovel.Common.DTO;
 using UnityEngine;
 

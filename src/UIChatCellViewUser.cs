@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using Brirovel.Common.Enum;
 using DraneTia.APIDataType;
 using Brirovel.ClientSocket;
-using Brirovel.Commmon.Helper;
 
 public class UIChatCellViewUser : EnhancedScrollerCellView
 {

@@ -1,5 +1,3 @@
-using Brirovel.Common.DataType;
-using Brirovel.Common.Resources;
 using UnityEngine;
 using UnityEngine.UI;
 using DraneTia.APIDataType;

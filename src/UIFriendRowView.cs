@@ -143,9 +143,9 @@ public class UIFriendRowView : MonoBehaviour
     {
         API.ReceiveGift
         (
-            row: this,
-            onSuccess: () => UIFriend.Instance.ReloadData(),
-            onFailure: () => UIFriend.Instance.ReloadData()
+            sender: this,
+            onDone: () => UIFriend.Instance.ReloadData(),
+            onFail: () => UIFriend.Instance.ReloadData()
         );
     }
 
@@ -211,7 +211,7 @@ public class UIFriendRowView : MonoBehaviour
 
     async public void HandleReceivedGiftFromAFriendSuccess(List<ReceiveGiftResponseDTO> giftReceives)
     {
-        API.GetAndUpdateUserInfo(isReloadFriend: false);
+        API.GetAndUpdateUserInfo(isGetEquipment: false);
         InitGiftBtn(canSendGift: _canSendGift, hasGiftDoNotReceived: false);
 
         LoadingManager.Instance.Show();
@@ -330,8 +330,8 @@ public class UIFriendRowView : MonoBehaviour
         API.AcceptFriend
         (
             _friendData, 
-            onSuccess: () => UIFriend.Instance.ReloadData(),
-            onFailure: () => UIFriend.Instance.ReloadData()
+            onDone: () => UIFriend.Instance.ReloadData(),
+            onFail: () => UIFriend.Instance.ReloadData()
         );
     }
 
@@ -340,8 +340,8 @@ public class UIFriendRowView : MonoBehaviour
         API.DeleteFriendRequest
         (
             _friendData, 
-            onSuccess: () => UIFriend.Instance.ReloadData(),
-            onFailure: () => UIFriend.Instance.ReloadData()
+            onDone: () => UIFriend.Instance.ReloadData(),
+            onFail: () => UIFriend.Instance.ReloadData()
         );
     }
 
@@ -350,8 +350,8 @@ public class UIFriendRowView : MonoBehaviour
         API.CancelFriendRequest
         (
             _friendData, 
-            onSuccess: () => UIFriend.Instance.ReloadData(),
-            onFailure: () => UIFriend.Instance.ReloadData()
+            onDone: () => UIFriend.Instance.ReloadData(),
+            onFail: () => UIFriend.Instance.ReloadData()
         );
     }
 

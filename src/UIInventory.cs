@@ -1,5 +1,4 @@
 using Brirovel.ClientSocket;
-using Brirovel.Common.DataResponses;
 using Brirovel.Common.Enum;
 using System;
 using System.Collections;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DraneTia.Manager;
 
 public class UIRequestCursor : MonoBehaviour
 {

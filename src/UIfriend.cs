@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using DraneTia.APIDataType;
 using EnhancedUI.EnhancedScroller;
 using Brirovel.Common.Enum;
-using Brirovel.Common.Resources;
 using Brirovel.Utils;
 using UnityEngine;
 using UnityEngine.UI;

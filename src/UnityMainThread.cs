@@ -7,7 +7,6 @@
  */
 using Chat;
 using DraneTia;
-using DraneTia.Share.Language;
 using Brirovel.ClientSocket;
 using System;
 using System.Collections;

@@ -102,7 +102,7 @@ namespace AddFriend
 
         private async void HandleQuickReceiveGift()
         {
-            Singleton<LoadingManager>.Instance.Show(false, callTime: 5);
+            Singleton<LoadingManager>.Instance.Show(false, timeOut: 5);
             Singleton<SceneBase>.Instance.LoadScene("ReceiveGift", LoadSceneMode.Additive);
             while (!ReceiveGiftPopupManager.Instance)
             {

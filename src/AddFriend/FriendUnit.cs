@@ -2,7 +2,6 @@ using System.Linq;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using draneTia.api;
 using DraneTia;
 using DraneTia.APIDataType;
 using TMPro;

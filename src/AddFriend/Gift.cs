@@ -3,10 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using PlayFab.ClientModels;
-using draneTia.api;
 using DraneTia;
 using DraneTia.APIDataType;
-using draneTia.singleton;
 using TMPro;
 
 namespace AddFriend
@@ -97,7 +95,7 @@ namespace AddFriend
 
         public void CheckLevelRequire()
         {
-            if (this.RequireLevel  > Singleton<draneTia.singleton.Config>.Instance.UserInfo.level)
+            if (this.RequireLevel  > Singleton<Config>.Instance.UserInfo.level)
             {
                 requireLevelText.gameObject.SetActive(true);
                 iconLock.SetActive(true);

@@ -6,10 +6,8 @@ using _1.Game.Scripts.DTO;
 
 using UnityEngine;
 
-namespace DraneTia
+namespace DraneTia.APIDataType
 {
-    public class APIDataType
-    {
         #region All Response API DTO For Class
         [Serializable]
         public class MessageDetails
@@ -626,5 +624,4 @@ namespace DraneTia
             EXP = 2,
             ITEM = 3,
         }   
-    }
 }

@@ -1,8 +1,6 @@
-using Common.User;
 using DraneTia;
 using UnityEngine;
 using Newtonsoft.Json;
-using Common.RealTimeEvent;
 
 namespace DraneTia
 {
@@ -19,6 +17,7 @@ namespace DraneTia
         public static string URL_BASE = "https://api.example";
         public static string HOST_TESTING_LOGGER = "https://logging-testing.example";
         public static string HOST_PRO_LOGGER = "https://logging.example";
+        public static string CONNECTION_CHECK_URL = "http://google.com";
         public static string API_TOKEN = "";
         #endregion
 

@@ -1,5 +1,4 @@
 using System;
-using Common.User;
 using PlayFab.ClientModels;
 using UnityEngine;
 using UnityEngine.UI;

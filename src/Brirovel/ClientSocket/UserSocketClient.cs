@@ -4,13 +4,12 @@ using System.Linq;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
-using _1.Game.Scripts.Common;
 using Cysharp.Threading.Tasks;
 using DuckTalk;
 using DraneTia;
 using DraneTia.APIDataType;
 using Brirovel;
-using Brirovel.Chat;
+using Chat;
 using Brirovel.Common.DTO;
 using Brirovel.Room;
 using Brirovel.Common;
@@ -142,7 +141,7 @@ namespace Brirovel.ClientSocket
                         {
                             if (!string.IsNullOrEmpty(mesageObjDto.Sender))
                             {
-                                if (!Utils.IsMine(mesageObjDto.Sender))
+                                if (!global::Utils.IsMine(mesageObjDto.Sender))
                                 {
                                     ChatData.Instance.NumberNotifyGlobal++;
 
@@ -168,7 +167,7 @@ namespace Brirovel.ClientSocket
                         {
                             if (!string.IsNullOrEmpty(mesageObjDto.Sender))
                             {
-                                if (!Utils.IsMine(mesageObjDto.Sender))
+                                if (!global::Utils.IsMine(mesageObjDto.Sender))
                                 {
                                     EventManager.Instance.Notify(EventName.ReceiveChatPrivate, mesageObjDto);
                                 }
@@ -189,7 +188,7 @@ namespace Brirovel.ClientSocket
                         {
                             if (!string.IsNullOrEmpty(mesageObjDto.Sender))
                             {
-                                if (!Utils.IsMine(mesageObjDto.Sender))
+                                if (!global::Utils.IsMine(mesageObjDto.Sender))
                                 {
                                     ChatData.Instance.NumberNotifyRoom++;
 
@@ -679,7 +678,7 @@ namespace Brirovel.ClientSocket
 
         public async void HandleInviteRoomResponse(SocketRequestMessage<UserGameAction> messageObj)
         {
-            while (Config.Instance.SceneStatus == Brirovel.SceneStatus.IS_LOADING_MAIN_SCENE
+            while (Config.Instance.SceneStatus == SceneStatus.IS_LOADING_MAIN_SCENE
                     && !LobbyRoomManager.Instance)
             {
                 await Task.Delay(100);
@@ -691,7 +690,7 @@ namespace Brirovel.ClientSocket
             
 
             //Chưa đăng nhập thì trả lời là cancel luôn :D
-            if (Config.Instance.SceneStatus != SceneStatus.DONE_LOAD_MAIN_SCENE)
+            if (Config.Instance.SceneStatus != SceneStatus.IN_MAIN_SCENE)
             {
                 SendResultInviteRoomRequest(dataResponse.RoomId, false, dataResponse.UserIdSend,
                     Config.Instance.UserInfo.displayName,
@@ -825,7 +824,7 @@ namespace Brirovel.ClientSocket
                                        break;
                                }
                                MainGame.Instance?.ShowWaitingPanel();
-                               Config.Instance.SceneStatus = Brirovel.SceneStatus.IS_LEAVING_MAIN_SCENE;
+                               Config.Instance.SceneStatus = SceneStatus.IS_LEAVING_MAIN_SCENE;
                                switch (dataRespone.GameType)
                                {
                                    case GameType.TypingGame:
@@ -1304,17 +1303,17 @@ namespace Brirovel.ClientSocket
             Debug.LogError("EDG Send Join Team Sailing: " + socketMessage.Data.ToString());
         }
 
-        public static void SendResultInviteRoomRequest(string roomId, bool isAccept, string senderId,
-            string displayName, string receiverId, bool isDecline)
+        public static void SendResultInviteRoomRequest(string roomId, bool result, string userIdSend,
+            string displayName, string userId, bool isCheckLobby)
         {
             var data = new ResultInviteRoomRequest()
             {
                 RoomId = roomId,
-                IsAccept = isAccept,
-                SenderId = senderId,
+                IsAccept = result,
+                SenderId = userIdSend,
                 ReceiverDisplayName = displayName,
-                ReceiverId = receiverId,
-                IsDecline = isDecline,
+                ReceiverId = userId,
+                IsDecline = isCheckLobby,
             };
 
 

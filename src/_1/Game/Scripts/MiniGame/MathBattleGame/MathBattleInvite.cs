@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using _1.Game.Scripts.FrameWork;
 using Brirovel.ClientSocket;
 using Brirovel.Room;
 using Brirovel.Room.DTO;

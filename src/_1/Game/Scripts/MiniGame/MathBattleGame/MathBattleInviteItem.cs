@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using _1.Game.Scripts.FrameWork;
 using Brirovel.ClientSocket;
 using Brirovel.Room.DTO;
 using Brirovel.Room;

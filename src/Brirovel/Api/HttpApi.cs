@@ -1,0 +1,22 @@
+using System;
+using Brirovel.Core;
+using Duck.Http.Service;
+using MileLio.Utils;
+using Newtonsoft.Json;
+
+namespace Brirovel.Api
+{
+    public abstract class HttpApi<T> where T : IResponseData
+    {
+        protected abstract string ApiUrl { get; }
+
+        protected abstract IHttpRequest GetHttpRequest();
+
+        public void Send(Action<T> onSuccess, Action<BasicError> onError)
+        {
+            AutoSingletonMono<NetworkManager>.Instance.Send(GetHttpRequest(),
+                body => onSuccess?.Invoke(JsonConvert.DeserializeObject<T>(body)),
+                (code, message) => onError?.Invoke(new BasicError { code = code, message = message }));
+        }
+    }
+}

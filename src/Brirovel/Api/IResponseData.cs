@@ -1,0 +1,6 @@
+namespace Brirovel.Api
+{
+    public interface IResponseData
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Brirovel.Common.Constants
+{
+    public enum EnumTypeNPCErrorMessage
+    {
+    }
+}

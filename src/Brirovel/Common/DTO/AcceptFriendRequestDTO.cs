@@ -1,0 +1,17 @@
+using System;
+
+namespace Brirovel.Common.DTO
+{
+    public class AcceptFriendRequestDTO
+    {
+        public string UserId { get; set; }
+        public string UserName { get; set; }
+        public int Level { get; set; }
+        public int LastSelectedCharacterIndex { get; set; }
+        public string NickName { get; set; }
+        public string Message { get; set; }
+        public bool HasGiftDoNotReceived { get; set; }
+        public bool CanSendGift { get; set; }
+        public DateTime UpdatedAt { get; set; }
+    }
+}

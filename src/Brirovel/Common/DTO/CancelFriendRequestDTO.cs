@@ -1,0 +1,7 @@
+namespace Brirovel.Common.DTO
+{
+    public class CancelFriendRequestDTO
+    {
+        public string UserId { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Brirovel.Common.DTO
+{
+    public class GlobalChatReceiveDTO : ChatReceiveBaseDTO
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Brirovel.Common.DTO
+{
+    public class RejectFriendRequestDTO
+    {
+        public string UserId { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using Brirovel.Room;
+
+namespace Brirovel.Common.DTO
+{
+    public class SocketMessage
+    {
+        public MessageGroup MessageGroup { get; set; }
+        public object Data { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Brirovel.Common.Enum
+{
+    public enum ItemSourceEnum
+    {
+        SHOP = 0,
+        QUEST = 1
+    }
+}

@@ -1,0 +1,7 @@
+namespace Brirovel.Common.Enum
+{
+    public enum ReactionTypeEnum
+    {
+        LIKE = 0
+    }
+}

@@ -1,0 +1,6 @@
+namespace Brirovel.MVC
+{
+    public interface IModel
+    {
+    }
+}

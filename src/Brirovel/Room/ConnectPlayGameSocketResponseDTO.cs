@@ -1,0 +1,9 @@
+using Brirovel.Common.Enum;
+
+namespace Brirovel.Room
+{
+    public class ConnectPlayGameSocketResponseDTO
+    {
+        public EnumStatus Status { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Brirovel.Room
+{
+    public enum DraneTiaType
+    {
+        SAILING = 0
+    }
+}

@@ -1,0 +1,10 @@
+namespace Brirovel.Room
+{
+    public enum GameType
+    {
+        None = 0,
+        TypingGame = 1,
+        MathBattleGame = 2,
+        SailingGame = 3
+    }
+}

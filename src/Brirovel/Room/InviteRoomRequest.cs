@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace Brirovel.Room
+{
+    public class InviteRoomRequest
+    {
+        public string roomId { get; set; }
+        public List<UserDto> listUserIdReceiver { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Brirovel.Room
+{
+    public class JoinMainScreenRequest
+    {
+    }
+}

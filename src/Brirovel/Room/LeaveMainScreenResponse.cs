@@ -1,0 +1,7 @@
+namespace Brirovel.Room
+{
+    public class LeaveMainScreenResponse
+    {
+        public string UserName { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Brirovel.Room
+{
+    public class MessageData
+    {
+        public GameAction ActionType { get; set; }
+        public object Data { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Brirovel.Room
+{
+    public class QuickJoinRoomResponse
+    {
+        public string Message { get; set; }
+    }
+}

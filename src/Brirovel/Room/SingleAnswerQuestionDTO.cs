@@ -1,0 +1,11 @@
+using System;
+
+namespace Brirovel.Room
+{
+    public class SingleAnswerQuestionDTO
+    {
+        public Guid Id { get; set; }
+        public string Question { get; set; }
+        public float TimeToAnswer { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace DraneTia
+{
+    public class DataPlayer
+    {
+    }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+namespace MileLio.Utils
+{
+    public class AutoSingletonMono<T> : MonoBehaviour where T : MonoBehaviour
+    {
+        private static T _instance;
+
+        public static T Instance
+        {
+            get
+            {
+                if (_instance == null)
+                {
+                    _instance = FindObjectOfType<T>();
+                    if (_instance == null)
+                    {
+                        _instance = new GameObject(typeof(T).Name).AddComponent<T>();
+                        DontDestroyOnLoad(_instance.gameObject);
+                    }
+                }
+                return _instance;
+            }
+        }
+    }
+}

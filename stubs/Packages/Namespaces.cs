@@ -1,0 +1,21 @@
+// Stand-in for namespaces src imports but uses nothing from (their packages are not available here).
+namespace Cinemachine { internal static class NamespacePlaceholder { } }
+namespace com.ootii.Messages { internal static class NamespacePlaceholder { } }
+namespace Cysharp.Threading.Tasks.Linq { internal static class NamespacePlaceholder { } }
+namespace DG.Tweening.Core { internal static class NamespacePlaceholder { } }
+namespace DG.Tweening.Plugins.Options { internal static class NamespacePlaceholder { } }
+namespace Doozy.Engine.UI { internal static class NamespacePlaceholder { } }
+namespace Duck { internal static class NamespacePlaceholder { } }
+namespace Duck.Http { internal static class NamespacePlaceholder { } }
+namespace DuckHttp.Controller { internal static class NamespacePlaceholder { } }
+namespace DuckTalk { internal static class NamespacePlaceholder { } }
+namespace Invector.vMelee { internal static class NamespacePlaceholder { } }
+namespace Pathfinding.Serialization.JsonFx { internal static class NamespacePlaceholder { } }
+namespace Photon.Pun { internal static class NamespacePlaceholder { } }
+namespace Photon.Realtime { internal static class NamespacePlaceholder { } }
+namespace PlayFab { internal static class NamespacePlaceholder { } }
+namespace PlayFab.AuthenticationModels { internal static class NamespacePlaceholder { } }
+namespace UniRx { internal static class NamespacePlaceholder { } }
+namespace UnityEngine.Android { internal static class NamespacePlaceholder { } }
+namespace UnityEngine.Experimental.GlobalIllumination { internal static class NamespacePlaceholder { } }
+namespace UnityEngine.SocialPlatforms { internal static class NamespacePlaceholder { } }

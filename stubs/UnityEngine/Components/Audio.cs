@@ -1,0 +1,47 @@
+// Stand-in for Unity's UnityEngine.AudioSource, AudioSettings and Microphone (engine not available here).
+namespace UnityEngine
+{
+    public class AudioSource : Behaviour
+    {
+        private float _volume = 1f;
+
+        public bool isPlaying { get; private set; }
+
+        public float volume
+        {
+            get => _volume;
+            set => _volume = Mathf.Clamp(value, 0f, 1f);
+        }
+
+        public void Play() => isPlaying = true;
+
+        public void Stop() => isPlaying = false;
+
+        public void PlayOneShot(AudioClip clip)
+        {
+        }
+
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+        }
+    }
+
+    public static class AudioSettings
+    {
+        public static int outputSampleRate { get; set; } = 48000;
+    }
+
+    // No recording device exists on this machine.
+    public static class Microphone
+    {
+        public static string[] devices => new string[0];
+
+        public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency)
+        {
+            Debug.LogError("Microphone: no recording device \"" + deviceName + "\"");
+            return null;
+        }
+
+        public static int GetPosition(string deviceName) => 0;
+    }
+}
