@@ -9,7 +9,7 @@ public class GetConfig : MonoBehaviour
 3. Fix bugs da resolved phan tao phong
 ";
 
-    void Start()
+    void Awake()
     {
         var configPath = Directory.GetCurrentDirectory() + "/config.txt";
         if(File.Exists(configPath))

@@ -138,8 +138,8 @@ namespace Chat
             }
             IsLoadOldMessage = true;
             ActiveAllBtn(false);
-            // 0 asks for the newest page; later pages ask for messages older than the oldest shown.
-            API.GetChatContents(PAGE_SIZE, CheckFirstLoad(friend.userName) ? 0 : _chatUnitIndex, friend.userId);
+            // Asks for the messages older than the oldest shown, so the first page is the newest one.
+            API.GetChatContents(PAGE_SIZE, CheckFirstLoad(friend.userName) ? int.MaxValue : _chatUnitIndex, friend.userId);
         }
 
         public void ShowPrivateChatContents()

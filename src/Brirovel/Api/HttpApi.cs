@@ -14,9 +14,20 @@ namespace Brirovel.Api
 
         public void Send(Action<T> onSuccess, Action<BasicError> onError)
         {
-            AutoSingletonMono<NetworkManager>.Instance.Send(GetHttpRequest(),
-                body => onSuccess?.Invoke(JsonConvert.DeserializeObject<T>(body)),
-                (code, message) => onError?.Invoke(new BasicError { code = code, message = message }));
+            AutoSingletonMono<NetworkManager>.Instance.Send(GetHttpRequest(), body =>
+            {
+                T data;
+                try
+                {
+                    data = JsonConvert.DeserializeObject<T>(body);
+                }
+                catch (JsonException e)
+                {
+                    onError?.Invoke(new BasicError { message = e.Message });
+                    return;
+                }
+                onSuccess?.Invoke(data);
+            }, (code, message) => onError?.Invoke(new BasicError { code = code, message = message }));
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
+using System.Threading.Tasks;
 using DraneTia;
 using Duck.Http.Service;
 using MileLio.Utils;
@@ -44,7 +45,7 @@ namespace Brirovel.Core
                     onError?.Invoke((int)response.StatusCode, body);
                 }
             }
-            catch (HttpRequestException e)
+            catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException)
             {
                 onError?.Invoke(0, e.Message);
             }

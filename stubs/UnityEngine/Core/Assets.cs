@@ -9,13 +9,9 @@ namespace UnityEngine
     {
         private readonly byte[] _bytes;
 
-        public TextAsset() : this("")
+        public TextAsset()
         {
-        }
-
-        public TextAsset(string text)
-        {
-            _bytes = Encoding.UTF8.GetBytes(text ?? "");
+            _bytes = Array.Empty<byte>();
         }
 
         internal TextAsset(byte[] bytes)
@@ -31,8 +27,6 @@ namespace UnityEngine
                 return bom ? Encoding.UTF8.GetString(_bytes, 3, _bytes.Length - 3) : Encoding.UTF8.GetString(_bytes);
             }
         }
-
-        public byte[] bytes => (byte[])_bytes.Clone();
 
         public override string ToString() => text;
     }
@@ -68,22 +62,12 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        private float[] _samples = Array.Empty<float>();
-
         public float length { get; set; }
-        public int samples => _samples.Length;
 
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        {
-            return new AudioClip { name = name, _samples = new float[lengthSamples * channels], length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
-        }
-
+        // A blank clip is silence.
         public bool GetData(float[] data, int offsetSamples)
         {
-            for (int i = 0; i < data.Length; i++)
-            {
-                data[i] = _samples.Length == 0 ? 0f : _samples[(offsetSamples + i) % _samples.Length];
-            }
+            Array.Clear(data);
             return true;
         }
     }

@@ -23,6 +23,7 @@ namespace UnityEngine.Host
         public static Action<string> SceneBuilder;
         public static List<string> SceneNames;
         public static Func<string, Type, Object> ResourceProvider;
+        public static readonly Dictionary<Type, Type[]> RequiredComponents = new Dictionary<Type, Type[]>();
         public static string ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
         public static string PlayerPrefsPath = "playerprefs.json";
         public static string PersistentDataPath = Path.GetFullPath("PersistentData");
@@ -77,7 +78,6 @@ namespace UnityEngine.Host
             float dt = s_LastFrame < 0 ? 0.02f : (float)Math.Min(now - s_LastFrame, MaximumDeltaTime);
             s_LastFrame = now;
             Time.unscaledDeltaTime = dt;
-            Time.unscaledTime += dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.frameCount++;
@@ -151,7 +151,6 @@ namespace UnityEngine.Host
             Input.Clear();
             s_Context.Clear();
             Time.time = 0f;
-            Time.unscaledTime = 0f;
             Time.deltaTime = 0f;
             Time.frameCount = 0;
             Time.timeScale = 1f;
@@ -226,23 +225,26 @@ namespace UnityEngine.Host
             {
                 return go.transform;
             }
+            // [RequireComponent] types, and those the host's scene files always put beside this type, come first.
             if (addRequired)
             {
-                foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
+                var required = type.GetCustomAttributes(typeof(RequireComponent), true).Cast<RequireComponent>().SelectMany(rc => new[] { rc.m_Type0, rc.m_Type1 }).ToList();
+                if (RequiredComponents.TryGetValue(type, out Type[] extra))
                 {
-                    foreach (Type t in new[] { rc.m_Type0, rc.m_Type1 })
+                    required.AddRange(extra);
+                }
+                foreach (Type t in required)
+                {
+                    if (t != null && !t.IsAbstract && go.GetComponent(t) == null)
                     {
-                        if (t != null && !t.IsAbstract && go.GetComponent(t) == null)
-                        {
-                            AddComponent(go, t, true);
-                        }
+                        AddComponent(go, t, true);
                     }
                 }
             }
             Component c;
             try
             {
-                c = (Component)Activator.CreateInstance(type, true);
+                c = (Component)Create(type);
             }
             catch (TargetInvocationException e)
             {
@@ -712,17 +714,6 @@ namespace UnityEngine.Host
             s_Invokes.Add(new Invocation { Owner = owner, Method = method, Due = Time.time + time, Repeat = repeat });
         }
 
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            foreach (Invocation i in s_Invokes)
-            {
-                if (i.Owner == (object)owner && (method == null || i.Method == method))
-                {
-                    i.Cancelled = true;
-                }
-            }
-        }
-
         private static void RunInvokes()
         {
             foreach (Invocation i in s_Invokes.ToArray())
@@ -971,23 +962,26 @@ namespace UnityEngine.Host
             }
         }
 
+        // Several fields of one type on one object get different objects.
         private static void WireFields(object target, GameObject owner, int depth)
         {
+            var taken = new HashSet<object>();
             foreach (FieldInfo f in JsonUtility.SerializedFields(target.GetType()))
             {
                 if (f.DeclaringType.Assembly == typeof(Object).Assembly || f.FieldType.IsValueType || f.GetValue(target) != null)
                 {
                     continue;
                 }
-                object value = MakeValue(f.FieldType, f.Name, owner, depth);
+                object value = MakeValue(f.FieldType, f.Name, owner, depth, taken);
                 if (value != null)
                 {
                     f.SetValue(target, value);
+                    taken.Add(value);
                 }
             }
         }
 
-        private static object MakeValue(Type type, string name, GameObject owner, int depth)
+        private static object MakeValue(Type type, string name, GameObject owner, int depth, HashSet<object> taken)
         {
             if (type == typeof(string))
             {
@@ -1008,7 +1002,7 @@ namespace UnityEngine.Host
             bool prefab = owner == null || name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
             if (type == typeof(GameObject))
             {
-                return prefab ? CreatePrefab(name) : depth < WireDepth ? NewChild(owner, name, depth) : null;
+                return prefab ? CreatePrefab(name) : depth < WireDepth ? NewChild(owner, name, depth, null).m_GameObject : null;
             }
             if (typeof(Component).IsAssignableFrom(type))
             {
@@ -1023,7 +1017,7 @@ namespace UnityEngine.Host
                 }
                 if (IsGameType(concrete) && !owner.m_IsAsset)
                 {
-                    Component found = FindInScene(type, owner.m_Scene);
+                    Component found = FindInScene(type, owner.m_Scene, taken);
                     if (found != null)
                     {
                         return found;
@@ -1033,8 +1027,7 @@ namespace UnityEngine.Host
                 {
                     return null;
                 }
-                GameObject child = NewChild(owner, name, depth);
-                return typeof(Transform).IsAssignableFrom(type) ? child.transform : AddComponent(child, concrete);
+                return NewChild(owner, name, depth, concrete);
             }
             if (typeof(ScriptableObject).IsAssignableFrom(type))
             {
@@ -1063,19 +1056,20 @@ namespace UnityEngine.Host
             return null;
         }
 
-        private static GameObject NewChild(GameObject parent, string name, int depth)
+        private static Component NewChild(GameObject parent, string name, int depth, Type component)
         {
             var child = new GameObject(name);
             Reparent(child.transform, parent.transform);
+            Component c = component != null ? AddComponent(child, component) : child.transform;
             WireObject(child, depth + 1);
-            return child;
+            return c;
         }
 
-        private static Component FindInScene(Type type, SceneData scene)
+        private static Component FindInScene(Type type, SceneData scene, HashSet<object> taken)
         {
             foreach (GameObject go in LiveObjects())
             {
-                if ((go.m_Scene == scene || go.m_Scene == s_DontDestroy) && go.GetComponent(type) is Component c && !c.m_Destroyed)
+                if ((go.m_Scene == scene || go.m_Scene == s_DontDestroy) && go.GetComponent(type) is Component c && !c.m_Destroyed && !taken.Contains(c))
                 {
                     return c;
                 }
@@ -1154,6 +1148,7 @@ namespace UnityEngine.Host
             return o;
         }
 
+        // As Unity does, a class without a parameterless constructor is made without running one.
         private static object Create(Type type)
         {
             return type.GetConstructor(Declared & ~BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null

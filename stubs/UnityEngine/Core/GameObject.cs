@@ -26,14 +26,6 @@ namespace UnityEngine
             m_Transform = (Transform)Engine.AddComponent(this, typeof(RectTransform));
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
-        }
-
         public Transform transform => m_Transform;
         public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
@@ -86,25 +78,26 @@ namespace UnityEngine
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
-            Collect(this, false, true, list);
+            foreach (Component c in m_Components)
+            {
+                if (c is T t)
+                {
+                    list.Add(t);
+                }
+            }
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-
-        public T GetComponentInChildren<T>(bool includeInactive)
+        public T GetComponentInChildren<T>()
         {
-            var list = new List<T>();
-            Collect(this, includeInactive, false, list);
-            return list.Count > 0 ? list[0] : default;
+            T[] all = GetComponentsInChildren<T>();
+            return all.Length > 0 ? all[0] : default;
         }
 
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        public T[] GetComponentsInChildren<T>()
         {
             var list = new List<T>();
-            Collect(this, includeInactive, false, list);
+            Collect(this, false, list);
             return list.ToArray();
         }
 
@@ -120,27 +113,17 @@ namespace UnityEngine
             return default;
         }
 
-        // Depth-first, self first; inactive objects are skipped unless asked for.
-        private static void Collect<T>(GameObject go, bool includeInactive, bool selfOnly, List<T> list)
+        // Depth-first, self first, active objects only.
+        private static void Collect<T>(GameObject go, bool includeInactive, List<T> list)
         {
-            if (!selfOnly && !includeInactive && !go.activeInHierarchy)
+            if (!includeInactive && !go.activeInHierarchy)
             {
                 return;
             }
-            foreach (Component c in go.m_Components)
-            {
-                if (c is T t)
-                {
-                    list.Add(t);
-                }
-            }
-            if (selfOnly)
-            {
-                return;
-            }
+            list.AddRange(go.GetComponents<T>());
             foreach (Transform child in go.m_Transform.m_Children.ToArray())
             {
-                Collect(child.m_GameObject, includeInactive, false, list);
+                Collect(child.m_GameObject, includeInactive, list);
             }
         }
 
@@ -193,12 +176,6 @@ namespace UnityEngine
                 }
             }
             return list.ToArray();
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
         }
     }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
         public static string compositionString { get; internal set; } = "";
         public static Vector3 mousePosition { get; internal set; }
         public static bool anyKeyDown => s_Down.Count > 0;
-        public static bool anyKey => s_Held.Count > 0;
 
         public static bool GetKeyDown(KeyCode key) => s_Down.Contains(key);
         public static bool GetKey(KeyCode key) => s_Held.Contains(key);

@@ -35,15 +35,6 @@ namespace UnityEngine
             }
         }
 
-        public static void DeleteAll()
-        {
-            lock (_lock)
-            {
-                Values().Clear();
-                Save();
-            }
-        }
-
         public static void Save()
         {
             lock (_lock)

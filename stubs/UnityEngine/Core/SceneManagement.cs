@@ -31,8 +31,6 @@ namespace UnityEngine.SceneManagement
         public string name => m_Data?.Name;
         public int buildIndex => m_Data != null ? m_Data.BuildIndex : -1;
         public bool isLoaded => m_Data != null && m_Data.IsLoaded;
-        public int handle => m_Data != null ? m_Data.Handle : 0;
-        public int rootCount => GetRootGameObjects().Length;
         public bool IsValid() => m_Data != null;
 
         public GameObject[] GetRootGameObjects()
@@ -51,7 +49,7 @@ namespace UnityEngine.SceneManagement
         public static bool operator ==(Scene a, Scene b) => a.m_Data == b.m_Data;
         public static bool operator !=(Scene a, Scene b) => a.m_Data != b.m_Data;
         public override bool Equals(object other) => other is Scene s && s.m_Data == m_Data;
-        public override int GetHashCode() => handle;
+        public override int GetHashCode() => m_Data != null ? m_Data.Handle : 0;
     }
 
     public static class SceneManager
@@ -59,18 +57,6 @@ namespace UnityEngine.SceneManagement
         public static int sceneCount => Engine.s_Scenes.Count;
         public static Scene GetActiveScene() => new Scene(Engine.s_ActiveScene);
         public static Scene GetSceneAt(int index) => new Scene(Engine.s_Scenes[index]);
-
-        public static Scene GetSceneByName(string name)
-        {
-            foreach (SceneData s in Engine.s_Scenes)
-            {
-                if (s.Name == name)
-                {
-                    return new Scene(s);
-                }
-            }
-            return default;
-        }
 
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
 

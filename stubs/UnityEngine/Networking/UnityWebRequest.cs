@@ -37,10 +37,6 @@ namespace UnityEngine.Networking
         private UnityWebRequestAsyncOperation _operation;
         private volatile bool _isDone;
 
-        public UnityWebRequest()
-        {
-        }
-
         public UnityWebRequest(string url) : this(url, "GET")
         {
         }

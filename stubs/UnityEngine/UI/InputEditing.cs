@@ -1,4 +1,4 @@
-// Stand-in helper for the text editing that Unity's InputField and TMP_InputField do (engine not available here).
+// Stand-in for the text editing that Unity's InputField and TMP_InputField do (engine not available here).
 using System;
 
 namespace UnityEngine.UI
