@@ -10,5 +10,14 @@ namespace Game.Tests
             EnterWorld();
             Assert.True(IsLoaded("UIGlobal"));
         }
+
+        [Fact]
+        public void SecondPlayerEntersTheSameMap()
+        {
+            EnterWorld();
+            using var other = new SecondPlayer();
+            other.EnterWorld("binh");
+            other.WaitForText("txtUserName \"Binh\"");
+        }
     }
 }
