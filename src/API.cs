@@ -316,7 +316,7 @@ public static class API
         });
     }
 
-    public static void PostTriggerNPC(string mapId, string npcId, int value = 1, int gold = 0, int exp = 0)
+    public static void PostTriggerNPC(string mapId, string npcId, int value, int gold, int exp)
     {
         string json = JsonConvert.SerializeObject(1);
         var request = APIRequest.Call("/dailyquest/trigger-npc?MapId={0}&NPCId={1}&Value={2}&Gold={3}&Exp={4}"

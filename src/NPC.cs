@@ -37,7 +37,7 @@ public class NPC : MonoBehaviour {
                 }
 
                 timeout -= Time.deltaTime;
-                API.PostTriggerNPC (mapId, Id);
+                API.PostTriggerNPC (mapId, Id, 1, 0, 0);
                 break;
             }
 

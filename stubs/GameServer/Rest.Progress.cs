@@ -58,9 +58,15 @@ namespace GameServer
                     return Ok(true);
                 case "/dailyquest/trigger-npc":
                     S.ResetQuests(me);
-                    if (!string.IsNullOrEmpty(Arg("NPCId")) && me.VisitedNpcs.Add(Arg("NPCId")))
+                    var npcMap = S.Seed.Maps.FirstOrDefault(m => m.Id == Arg("MapId"));
+                    if (npcMap == null || !Enumerable.Range(1, npcMap.Npcs.Count).Any(i => npcMap.Id + "-npc" + i == Arg("NPCId"))
+                        || !int.TryParse(Arg("Value"), out var visits) || visits < 1)
                     {
-                        S.Quest(me, 3);
+                        return Fail(400, "NPC không tồn tại");
+                    }
+                    if (me.VisitedNpcs.Add(Arg("NPCId")))
+                    {
+                        S.Quest(me, 3, visits);
                     }
                     return Ok(true);
                 case "/achievements":
