@@ -1,5 +1,5 @@
 // Stand-in for the Unity player's input and display (engine not available here): runs frames and turns typed
-// commands (screen, click, type, key, enter, add, wait) into what a player's mouse and keyboard would do.
+// commands (screen, click, type, key, scroll, enter, add, wait) into what a player's mouse and keyboard would do.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -97,6 +97,13 @@ namespace UnityPlayer
                 case "enter":
                     Enter(arg);
                     return "";
+                case "scroll":
+                    if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float delta))
+                    {
+                        throw new ArgumentException("scroll needs an amount, e.g. scroll -1 (toward you) or scroll 1");
+                    }
+                    Scroll(delta);
+                    return "";
                 case "add":
                     return "added " + Path(Add(arg)) + Environment.NewLine;
                 case "wait":
@@ -107,7 +114,7 @@ namespace UnityPlayer
                     Wait(seconds);
                     return "";
                 default:
-                    throw new ArgumentException("unknown command: " + line.Trim() + " (screen, click, type, key, enter, add, wait, quit)");
+                    throw new ArgumentException("unknown command: " + line.Trim() + " (screen, click, type, key, scroll, enter, add, wait, quit)");
             }
         }
 
@@ -174,6 +181,11 @@ namespace UnityPlayer
             if (go.GetComponents<MonoBehaviour>().Any(c => c.enabled && HasTrigger(c.GetType())))
             {
                 sb.AppendLine($"[trigger] {path}");
+            }
+            if (go.GetComponents<MonoBehaviour>().Any(c => c.GetType().GetProperty("IsMine") != null))
+            {
+                Vector3 p = go.transform.position;
+                sb.AppendLine(FormattableString.Invariant($"[avatar] {path} at ({p.x:0.00}, {p.y:0.00}, {p.z:0.00})"));
             }
         }
 
@@ -450,6 +462,14 @@ namespace UnityPlayer
                 Leave();
             }
             Engine.PressKey(key);
+            Frame();
+            Frame();
+        }
+
+        // Turns the mouse wheel for one frame.
+        public void Scroll(float delta)
+        {
+            Engine.Scroll(delta);
             Frame();
             Frame();
         }

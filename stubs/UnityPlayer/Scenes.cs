@@ -17,7 +17,7 @@ namespace UnityPlayer
         private static readonly Dictionary<string, string[]> Roots = new Dictionary<string, string[]>
         {
             ["Login"] = new[] { "UnityMainThread", "GetConfig", "Login" },
-            ["MainGame"] = new[] { "MainGame", "DraneTia.LobbyRoomManager", "NPCSpawn", "PlayerPositionSave", "SpawnerPlaceObject" },
+            ["MainGame"] = new[] { "MainGame", "DraneTia.LobbyRoomManager", "NPCSpawn", "PlayerPositionSave", "SpawnerPlaceObject", "MapManager" },
             ["UIGlobal"] = new[] { "UIGlobal" },
             ["RoomUI"] = new[] { "RoomUI" },
             ["Ranking"] = new[] { "Ranking.PopupRanking", "RankingInScenePopup" },
@@ -111,6 +111,8 @@ namespace UnityPlayer
                     GameObject root = Engine.CreatePrefab("ShowDisconnect");
                     Engine.CreatePrefab("txtStatus", typeof(TextMeshProUGUI)).transform.SetParent(root.transform, false);
                     return root;
+                case "WorldPlayer":
+                    return WorldPlayerPrefab();
                 default:
                     return null;
             }

@@ -110,6 +110,15 @@ namespace UnityEngine.Host
             }
         }
 
+        // Turns the mouse wheel for one frame (positive away from the user).
+        public static void Scroll(float delta)
+        {
+            lock (Input.s_Pending)
+            {
+                Input.s_PendingScroll += delta;
+            }
+        }
+
         // Calls OnApplicationQuit on every active object, then destroys everything (OnDisable, OnDestroy).
         public static void Quit()
         {

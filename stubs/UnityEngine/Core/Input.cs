@@ -11,6 +11,8 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> s_Up = new HashSet<KeyCode>();
         internal static readonly List<KeyCode> s_Pending = new List<KeyCode>();
+        internal static float s_PendingScroll;
+        private static float s_Scroll;
 
         public static string inputString { get; internal set; } = "";
         public static string compositionString { get; internal set; } = "";
@@ -35,8 +37,9 @@ namespace UnityEngine
                     return Pair(KeyCode.W, KeyCode.UpArrow) - Pair(KeyCode.S, KeyCode.DownArrow);
                 case "Mouse X":
                 case "Mouse Y":
-                case "Mouse ScrollWheel":
                     return 0f;
+                case "Mouse ScrollWheel":
+                    return s_Scroll;
                 default:
                     throw new ArgumentException("Input Axis " + axisName + " is not setup.");
             }
@@ -68,6 +71,8 @@ namespace UnityEngine
                     }
                 }
                 s_Pending.Clear();
+                s_Scroll = s_PendingScroll;
+                s_PendingScroll = 0f;
             }
             inputString = text.ToString();
         }
@@ -80,7 +85,9 @@ namespace UnityEngine
             lock (s_Pending)
             {
                 s_Pending.Clear();
+                s_PendingScroll = 0f;
             }
+            s_Scroll = 0f;
             inputString = "";
             compositionString = "";
             mousePosition = Vector3.zero;
