@@ -20,23 +20,30 @@ namespace Game.Tests
             Player.Wait(0.1f);
         }
 
-        // C1: the other player's avatar appears, follows their movement through the UDP relay and goes when they leave.
+        // C1: the other player's avatar appears hidden while farther than MAX_DISTANCE, shows once near, follows their
+        // movement through the UDP relay and goes when they leave.
         [Fact]
         public void SeesAnotherPlayerMoveAndLeave()
         {
             EnterWorld();
+            Server.User("binh").Positions["map-city"] = new[] { 0f, 0.5f, 12.5f };
             using (var other = new SecondPlayer())
             {
                 other.EnterWorld("binh");
                 WaitFor(() => LobbyRoomManager.Instance.GetPlayer("Binh") != null, 15, "Binh's avatar");
-                WaitForText("nameUI/txtName \"Binh\"");
                 Transform binh = LobbyRoomManager.Instance.GetPlayer("Binh").transform;
+                Player.Wait(1.2f);
+                Assert.Equal(12.5f, binh.position.z, 2);
+                Assert.DoesNotContain("txtName \"Binh\"", Screen);
+                Assert.Single(Screen.Split('\n'), line => line.StartsWith("[avatar]"));
+                Press("W", 10);
+                WaitForText("nameUI/txtName \"Binh\"", 3);
                 float startX = binh.position.x;
                 other.Run("key D");
                 other.Run("key D");
                 other.Run("key D");
                 WaitFor(() => binh.position.x > startX + 0.1f, 5, "Binh moving right");
-                Assert.Equal(0.5f, binh.position.y, 2);
+                Assert.Equal(12.5f, binh.position.z, 2);
             }
             WaitFor(() => LobbyRoomManager.Instance.GetPlayer("Binh") == null, 10, "Binh leaving");
             Assert.DoesNotContain("\"Binh\"", Screen);

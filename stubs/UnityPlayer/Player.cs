@@ -182,7 +182,8 @@ namespace UnityPlayer
             {
                 sb.AppendLine($"[trigger] {path}");
             }
-            if (go.GetComponents<MonoBehaviour>().Any(c => c.GetType().GetProperty("IsMine") != null))
+            // An avatar (a component with IsMine) where its body shows, with its position.
+            if (go.GetComponents<MonoBehaviour>().Any(c => c.GetType().GetProperty("IsMine") != null) && go.GetComponentInChildren<Renderer>() != null)
             {
                 Vector3 p = go.transform.position;
                 sb.AppendLine(FormattableString.Invariant($"[avatar] {path} at ({p.x:0.00}, {p.y:0.00}, {p.z:0.00})"));
