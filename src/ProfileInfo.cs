@@ -63,6 +63,7 @@ public class ProfileInfo : MonoBehaviour
         btnCancelDes.onClick.AddListener(OnClickCancelDes);
         btnCancelChangeFrame.onClick.AddListener(OnClickCancelChangeFrame);
         btnCopyId.onClick.AddListener(OnClickCopyId);
+        btnChangeFrame.onClick.AddListener(OnClickChangeFrame);
         btnNextItem.onClick.AddListener(OnClickNextItem);
         btnPrevItem.onClick.AddListener(OnClickPrevItem);
         
@@ -381,6 +382,7 @@ public class ProfileInfo : MonoBehaviour
     private void OnClickChangeFrame()
     {
         ShowPopupFrame();
+        popup.Init();
         btnCancelChangeFrame.gameObject.SetActive(true);
         btnCancelChangeFrame.interactable = true;
     }
