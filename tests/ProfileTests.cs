@@ -21,6 +21,28 @@ namespace Game.Tests
             WaitForText(Info + "txtDisplayName \"Nam\"");
         }
 
+        // E6 start: Binh stands in front of my avatar (he entered where he last left), and I click his avatar.
+        private SecondPlayer OpenBinhsProfile()
+        {
+            Server.User("binh").Positions["map-city"] = new[] { 0f, 0.5f, 5f };
+            EnterWorld();
+            var binh = new SecondPlayer();
+            try
+            {
+                binh.EnterWorld("binh");
+                WorldPlayer avatar = null;
+                WaitFor(() => (avatar = DraneTia.LobbyRoomManager.Instance.GetPlayer("Binh")) != null && avatar.transform.position.z > 4f, 15, "Binh's avatar");
+                Player.Click(UnityPlayer.Player.Path(avatar.gameObject));
+                WaitForText(Info + "txtDisplayName \"Binh\"");
+                return binh;
+            }
+            catch
+            {
+                binh.Dispose();
+                throw;
+            }
+        }
+
         private static GameObject Find(string path) => UnityPlayer.Player.Find(path);
 
         private static T Get<T>(string path) where T : Component => Find(path).GetComponent<T>();
@@ -139,6 +161,38 @@ namespace Game.Tests
             Assert.Contains("txtTotalAchievement \"Thành tích đạt được (1)\"", screen);
             Assert.DoesNotContain(Rows + "/objReward/btnClaim", screen);
             Assert.Contains("[button] UIProfile/profileAchievement/" + Rows + "#1/objReward/btnClaim", screen);
+        }
+
+        [Fact]
+        public void ClickingAnotherPlayersAvatarShowsTheirProfileWithoutEditOrInventory()
+        {
+            using SecondPlayer binh = OpenBinhsProfile();
+            string screen = Screen;
+            Assert.Contains(Info + "txtLevel \"Lv 3\"", screen);
+            Assert.Contains(Info + "txtId \"" + Server.User("binh").Id + "\"", screen);
+            Assert.DoesNotContain("btnEditDes", screen);
+            Assert.DoesNotContain("objInventoryItem", screen);
+            Assert.DoesNotContain("objGold/txtGold", screen);
+            Assert.Contains("[button] UIProfile/btnLike", screen);
+            // Binh's outfit (head_02, index 1) is shown, not mine.
+            Assert.Equal("item1-1", Get<Image>("UIProfile/objSkinPanel/previewHead/imgItem").sprite.name);
+        }
+
+        [Fact]
+        public void LikesAndUnlikesAnotherPlayer()
+        {
+            using SecondPlayer binh = OpenBinhsProfile();
+            Assert.Contains("UIProfile/txtNumberLike \"0\"", Screen);
+            Player.Click("btnLike");
+            WaitForText("UIProfile/txtNumberLike \"1\"");
+            Assert.Contains(Nam.Id, Server.User("binh").LikedBy);
+            Assert.Contains("[button] UIProfile/btnUnLike", Screen);
+            Assert.DoesNotContain("UIProfile/btnLike", Screen);
+
+            Player.Click("btnUnLike");
+            WaitForText("UIProfile/txtNumberLike \"0\"");
+            Assert.Empty(Server.User("binh").LikedBy);
+            Assert.Contains("[button] UIProfile/btnLike", Screen);
         }
 
         [Fact]

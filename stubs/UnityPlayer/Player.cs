@@ -325,7 +325,13 @@ namespace UnityPlayer
             }
             if (go == null)
             {
-                throw new InvalidOperationException("nothing to click at " + path);
+                Collider collider = target.GetComponentInParent<Collider>();
+                if (collider == null)
+                {
+                    throw new InvalidOperationException("nothing to click at " + path);
+                }
+                ClickInWorld(collider, path);
+                return;
             }
             Selectable selectable = go.GetComponent<Selectable>();
             if (selectable != null && (!selectable.enabled || !selectable.IsInteractable()))
@@ -355,6 +361,25 @@ namespace UnityPlayer
             {
                 Catch(() => toggle.isOn = !toggle.isOn);
             }
+            Frame();
+        }
+
+        // An object in the world (one with a collider) is clicked with the mouse: the pointer goes to its place on the
+        // main camera's screen, over an event-system object (the camera's physics raycaster sees it), and button 0 is
+        // held for one frame.
+        private void ClickInWorld(Collider collider, string path)
+        {
+            Camera camera = Camera.main;
+            Vector3 point = camera != null ? camera.WorldToScreenPoint(collider.transform.position) : Vector3.zero;
+            if (point.z <= 0f)
+            {
+                throw new InvalidOperationException("not in view of the main camera: " + path);
+            }
+            Engine.MoveMouse(point);
+            EventSystem.PointerOverGameObject = true;
+            Engine.PressKey(KeyCode.Mouse0);
+            Frame();
+            EventSystem.PointerOverGameObject = false;
             Frame();
         }
 

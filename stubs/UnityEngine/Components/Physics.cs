@@ -12,7 +12,8 @@ namespace UnityEngine
 
     public static class Physics
     {
-        // Casts against the boxes of enabled colliders on active objects and reports the nearest one.
+        // Casts against the boxes of enabled colliders on active objects and reports the nearest one; as in Unity,
+        // a collider the ray starts inside is not hit.
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
             hitInfo = default;
@@ -21,7 +22,7 @@ namespace UnityEngine
             {
                 if (!collider.enabled) continue;
                 collider.GetBox(out var center, out var half);
-                if (Intersect(ray, center, half, out float distance) && distance < best)
+                if (Intersect(ray, center, half, out float distance) && distance > 0f && distance < best)
                 {
                     best = distance;
                     hitInfo = new RaycastHit { collider = collider, distance = distance, point = ray.GetPoint(distance) };

@@ -102,6 +102,12 @@ namespace UnityEngine.Host
             s_Invokes.RemoveAll(i => i.Cancelled);
         }
 
+        // Where the host's pointer is, in screen pixels; a mouse button is pressed with PressKey(KeyCode.Mouse0 + button).
+        public static void MoveMouse(Vector3 position)
+        {
+            Input.mousePosition = position;
+        }
+
         public static void PressKey(KeyCode key)
         {
             lock (Input.s_Pending)
