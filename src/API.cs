@@ -69,6 +69,7 @@ public static class API
             Singleton<Config>.Instance.UserData = messages;
             if (messages.success)
             {
+                onDone?.Invoke();
                 GetAndUpdateUserInfo(true);
             }
         });

@@ -45,7 +45,6 @@ public class SyncSocket : Singleton<SyncSocket>
             {
                 Debug.LogError("Close UDP Socket");
                 isConnectToServer = false;
-                t.Abort();
                 
                 lock (client)
                 {

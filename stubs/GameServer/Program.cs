@@ -11,6 +11,7 @@ namespace GameServer
         {
             string host = "127.0.0.1";
             int port = 8080;
+            string version = null;
             for (int i = 0; i + 1 < args.Length; i++)
             {
                 if (args[i] == "--host")
@@ -21,10 +22,16 @@ namespace GameServer
                 {
                     port = int.Parse(args[i + 1]);
                 }
+                else if (args[i] == "--version")
+                {
+                    version = args[i + 1];
+                }
             }
             using var server = Server.Start(host, port);
+            server.State.Version = version ?? server.State.Version;
             var config = server.WriteConfig(Directory.GetCurrentDirectory());
             Console.WriteLine("REST " + server.RestBase + ", user socket " + host + ":" + Server.UserSocketPort + ", config written to " + config);
+            Console.WriteLine("Latest game version: " + server.State.Version);
             Console.WriteLine("Accounts (user name / password / display name):");
             foreach (var a in server.State.Seed.Accounts)
             {

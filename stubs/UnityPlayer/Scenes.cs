@@ -41,6 +41,7 @@ namespace UnityPlayer
         {
             ["ButtonKeyCode"] = new[] { typeof(UnityEngine.UI.Button) },
             ["vThirdPersonCamera"] = new[] { typeof(Camera) },
+            ["PartChange"] = new[] { typeof(SkinnedMeshRenderer) },
         };
 
         internal static void Register()
@@ -105,6 +106,8 @@ namespace UnityPlayer
             {
                 case "Sounds/SoundManager":
                     return Engine.CreatePrefab("SoundManager", Engine.FindGameType("SoundManager"), typeof(AudioSource), typeof(AudioSource));
+                case "WorldPlayer":
+                    return WorldPlayerPrefab();
                 case "Loading":
                     return Engine.CreatePrefab("Loading", typeof(CanvasGroup));
                 case "ShowDisconnect":
