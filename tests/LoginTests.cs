@@ -192,12 +192,18 @@ namespace Game.Tests
             EnterWorld("nam", "mapRandom");
             string mapId = Config.Instance.MapId;
             Assert.Contains(mapId, Server.State.Seed.Maps.Select(m => m.Id));
-            Config.Instance.MyPlayer.transform.localPosition = new Vector3(4f, 0.5f, -3f);
+            for (int i = 0; i < 5; i++)
+            {
+                Player.Key("W");
+                Player.Key("D");
+            }
+            Vector3 walked = Config.Instance.MyPlayer.transform.position;
+            Assert.NotEqual(0f, walked.x);
             Assert.True(Online("nam") && SyncSocket.IsClientConnected);
 
             Engine.Quit();
             server::GameServer.User nam = Server.User("nam");
-            Until(() => { lock (Server.State.Sync) { return nam.Positions.TryGetValue(mapId, out var p) && p[0] == 4f && p[2] == -3f; } }, "the position saved");
+            Until(() => { lock (Server.State.Sync) { return nam.Positions.TryGetValue(mapId, out var p) && p[0] == walked.x && p[2] == walked.z; } }, "the position saved");
             Until(() => !Online("nam"), "the user socket closed");
             Assert.False(SyncSocket.IsClientConnected);
         }
