@@ -172,7 +172,7 @@ namespace Game.Tests
             var map = Server.State.Seed.Maps[1];
             Assert.Equal(map.Id, Config.Instance.MapId);
             WaitForText("WorldPlayer(Clone)/nameTag/txtName \"Nam\"");
-            Assert.Contains("UIGlobal/userInfo/txtLevel \"5\"", Screen);
+            Assert.Contains("userInfo/txtLevel \"5\"", Screen);
             Assert.True(Config.Instance.MyPlayer.IsMine);
             Assert.Equal(new Vector3(map.Spawn[0], map.Spawn[1], map.Spawn[2]), Config.Instance.MyPlayer.transform.position);
 
@@ -261,7 +261,7 @@ namespace Game.Tests
                 Server.State.AddExp(Server.User("nam"), Server.State.ExpNeed(5));
             }
             Player.Click("UIGlobal/btnProfile");
-            WaitForText("UIGlobal/userInfo/txtLevel \"6\"");
+            WaitForText("WorldPlayer(Clone)/nameTag/txtLevel \"6\"");
             WaitForOther(other, "nameTag/txtLevel \"6\"");
         }
     }

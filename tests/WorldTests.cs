@@ -37,7 +37,7 @@ namespace Game.Tests
                 Assert.DoesNotContain("txtName \"Binh\"", Screen);
                 Assert.Single(Screen.Split('\n'), line => line.StartsWith("[avatar]"));
                 Press("W", 10);
-                WaitForText("nameUI/txtName \"Binh\"", 3);
+                WaitForText("nameTag/txtName \"Binh\"", 3);
                 float startX = binh.position.x;
                 other.Run("key D");
                 other.Run("key D");

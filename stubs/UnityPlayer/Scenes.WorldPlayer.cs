@@ -1,5 +1,6 @@
-// Stand-in for the avatar prefab file (not available here): controller, input and nav-mesh walker on the root
-// (where the code looks them up), the skin with its four clothes part slots in body-position order, the nametag.
+// Stand-in for the avatar prefab file (not available here): controller, input, nav-mesh walker, collider and click
+// selection on the root (where the code looks them up), the skin with its four clothes part slots in body-position
+// order, the nametag.
 using System.Collections.Generic;
 using Invector.vCharacterController;
 using UnityEngine;
@@ -12,10 +13,12 @@ namespace UnityPlayer
     {
         private static GameObject WorldPlayerPrefab()
         {
-            GameObject root = Engine.CreatePrefab("WorldPlayer", typeof(WorldPlayer), typeof(vThirdPersonController), typeof(vThirdPersonInput), typeof(PlayerNavMesh), typeof(NavMeshAgent));
+            GameObject root = Engine.CreatePrefab("WorldPlayer", typeof(WorldPlayer), typeof(vThirdPersonController), typeof(vThirdPersonInput),
+                typeof(PlayerNavMesh), typeof(NavMeshAgent), typeof(Rigidbody), typeof(BoxCollider), typeof(WorldSelectPlayer));
             var player = root.GetComponent<WorldPlayer>();
             Set(player, "vController", root.GetComponent<vThirdPersonController>());
             Set(player, "navMesh", root.GetComponent<PlayerNavMesh>());
+            Set(player, "worldSelectPlayer", root.GetComponent<WorldSelectPlayer>());
             // The input finds its controller and camera itself when it starts.
             var input = root.GetComponent<vThirdPersonInput>();
             foreach (string field in new[] { "cc", "tpCamera", "cameraMain" })

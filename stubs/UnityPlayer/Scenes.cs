@@ -114,8 +114,6 @@ namespace UnityPlayer
                     GameObject root = Engine.CreatePrefab("ShowDisconnect");
                     Engine.CreatePrefab("txtStatus", typeof(TextMeshProUGUI)).transform.SetParent(root.transform, false);
                     return root;
-                case "WorldPlayer":
-                    return WorldPlayerPrefab();
                 default:
                     return null;
             }
