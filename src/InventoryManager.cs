@@ -146,6 +146,7 @@ public class InventoryManager : Singleton<InventoryManager>
     public void HandleGetInventoryList(string response)
     {
         DataListAPI<ItemInfo> itemsInfo = JsonConvert.DeserializeObject<DataListAPI<ItemInfo>>(response);
+        ClearData();
         InventoryItemDatas = itemsInfo.data;
         FilterData();
         ConvertItemsData();

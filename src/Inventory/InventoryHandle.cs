@@ -55,13 +55,26 @@ namespace Inventory
         void AllBtnClick()
         {
             SetInventoryUI(INVENTORY_MODE.FULL);
-            API.GetInventory(null);
+            API.GetInventory(() => ItemListDataHandle(ToItems(InventoryManager.Instance.InventoryItemDatas)));
         }
 
         void OtherBtnClick()
         {
             SetInventoryUI(INVENTORY_MODE.FULL);
-            API.GetInventory(null);
+            API.GetInventory(() => ItemListDataHandle(ToItems(InventoryManager.Instance.InventoryTicketDatas)));
+        }
+
+        private static List<Item> ToItems(List<ItemInfo> itemInfos)
+        {
+            return itemInfos.ConvertAll(x => new Item
+            {
+                itemId = x.itemId,
+                itemName = x.name,
+                index = x.index,
+                amount = x.amount ?? 0,
+                description = x.description,
+                itemTier = (int)x.itemTier
+            });
         }
 
         void FashionBtnClick()

@@ -387,7 +387,7 @@ namespace GameServer
                 received = owned,
                 isHot = i.Hot,
                 isNew = i.New,
-                receivedDate = (string)null,
+                receivedDate = owned ? owner.ItemsReceived.GetValueOrDefault(i.ItemId, owner.Created).ToString("o") : null,
                 clothesSetName = i.Set,
                 level = i.Level,
                 amount = owned ? amount : (int?)null,

@@ -164,9 +164,11 @@ namespace GameServer
         public void AddItem(User u, string itemId, int amount)
         {
             u.Items[itemId] = (u.Items.TryGetValue(itemId, out var n) ? n : 0) + amount;
+            u.ItemsReceived.TryAdd(itemId, DateTime.UtcNow);
             if (u.Items[itemId] <= 0)
             {
                 u.Items.Remove(itemId);
+                u.ItemsReceived.Remove(itemId);
             }
         }
 

@@ -24,6 +24,8 @@ namespace GameServer
         public Dictionary<string, float[]> Positions = new Dictionary<string, float[]>();
         public Dictionary<BodyPositionEnum, string> Equipment = new Dictionary<BodyPositionEnum, string>();
         public Dictionary<string, int> Items = new Dictionary<string, int>();
+        public Dictionary<string, DateTime> ItemsReceived = new Dictionary<string, DateTime>();
+        public DateTime Created = DateTime.UtcNow;
         public Dictionary<string, int> Books = new Dictionary<string, int>();
         public HashSet<string> LikedBy = new HashSet<string>();
         public HashSet<string> Lands = new HashSet<string>();
