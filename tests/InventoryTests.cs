@@ -2,6 +2,7 @@ extern alias server;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Brirovel.Common.Enum;
 using UnityEngine;
 using Xunit;
 using BodyPosition = server::Brirovel.Common.Enum.BodyPositionEnum;
@@ -30,7 +31,7 @@ namespace Game.Tests
             {
                 return Worn(avatar.gameObject);
             }
-            return SkinManager.Instance.DicSkinPlayer.TryGetValue(playerName, out var outfit) ? outfit.GetValueOrDefault(Brirovel.Common.Enum.BodyPositionEnum.HEAD) : null;
+            return SkinManager.Instance.DicSkinPlayer.TryGetValue(playerName, out var outfit) ? outfit.GetValueOrDefault(BodyPositionEnum.HEAD) : null;
         }
 
         // F1: owned items by category and type, each once, tickets under "other".
@@ -116,10 +117,10 @@ namespace Game.Tests
             ClickRow("UIInventory", "Mũ hiệp sĩ");
             Player.Click("inventoryItemInfo/btnEquip");
             ClickRow("UIInventory", "Áo choàng hoàng gia");
-            Assert.Equal("upper_06", Worn("UIInventory", "upperBody"));
+            Assert.Equal("upper_06", Worn("UIInventory", BodyPositionEnum.UPPER_BODY));
             Player.Click("UIInventory/btnReset");
             Assert.Equal("head_05", Worn("UIInventory"));
-            Assert.Equal("upper_01", Worn("UIInventory", "upperBody"));
+            Assert.Equal("upper_01", Worn("UIInventory", BodyPositionEnum.UPPER_BODY));
             Assert.False(Active("UIInventory/objInfoItem"));
             Assert.True(Shows("statsItems/lucky \"5\"") && !Shows("statsItems/luckyCompare"), Screen);
         }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Brirovel.Common.Enum;
 using UnityEngine;
 using UnityPlayer;
 using Xunit;
@@ -33,12 +34,12 @@ namespace Game.Tests
         }
 
         // The item a model (the screen's try-on model or an avatar) wears on a body part.
-        protected static string Worn(GameObject model, string part = "head")
+        protected static string Worn(GameObject model, BodyPositionEnum part = BodyPositionEnum.HEAD)
         {
-            return model.GetComponentsInChildren<PartChange>().First(p => p.name == part).ItemIdCurrent;
+            return model.GetComponentsInChildren<PartChange>().First(p => p.BodypositionCurrent == part).ItemIdCurrent;
         }
 
-        protected string Worn(string root, string part = "head") => Worn(Player.Find(root + "/character"), part);
+        protected string Worn(string root, BodyPositionEnum part = BodyPositionEnum.HEAD) => Worn(Player.Find(root + "/character"), part);
 
         protected bool Active(string path) => Player.Find(path).activeInHierarchy;
     }
@@ -143,10 +144,10 @@ namespace Game.Tests
             OpenShop();
             ClickRow("UIShop", "Mũ vương miện");
             ClickRow("UIShop", "Giày pha lê");
-            Assert.Equal("foot_06", Worn("UIShop", "foot"));
+            Assert.Equal("foot_06", Worn("UIShop", BodyPositionEnum.FOOT));
             Player.Click("UIShop/btnReset");
             Assert.Equal("head_01", Worn("UIShop"));
-            Assert.Equal("foot_01", Worn("UIShop", "foot"));
+            Assert.Equal("foot_01", Worn("UIShop", BodyPositionEnum.FOOT));
             Assert.False(Active("UIShop/objInfoItem"));
             Assert.True(Shows("UIShop/statsItems/lucky \"4\"") && !Shows("UIShop/statsItems/luckyCompare"), Screen);
         }
