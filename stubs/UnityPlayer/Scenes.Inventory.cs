@@ -2,6 +2,7 @@
 // one item list with blank cells, the info panel, the try-on model with its total stats) and the older inventory
 // screen.
 using System.Collections;
+using System.Collections.Generic;
 using Common;
 using UnityEngine;
 using UnityEngine.Host;
@@ -47,7 +48,7 @@ namespace UnityPlayer
             System.Type cell = Engine.FindGameType("Inventory.InventoryItem");
             Set(handle, "ItemInventorySample", Engine.CreatePrefab("InventoryItemSample", cell, typeof(Button)).GetComponent(cell));
             Set(handle, "EmptyCell", Engine.CreatePrefab("EmptyCell", typeof(Image)));
-            Set(handle, "FrameRs", Sprites("frame", Tiers.Length));
+            Set(handle, "FrameRs", new List<Sprite>(Sprites("frame", Tiers.Length)));
             foreach (string list in new[] { "1", "2" })
             {
                 Holder("InventoryHandle", "scroll" + list);

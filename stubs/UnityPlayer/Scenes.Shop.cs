@@ -149,22 +149,12 @@ namespace UnityPlayer
             var icons = new List<IconTiers>();
             for (int t = 0; t < 6; t++)
             {
-                items.Add(new ImageItem { img = Sprites("item" + t + "_", 6) });
-                icons.Add(new IconTiers { iconTiers = Sprites("icon" + t + "_", Tiers.Length) });
+                items.Add(new ImageItem { img = new List<Sprite>(Sprites("item" + t + "_", 6)) });
+                icons.Add(new IconTiers { iconTiers = new List<Sprite>(Sprites("icon" + t + "_", Tiers.Length)) });
             }
             Set(art, "imgShopItems", items);
             Set(art, "imgIconClothesTypes", icons);
             return art;
-        }
-
-        private static List<Sprite> Sprites(string prefix, int count)
-        {
-            var sprites = new List<Sprite>();
-            for (int i = 0; i < count; i++)
-            {
-                sprites.Add(new Sprite { name = prefix + i });
-            }
-            return sprites;
         }
 
         private static void Holder(string parentPath, string name)
