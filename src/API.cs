@@ -214,6 +214,26 @@ public static class API
 
     public static void GetLockLandStatus()
     {
+        var request = APIRequest.Call(Endpoints.GET_LIST_LANDS, Endpoints.GET, (string res) =>
+        {
+            DataListAPI<LandInfor> receData = JsonConvert.DeserializeObject<DataListAPI<LandInfor>>(res);
+            Singleton<LockLand.LockLandControl>.Instance.HandleUnlockLands(receData.data);
+        });
+    }
+
+    public static void UnlockLand(string landId)
+    {
+        var request = APIRequest.Call(Endpoints.GET_UNLOCK_LAND, landId, Endpoints.GET, "", (string res) =>
+        {
+            DataAPI<AfterUnlockStt> receData = JsonConvert.DeserializeObject<DataAPI<AfterUnlockStt>>(res);
+            if (!receData.success)
+            {
+                Singleton<LockLand.LockLandControl>.Instance.SetTouchLockLandBusy();
+                return;
+            }
+            Singleton<Config>.Instance.Gold = receData.data.remainingGold;
+            Singleton<LockLand.LockLandControl>.Instance.PlayUnlockAnimation();
+        });
     }
 
     public static void GetInventory(Action callback = null)

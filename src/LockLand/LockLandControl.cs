@@ -22,6 +22,7 @@ namespace LockLand
         void Start()
         {
             delayTime = tranStateTime + animationClip.length;
+            API.GetLockLandStatus();
         }
         public void SetTouchLockLand(TouchLockLand m_touchLockLand, int landIndex)
         {

@@ -37,9 +37,10 @@ namespace LockLand
                             switch (CheckUnlockCondition())
                             {
                                 case checkUnlock.OK:
-                                    ConfirmHandle confirmHandle = FindObjectOfType<ConfirmHandle>();
+                                    ConfirmHandle confirmHandle = FindObjectOfType<ConfirmHandle>(true);
                                     if(confirmHandle != null)
                                     {
+                                        confirmHandle.gameObject.SetActive(true);
                                         confirmHandle.SetContent(land.GoldToUnlock);
                                         confirmHandle.SetHandle(RqUnlockLand);
                                     }
@@ -106,6 +107,8 @@ namespace LockLand
         public void RqUnlockLand()
         {
             isBusy = true;
+            lockLandControl.SetTouchLockLand(this, land.LandIndex);
+            API.UnlockLand(land.LandName);
         }
         //set isBusy false if server responds error
         public void SetBusy(bool val)
@@ -115,14 +118,18 @@ namespace LockLand
 
         public bool UpdateGoldAndLevel()
         {
-            return false;
+            if (Config.Instance.UserInfo == null) return false;
+            curGold = Config.Instance.Gold;
+            curlevel = Config.Instance.UserInfo.level;
+            return true;
         }
 
         private void Notify(string msg)
         {
-            NotifyHandle notify = FindObjectOfType<NotifyHandle>();
+            NotifyHandle notify = FindObjectOfType<NotifyHandle>(true);
             if (notify != null)
             {
+                notify.gameObject.SetActive(true);
                 notify.SetContent(msg);
             }
         }

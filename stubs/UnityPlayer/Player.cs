@@ -28,6 +28,7 @@ namespace UnityPlayer
         private double _nextFrame;
         private GameObject _inside;
         private Collider _avatarCollider;
+        private Collider _touched;
 
         // Resets the engine, installs the scene table and loads the first scene.
         public Player(string firstScene = "Login")
@@ -178,7 +179,7 @@ namespace UnityPlayer
                         break;
                 }
             }
-            if (go.GetComponents<MonoBehaviour>().Any(c => c.enabled && HasTrigger(c.GetType())))
+            if (go.GetComponents<MonoBehaviour>().Any(c => c.enabled && HasTrigger(c.GetType())) || Solid(go) != null)
             {
                 sb.AppendLine($"[trigger] {path}");
             }
@@ -201,6 +202,13 @@ namespace UnityPlayer
                 }
             }
             return false;
+        }
+
+        // A solid collider (not a trigger) of an object that stands still (no Rigidbody): the avatar bumps into it.
+        private static Collider Solid(GameObject go)
+        {
+            Collider c = go.GetComponent<Collider>();
+            return c != null && c.enabled && !c.isTrigger && go.GetComponent<Rigidbody>() == null ? c : null;
         }
 
         // A button's or toggle's label: the first text found below it.
@@ -501,7 +509,8 @@ namespace UnityPlayer
         }
 
         // The own avatar walks into the object's trigger: OnTriggerEnter(avatar collider) on its components,
-        // after OnTriggerExit on the trigger it was in before.
+        // after OnTriggerExit on the trigger it was in before. A solid object is bumped into instead: both the
+        // avatar and the object get OnCollisionEnter with the other's collider.
         public void Enter(string path)
         {
             GameObject target = FindActive(path);
@@ -517,17 +526,32 @@ namespace UnityPlayer
             }
             _inside = target;
             _avatarCollider = collider;
-            target.SendMessage("OnTriggerEnter", collider);
+            _touched = Solid(target);
+            if (_touched != null)
+            {
+                avatar.gameObject.SendMessage("OnCollisionEnter", new Collision(_touched));
+                target.SendMessage("OnCollisionEnter", new Collision(collider));
+            }
+            else
+            {
+                target.SendMessage("OnTriggerEnter", collider);
+            }
             Frame();
         }
 
         private void Leave()
         {
-            if (_inside && _avatarCollider)
+            if (_inside && _avatarCollider && _touched != null)
+            {
+                _avatarCollider.SendMessage("OnCollisionExit", new Collision(_touched));
+                _inside.SendMessage("OnCollisionExit", new Collision(_avatarCollider));
+            }
+            else if (_inside && _avatarCollider)
             {
                 _inside.SendMessage("OnTriggerExit", _avatarCollider);
             }
             _inside = null;
+            _touched = null;
         }
 
         // The avatar the game controls itself: a component whose IsMine (WorldPlayer) or IsSelfControl

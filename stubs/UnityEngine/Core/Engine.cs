@@ -205,11 +205,11 @@ namespace UnityEngine.Host
 
         internal static GameObject[] LiveObjects() => s_Objects.Where(go => !go.m_Destroyed && !go.m_IsAsset).ToArray();
 
-        internal static IEnumerable<Object> FindObjects(Type type, bool firstOnly)
+        internal static IEnumerable<Object> FindObjects(Type type, bool firstOnly, bool includeInactive = false)
         {
             foreach (GameObject go in LiveObjects())
             {
-                if (!go.activeInHierarchy)
+                if (!go.activeInHierarchy && !includeInactive)
                 {
                     continue;
                 }

@@ -86,9 +86,11 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 
-        public static Object FindObjectOfType(Type type)
+        public static T FindObjectOfType<T>(bool includeInactive) where T : Object => (T)FindObjectOfType(typeof(T), includeInactive);
+
+        public static Object FindObjectOfType(Type type, bool includeInactive = false)
         {
-            foreach (Object o in Engine.FindObjects(type, true))
+            foreach (Object o in Engine.FindObjects(type, true, includeInactive))
             {
                 return o;
             }
