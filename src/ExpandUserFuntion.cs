@@ -42,6 +42,11 @@ public class ExpandUserFuntion : MonoBehaviour
         addFriendBtn.interactable = !userData.isMyFriend;
     }
 
+    private void Awake()
+    {
+        _uiChat = FindObjectOfType<UIChat>();
+    }
+
     private void Start()
     {
         exitBtn.onClick.AddListener(OnClickExit);

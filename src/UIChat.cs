@@ -207,14 +207,6 @@ public class UIChat : MonoBehaviour, IEnhancedScrollerDelegate
         }
     }
 
-    public void SetTabsInteractable(bool interactable)
-    {
-        btnGlobal.interactable = interactable;
-        btnPrivate.interactable = interactable;
-        btnRoom.interactable = interactable;
-        btnTeam.interactable = interactable;
-    }
-
     public void ShowChatContent()
     {
         ChatContentShow = true;

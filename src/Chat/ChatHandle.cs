@@ -237,11 +237,11 @@ namespace Chat
             _loadedUser = isFirstLoad ? null : ChatData.Instance.ChatObjectData.userName.ToLower();
         }
 
+        // Only the paging button waits for its page: the full conversation load (UIChatUsers) turns this off
+        // too and never back on.
         public void ActiveAllBtn(bool active)
         {
-            btnSend.interactable = active && inputChat.interactable;
             btnLoadOldMessage.interactable = active;
-            uiChat.SetTabsInteractable(active);
         }
 
         public void SetActiveChatInput(bool active)
