@@ -38,7 +38,6 @@ public static class APIRequest
     /// </summary>
     private static async Task Send(string url, string method, string body, Action<string> onDone, Action<byte[]> onFail)
     {
-        await Task.Yield();
         byte[] data;
         bool isSuccess;
         try
@@ -71,6 +70,7 @@ public static class APIRequest
             return;
         }
 
+        await Task.Yield();
         try
         {
             if (isSuccess)
