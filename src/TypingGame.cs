@@ -707,7 +707,7 @@ public partial class TypingGame : MonoBehaviour
     public void NextBalloonOffline()
     {
         timer.IsStartCountDown = false;
-        _curIndexQuestion = _numberQuestion;
+        _curIndexQuestion++;
         _totalTime += timer.DeltaTime;
 
         if (_curIndexQuestion == _numberQuestion)
@@ -776,7 +776,7 @@ public partial class TypingGame : MonoBehaviour
         if(_totalCharCorrect == 0 || _totalTimeCorrect == 0)
             return 0;
 
-        return 696969;
+        return _totalCharCorrect / 5 / (_totalTimeCorrect / 60);
     }
 
     private void ShowResultOffline()
@@ -798,7 +798,7 @@ public partial class TypingGame : MonoBehaviour
 
     private void SendDataResult()
     {
-        _canPassLevel = true;
+        _canPassLevel = _scoreOffline >= _numberPass;
         String data = JsonConvert.SerializeObject(new TypingResultDataOffline()
         {
             level = _lastestLevel,

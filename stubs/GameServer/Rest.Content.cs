@@ -78,11 +78,12 @@ namespace GameServer
                 case "/typing/get-typing-area-exam":
                     var t = S.Seed.Typing;
                     var words = t.Words.Values.First();
+                    // One balloon more than the questions: the game brings in the next balloon as the last one goes.
                     return Ok(new
                     {
                         numberOfCorrectWordsToPass = t.ExamPass,
                         numberOfQuestion = t.ExamWords,
-                        ballons = Enumerable.Range(0, t.ExamWords).Select(_ => new { time = t.ExamWordTime, content = AesCrypto.EncryptString(words[S.Random(words.Count)]), type = 0 }).ToList()
+                        ballons = Enumerable.Range(0, t.ExamWords + 1).Select(_ => new { time = t.ExamWordTime, content = AesCrypto.EncryptString(words[S.Random(words.Count)]), type = 0 }).ToList()
                     });
                 case "/typing/get-question-certificate":
                     var stamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss");
@@ -166,7 +167,9 @@ namespace GameServer
             {
                 return Fail(400, "Ngoài thời gian cho phép thi chứng chỉ");
             }
-            int right = 0, total = t.Certificate.Sum(q => q.Length);
+            // A question answered again (the exam starts over once all are answered) counts once, at its best.
+            var best = new System.Collections.Generic.Dictionary<int, int>();
+            int total = t.Certificate.Sum(q => q.Length);
             try
             {
                 foreach (var answer in (Wire.Get(body, "answerQuestions") as JArray ?? new JArray()).OfType<JObject>())
@@ -179,7 +182,8 @@ namespace GameServer
                     {
                         return Fail(400, "Dữ liệu bài thi không hợp lệ");
                     }
-                    right += question.Zip(typed, (a, b) => a == b ? 1 : 0).Sum();
+                    best.TryGetValue(index, out int before);
+                    best[index] = Math.Max(before, question.Zip(typed, (a, b) => a == b ? 1 : 0).Sum());
                 }
             }
             catch (FormatException)
@@ -190,6 +194,7 @@ namespace GameServer
             {
                 return Fail(400, "Dữ liệu bài thi không hợp lệ");
             }
+            int right = best.Values.Sum();
             int accuracy = total == 0 ? 0 : right * 100 / total;
             int wpm = (int)(right / 5.0 / Math.Max(1, t.CertificateTime) * 60);
             int goldReward = context == TypingContext.Contest ? t.CertificateGold * accuracy / 100 : 0;

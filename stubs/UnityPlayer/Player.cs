@@ -1,5 +1,5 @@
 // Stand-in for the Unity player's input and display (engine not available here): runs frames and turns typed
-// commands (screen, click, type, key, scroll, enter, add, wait) into what a player's mouse and keyboard would do.
+// commands (screen, click, type, paste, key, scroll, enter, add, wait) into what a player's mouse and keyboard would do.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -94,6 +94,10 @@ namespace UnityPlayer
                 case "key":
                     Key(arg);
                     return "";
+                case "paste":
+                    string[] pathPasted = arg.Split(' ', 2);
+                    Paste(pathPasted[0], pathPasted.Length > 1 ? pathPasted[1] : "");
+                    return "";
                 case "enter":
                     Enter(arg);
                     return "";
@@ -114,7 +118,7 @@ namespace UnityPlayer
                     Wait(seconds);
                     return "";
                 default:
-                    throw new ArgumentException("unknown command: " + line.Trim() + " (screen, click, type, key, scroll, enter, add, wait, quit)");
+                    throw new ArgumentException("unknown command: " + line.Trim() + " (screen, click, type, paste, key, scroll, enter, add, wait, quit)");
             }
         }
 
@@ -432,6 +436,38 @@ namespace UnityPlayer
             Frame();
         }
 
+        // Pastes text at the end of an input field as Ctrl+V does: Ctrl and V are held in the frame the text goes in.
+        public void Paste(string path, string text)
+        {
+            GameObject go = FindActive(path);
+            var tmp = go.GetComponent<TMP_InputField>();
+            var field = go.GetComponent<InputField>();
+            Selectable selectable = (Selectable)tmp ?? field;
+            if (selectable == null)
+            {
+                throw new InvalidOperationException("not an input: " + path);
+            }
+            if (!selectable.enabled || !selectable.IsInteractable())
+            {
+                throw new InvalidOperationException("not interactable: " + path);
+            }
+            Engine.PressKey(KeyCode.LeftControl);
+            Engine.PressKey(KeyCode.V);
+            Frame();
+            Catch(() =>
+            {
+                if (tmp != null)
+                {
+                    tmp.text += text;
+                }
+                else
+                {
+                    field.text += text;
+                }
+            });
+            Frame();
+        }
+
         private static int Option(List<string> options, string text, string path)
         {
             int i = options.FindIndex(o => o == text);
@@ -542,6 +578,7 @@ namespace UnityPlayer
             go.SetActive(false);
             go.AddComponent(type);
             Engine.Wire(go);
+            Scenes.Added(go);
             go.SetActive(true);
             Frame();
             return go;

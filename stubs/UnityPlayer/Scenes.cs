@@ -98,6 +98,15 @@ namespace UnityPlayer
             }
         }
 
+        // A component put into the scene with `add` gets what an editor user would give it: methods Added<Type>(object).
+        internal static void Added(GameObject go)
+        {
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                typeof(Scenes).GetMethod("Added" + c.GetType().Name, BindingFlags.Static | BindingFlags.NonPublic)?.Invoke(null, new object[] { go });
+            }
+        }
+
         // Prefabs whose content the plain rule (a prefab carrying the class the path or the call names) misses.
         private static UnityEngine.Object Provide(string path, Type type)
         {
