@@ -196,7 +196,7 @@ namespace GameServer
             }
             int right = best.Values.Sum();
             int accuracy = total == 0 ? 0 : right * 100 / total;
-            int wpm = (int)(right / 5.0 / Math.Max(1, t.CertificateTime) * 60);
+            int wpm = right * 60 / (5 * Math.Max(1, t.CertificateTime));
             int goldReward = context == TypingContext.Contest ? t.CertificateGold * accuracy / 100 : 0;
             int expReward = t.CertificateExp * accuracy / 100 / (context == TypingContext.Contest ? 1 : 2);
             S.SetWpm(me, wpm);

@@ -55,16 +55,16 @@ namespace UnityPlayer
 
             // The offline result: the fail title sits in its own box, the continue label on its button, four stars.
             const string result = root + "resultPanelOffline/";
-            var title = new GameObject("title");
-            title.transform.SetParent(Player.Find(result).transform, false);
+            TypingChild(Player.Find(result).transform, "title");
             Under(result + "title", result + "txtTittle");
             Under(result + "btnContinue", result + "txtBtnContinue");
             Under(result + "btnContinue", result + "timerResultOffline");
             TypingList(Player.Find(result).GetComponent<TypingResultOffline>(), "listImgStar", 4);
             TypingList(Player.Find(root + "resultCertificate").GetComponent<ResultCertificate>(), "iconRanks", 7);
             Inactive(result + "objCongratulations");
-            TypingKeyboard(root + "objKeyboard", Player.Find(root + "ipfContent"));
-            Player.Find(root + "ipfContent").AddComponent<NoCopyPaste>().mainInputField = Player.Find(root + "ipfContent").GetComponent<TMPro.TMP_InputField>();
+            GameObject input = Player.Find(root + "ipfContent");
+            TypingKeyboard(root + "objKeyboard", input);
+            input.AddComponent<NoCopyPaste>().mainInputField = input.GetComponent<TMPro.TMP_InputField>();
         }
 
         // The on-screen keyboard (its keys light up as they are pressed; collapse and expand buttons) and the finger
@@ -81,6 +81,7 @@ namespace UnityPlayer
             };
             GameObject hints = TypingChild(holder, "suggestionKeyboard", typeof(SuggestionKeyboard));
             GameObject content = TypingChild(hints.transform, "content");
+            GameObject image = TypingChild(content.transform, "image");
             GameObject hands = TypingChild(content.transform, "hands", typeof(SuggestionHands));
             var list = new List<SuggestionFinger>();
             foreach (KeyValuePair<string, string> finger in fingers)
@@ -91,7 +92,6 @@ namespace UnityPlayer
                     GameObject cap = TypingChild(board.transform, key);
                     Keycap keycap = cap.AddComponent<Keycap>();
                     Field(typeof(Keycap), "m_keyCapMain").SetValue(keycap, key);
-                    Field(typeof(Keycap), "m_keyCapSub").SetValue(keycap, "");
                     Engine.Wire(cap);
                     Inactive(Player.Path(cap) + "/m_correctColor", Player.Path(cap) + "/m_wrongColor");
                     caps.Add(keycap);
@@ -111,10 +111,10 @@ namespace UnityPlayer
             Set(suggestion, "m_keyboard", board.GetComponent<Keyboard>());
             Set(suggestion, "m_hands", hands.GetComponent<SuggestionHands>());
             Set(suggestion, "m_content", content);
-            Set(suggestion, "m_keyboardImage", content.transform);
+            Set(suggestion, "m_keyboardImage", image.transform);
             Set(suggestion, "m_keyboardContent", hands.transform);
             Engine.Wire(hints);
-            content.transform.localScale = hands.transform.localScale = Vector3.one * 0.75f;
+            image.transform.localScale = hands.transform.localScale = Vector3.one * 0.75f;
             Inactive(Player.Path(hints) + "/m_onButton");
 
             GameObject toggle = TypingChild(holder, "typingKeyBoard", typeof(TypingKeyBoard));
