@@ -21,7 +21,7 @@ namespace UnityPlayer
             ["UIGlobal"] = new[] { "UIGlobal" },
             ["RoomUI"] = new[] { "RoomUI" },
             ["Ranking"] = new[] { "Ranking.PopupRanking", "RankingInScenePopup" },
-            ["Library"] = new[] { "Library.LibraryControl", "Library.ReadBookUI" },
+            ["Library"] = new[] { "Library.BookCategory", "Library.LibraryControl", "Library.ReadBookUI" },
             ["TypingGame"] = new[] { "TypingGame" },
             ["MathBattleGame"] = new[] { "MathBattleGame" },
             ["SailingGame"] = new[] { "SailingGame" },
