@@ -25,26 +25,26 @@ namespace UnityPlayer
             GameObject all = Player.Find("BookCategory");
             all.name = "btnAllCategory";
             all.AddComponent<Button>();
-            Label((Component)Field(categoryType, "categoryName").GetValue(all.GetComponent(categoryType)), "Tất cả");
+            ((TMP_Text)Field(categoryType, "categoryName").GetValue(all.GetComponent(categoryType))).text = "Tất cả";
             Under("LibraryControl/categoryList", "btnAllCategory");
             Link("LibraryControl", "AllCateBnt", "LibraryControl/categoryList/btnAllCategory");
 
-            Label(Part("LibraryControl/emptyBook", "txtEmpty", typeof(TextMeshProUGUI)), "Không có sách");
+            ((TMP_Text)LibraryPart("LibraryControl/emptyBook", "txtEmpty", typeof(TextMeshProUGUI))).text = "Không có sách";
             foreach (string method in new[] { "PreClick", "NextClick", "SearchClick", "CancelSearchClick", "MyBookClick", "BackFromMyBook" })
             {
-                Calls(Part("LibraryControl", "btn" + method.Replace("Click", ""), typeof(Button)), library, method);
+                LibraryClick(LibraryPart("LibraryControl", "btn" + method.Replace("Click", ""), typeof(Button)), library, method);
             }
-            Part("LibraryControl", "closeLibrary", Engine.FindGameType("Library.CloseLibrary"));
-            Set(library, "_buyBookConfirm", Part("LibraryControl", "buyBookConfirm", Engine.FindGameType("BuyBookConfirm"), Engine.FindGameType("Library.LoadBookInfor"), typeof(Canvas)));
-            Set(library, "_canNotBuyBookPopup", Part("LibraryControl", "canNotBuyBook", Engine.FindGameType("CanNotBuyBook"), Engine.FindGameType("Library.LoadBookInfor"), typeof(Canvas)));
+            LibraryPart("LibraryControl", "closeLibrary", Engine.FindGameType("Library.CloseLibrary"));
+            Set(library, "_buyBookConfirm", LibraryPart("LibraryControl", "buyBookConfirm", Engine.FindGameType("BuyBookConfirm"), Engine.FindGameType("Library.LoadBookInfor"), typeof(Canvas)));
+            Set(library, "_canNotBuyBookPopup", LibraryPart("LibraryControl", "canNotBuyBook", Engine.FindGameType("CanNotBuyBook"), Engine.FindGameType("Library.LoadBookInfor"), typeof(Canvas)));
 
             Component reader = Owner("ReadBookUI", "preBtn");
             reader.gameObject.AddComponent<Canvas>();
-            Calls((Component)Field(reader.GetType(), "preBtn").GetValue(reader), reader, "OpenPrePage");
-            Calls((Component)Field(reader.GetType(), "nextBtn").GetValue(reader), reader, "OpenNextPage");
-            Calls(Part("ReadBookUI", "btnFirstPage", typeof(Button)), reader, "OpenFirstPage");
-            Calls(Part("ReadBookUI", "btnLastPage", typeof(Button)), reader, "OpenLastPage");
-            Part("ReadBookUI", "zoom", Engine.FindGameType("Zoom"));
+            LibraryClick((Component)Field(reader.GetType(), "preBtn").GetValue(reader), reader, "OpenPrePage");
+            LibraryClick((Component)Field(reader.GetType(), "nextBtn").GetValue(reader), reader, "OpenNextPage");
+            LibraryClick(LibraryPart("ReadBookUI", "btnFirstPage", typeof(Button)), reader, "OpenFirstPage");
+            LibraryClick(LibraryPart("ReadBookUI", "btnLastPage", typeof(Button)), reader, "OpenLastPage");
+            LibraryPart("ReadBookUI", "zoom", Engine.FindGameType("Zoom"));
         }
 
         // A book tile: borrowing shows its price and buy button, a borrowed book its read buttons.
@@ -62,7 +62,7 @@ namespace UnityPlayer
         }
 
         // A new wired child object carrying the components; returns the first.
-        private static Component Part(string parentPath, string name, params Type[] components)
+        private static Component LibraryPart(string parentPath, string name, params Type[] components)
         {
             var go = new GameObject(name);
             go.transform.SetParent(Player.Find(parentPath).transform, false);
@@ -74,10 +74,8 @@ namespace UnityPlayer
             return go.GetComponent(components[0]);
         }
 
-        private static void Label(Component text, string value) => ((TMP_Text)text).text = value;
-
         // A click the scene file wires to a public method.
-        private static void Calls(Component button, Component target, string method)
+        private static void LibraryClick(Component button, Component target, string method)
         {
             ((Button)button).onClick.AddListener((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), target, method));
         }
