@@ -823,6 +823,7 @@ public static class API
         var request =APIRequest.Call("/relationship/count-new-request", Endpoints.GET,(string res) =>
         {
             DataAPI<int> requestData = JsonUtility.FromJson<DataAPI<int>>(res);
+            AddFriend.AddFriendMainHandle.Instance.SetNewRequestNumber(requestData.data);
         });
     }
 

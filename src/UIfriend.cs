@@ -448,11 +448,11 @@ public class UIFriend : MonoBehaviour, IEnhancedScrollerDelegate
                 this.ShowScroller();
                 btnCancelAll.gameObject.SetActive(true);
                 LoadDataToScroll(_friendDatas);
+
+                if (_data.Count > 0)
+                    btnCancelAll.interactable = true;
             }
         });
-
-        if (_data.Count > 0)
-            btnCancelAll.interactable = true;
     }
     void OnClickFindNewFriend()
     {

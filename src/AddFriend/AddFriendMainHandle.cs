@@ -171,7 +171,7 @@ namespace AddFriend
             SetMode(FriendIFMode.MY_FRIEND);
             ActiveAllTabBtn(false);
             ResetFriendList();
-            API.GetFriendList();
+            API.GetFriendList(res => FillFriendList(res.data));
         }
 
         public void OnClickSendRequestFriend()
@@ -179,7 +179,7 @@ namespace AddFriend
             SetMode(FriendIFMode.RQ_SENDED_LIST);
             ActiveAllTabBtn(false);
             ResetFriendList();
-            API.GetFriendRequestList();
+            API.GetFriendRequestList(res => FillFriendList(res.data));
         }
 
         public void OnClickReceiveRequestFriend()
@@ -187,7 +187,7 @@ namespace AddFriend
             SetMode(FriendIFMode.RQ_RECEIVED_LIST);
             ResetFriendList();
             ActiveAllTabBtn(false);
-            API.GetFriendReceiveList();
+            API.GetFriendReceiveList(res => FillFriendList(res.data));
 
             ActiveAllTabBtn(false);
         }
@@ -208,7 +208,7 @@ namespace AddFriend
                 if (txtSearchChar.text.Trim().Length >= 3)
                 {
                     _lastSearchChar = txtSearchChar.text.Trim();
-                    API.GetFriendSearchList(txtSearchChar.text.Trim());
+                    API.GetFriendSearchList(txtSearchChar.text.Trim(), res => FillFriendList(res.data));
 
                     ActiveAllTabBtn(false);
                 }
@@ -228,6 +228,20 @@ namespace AddFriend
             {
                 cancelSearchBtn.gameObject.SetActive(true);
             }
+        }
+
+        // A row per answer, in the mode its relationship (0 none, 1 sent, 2 received, 3 friend) gives.
+        private void FillFriendList(List<FriendData> friDatas)
+        {
+            foreach (var friData in friDatas)
+            {
+                FriendUnitSpawer((FriendMode)friData.relationship, friData);
+            }
+
+            ActiveAllTabBtn(true);
+            UpdateFriendNumber();
+            UpdateStatusQuickReceiveBtn();
+            _IsSearching = false;
         }
 
         private void LocalSearch()

@@ -46,6 +46,7 @@ namespace AddFriend
 
             SetAvatarAndModel(friData.lastSelectedCharacterIndex);
             AddFriendMainHandle.Instance.IsUseEnterKey = false;
+            gameObject.SetActive(true);
         }
 
         void ClosePopup()

@@ -52,12 +52,15 @@ namespace AddFriend
 
         void OnClickAccept()
         {
+            var friData = friendData;
+            API.SendFriendRequest(friData, message.text, () => AddFriendMainHandle.Instance.LoadListAfterAction(friData, FriendActionType.SEND_REQUEST));
             this.gameObject.SetActive(false);
         }
 
 
         public void GetFriendData(FriendData friData) 
         {
+            friendData = friData;
             question.text = "<color=white>Bạn có muốn gửi yêu cầu kết bạn với </color>" + friData.userName + "<color=white> không?</color>";
         }
 

@@ -95,11 +95,11 @@ namespace AddFriend
             });
         }
         void Accept() {
-            API.AcceptFriend(friendData);
+            API.AcceptFriend(friendData, () => AddFriendMainHandle.Instance.LoadListAfterAction(friendData, FriendActionType.ACCEPT));
         }
 
         void Reject() {
-            API.DeleteFriendRequest(friendData);
+            API.DeleteFriendRequest(friendData, () => AddFriendMainHandle.Instance.LoadListAfterAction(friendData, FriendActionType.DECLINE));
         }
         void SendRq() {
             var popup = AddFriendMainHandle.Instance.GetFriendMesage();
@@ -146,13 +146,13 @@ namespace AddFriend
 
         void CancelRq()
         {
-            API.CancelFriendRequest(friendData);
+            API.CancelFriendRequest(friendData, () => AddFriendMainHandle.Instance.LoadListAfterAction(friendData, FriendActionType.CANCEL_REQUEST));
 
         }
 
         void UnFriendHandle()
         {
-            API.UnFriend(friendData);
+            API.UnFriend(friendData, () => AddFriendMainHandle.Instance.LoadListAfterAction(friendData, FriendActionType.UN_FRIEND));
             if(Chat.ChatHandle.Instance)
                 Chat.ChatHandle.Instance.DeleteChatContents(this.friendData.userName);
         }
@@ -179,6 +179,7 @@ namespace AddFriend
         /// </summary>
         public void SetData(FriendData data, FriendMode mode) {
 
+            this.SetHandleForButton();
             SelectMode(mode);
 
             SetFriendData(data, mode);
@@ -392,7 +393,6 @@ namespace AddFriend
                     item.SetActive(false);
                 }
             }
-            this.SetHandleForButton();
         }
     }
 }
