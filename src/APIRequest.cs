@@ -33,10 +33,12 @@ public static class APIRequest
     /// <summary>
     /// Runs on the caller's synchronization context, so callbacks come back on the main thread.
     /// onDone gets the body of a successful answer; onFail, when given, gets the raw body of every
-    /// answer, successful or not.
+    /// answer, successful or not. As with a web request in Unity, the answer never comes back inside the
+    /// call: a loopback answer can be complete before it is awaited, so the request starts a step later.
     /// </summary>
     private static async Task Send(string url, string method, string body, Action<string> onDone, Action<byte[]> onFail)
     {
+        await Task.Yield();
         byte[] data;
         bool isSuccess;
         try

@@ -317,6 +317,7 @@ namespace UnityPlayer
         // OnPointerDown, OnPointerUp, then the click (Button.onClick, or Toggle flips).
         public void Click(string path)
         {
+            Engine.RunStarts();
             GameObject target = FindActive(path);
             GameObject go = target;
             while (go != null && !go.GetComponents<Component>().Any(c => c is Button || c is Toggle || c is IPointerDownHandler || c is IPointerUpHandler))
@@ -376,6 +377,7 @@ namespace UnityPlayer
         // by text or index, or sets a slider.
         public void Type(string path, string text)
         {
+            Engine.RunStarts();
             GameObject go = FindActive(path);
             Selectable selectable = go.GetComponent<Selectable>();
             if (selectable == null)

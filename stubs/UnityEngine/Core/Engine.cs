@@ -580,7 +580,8 @@ namespace UnityEngine.Host
             }
         }
 
-        private static void RunStarts()
+        // Also run by the player before it hands on input, as Unity calls Start before the frame's input is handled.
+        public static void RunStarts()
         {
             for (int pass = 0; pass < 8 && s_StartQueue.Count > 0; pass++)
             {
