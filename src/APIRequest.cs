@@ -35,11 +35,11 @@ public static class APIRequest
     /// never before the call returns (a fast local answer would otherwise complete it at once).
     /// onDone gets the body of a successful answer; onFail, when given, gets the raw body of every
     /// answer, successful or not. As with a web request in Unity, the answer never comes back inside the
-    /// call: a loopback answer can be complete before it is awaited, so the request starts a step later.
+    /// call: a loopback answer can be complete before it is awaited, so the callbacks run a step later,
+    /// while the request itself goes out at once (the position saved on quit still leaves).
     /// </summary>
     private static async Task Send(string url, string method, string body, Action<string> onDone, Action<byte[]> onFail)
     {
-        await Task.Yield();
         byte[] data;
         bool isSuccess;
         try
