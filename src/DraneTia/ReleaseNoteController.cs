@@ -83,8 +83,13 @@ namespace DraneTia
 
         private void BindListItem(GameObject item, ReleaseNoteInfo data)
         {
+            NoteInfoItem noteItem = item.GetComponent<NoteInfoItem>();
 
-
+            if (noteItem)
+            {
+                noteItem.controller = this;
+                noteItem.UpdateDataNoteItem(data);
+            }
         }
 
         private void OnReadAllButtonClicked()

@@ -165,10 +165,24 @@ namespace GameServer
             return Json(new { success = false, code, message, data });
         }
 
+        // The test call's GET "?name=...": the person it names, bare (not in the envelope), counted.
+        private string Person(string name)
+        {
+            var person = S.Seed.People.Find(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase));
+            if (person == null)
+            {
+                return Fail(404, "Không tìm thấy " + name);
+            }
+            person.Count++;
+            return Json(new { name = person.Name, age = person.Age, count = person.Count });
+        }
+
         private string Route(string path)
         {
             switch (path)
             {
+                case "/" when Arg("name") != null:
+                    return Person(Arg("name"));
                 case "/":
                 case "/ping":
                     return "ok";

@@ -27,6 +27,7 @@ namespace GameServer
         public TypingSeed Typing = new TypingSeed();
         public MatchSeed Match = new MatchSeed();
         public List<SailingQuestionSeed> SailingQuestions = new List<SailingQuestionSeed>();
+        public List<PersonSeed> People = new List<PersonSeed>();
 
         public class AccountSeed
         {
@@ -185,6 +186,14 @@ namespace GameServer
             public string Description;
             public string Answer;
             public int Type;
+        }
+
+        // A person the test call asks for by name; Count is how many times they were asked for.
+        public class PersonSeed
+        {
+            public string Name;
+            public int Age;
+            public int Count;
         }
     }
 }

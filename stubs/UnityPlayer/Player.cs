@@ -579,11 +579,12 @@ namespace UnityPlayer
             return tagged != null ? tagged.transform : null;
         }
 
-        // Puts a new root object with the named game component into the active scene, wired as a scene would be.
+        // Puts a new root object with the named game (or package) component into the active scene, wired and given its
+        // field values as a scene would be.
         public GameObject Add(string typeName)
         {
-            System.Type type = Engine.FindGameType(typeName.Trim());
-            if (type == null)
+            System.Type type = Engine.FindGameType(typeName.Trim()) ?? System.Type.GetType(typeName.Trim() + ", Packages");
+            if (type == null || !typeof(Component).IsAssignableFrom(type))
             {
                 throw new ArgumentException("no game component named " + typeName);
             }
@@ -591,6 +592,7 @@ namespace UnityPlayer
             go.SetActive(false);
             go.AddComponent(type);
             Engine.Wire(go);
+            Scenes.FillAdded(type, Path(go));
             go.SetActive(true);
             Frame();
             return go;

@@ -99,6 +99,21 @@ namespace UnityPlayer
             }
         }
 
+        // A component added with the player's add gets the field values its scene or prefab file held from a method
+        // Fill<Type>(root path) in Scenes.<Type>.cs, run before it wakes.
+        internal static void FillAdded(Type type, string root)
+        {
+            MethodInfo values = typeof(Scenes).GetMethod("Fill" + type.Name, BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(string) }, null);
+            try
+            {
+                values?.Invoke(null, new object[] { root });
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogWarning(type.Name + ": field values not set by " + values.Name + ": " + e.InnerException?.Message);
+            }
+        }
+
         // Prefabs whose content the plain rule (a prefab carrying the class the path or the call names) misses.
         private static UnityEngine.Object Provide(string path, Type type)
         {

@@ -75,6 +75,7 @@ namespace Brirovel.UI
                 ClearItem(mItems[i]);
                 yield return null;
             }
+            handleCoroutine = null;
         }
 
         private void ClearList()

@@ -31,15 +31,14 @@ namespace UnityEngine
         public static int outputSampleRate { get; set; } = 48000;
     }
 
-    // No recording device exists on this machine.
+    // One recording device that hears silence (there is no sound hardware here): a recording is a blank clip.
     public static class Microphone
     {
-        public static string[] devices => new string[0];
+        public static string[] devices => new[] { "Microphone" };
 
         public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency)
         {
-            Debug.LogError("Microphone: no recording device \"" + deviceName + "\"");
-            return null;
+            return new AudioClip { name = deviceName, length = lengthSec };
         }
 
         public static int GetPosition(string deviceName) => 0;
