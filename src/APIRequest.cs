@@ -32,13 +32,13 @@ public static class APIRequest
 
     /// <summary>
     /// Runs on the caller's synchronization context, so callbacks come back on the main thread, and
-    /// never before the call returns (a fast local answer would otherwise complete it at once).
+    /// never before the call returns (a fast local answer would otherwise complete it at once); the
+    /// request itself leaves at once, so one sent while the game quits still arrives.
     /// onDone gets the body of a successful answer; onFail, when given, gets the raw body of every
     /// answer, successful or not.
     /// </summary>
     private static async Task Send(string url, string method, string body, Action<string> onDone, Action<byte[]> onFail)
     {
-        await Task.Yield();
         byte[] data;
         bool isSuccess;
         try
@@ -71,6 +71,7 @@ public static class APIRequest
             return;
         }
 
+        await Task.Yield();
         try
         {
             if (isSuccess)
