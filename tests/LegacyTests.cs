@@ -57,8 +57,8 @@ namespace Game.Tests
             }
         }
 
-        // S6: added notes are listed (also one added later), a clicked note and then all notes are marked read and
-        // their unread marks go; the icon shows new notes; exit quits.
+        // S6: added notes are listed (also one added later, not one whose id is there already), a clicked note and
+        // then all notes are marked read and their unread marks go; the icon shows new notes; exit quits.
         [Fact]
         public void ReleaseNotesAreListedAndMarkedRead()
         {
@@ -66,6 +66,7 @@ namespace Game.Tests
             ReleaseNoteController notes = ReleaseNoteController.Instance;
             notes.AddNote(new ReleaseNoteInfo("n1", "Bản 1.0.1", "Sửa lỗi"));
             notes.AddNote(new ReleaseNoteInfo("n2", "Bản 1.0.2", "Thêm sách"));
+            notes.AddNote(new ReleaseNoteInfo("n1", "Bản 1.0.1 (lại)", ""));
             WaitForText("readButton \"Bản 1.0.2\"");
             Assert.Equal(2, Screen.Split('\n').Count(line => line.EndsWith("unreadIcon \"mới\"")));
             Player.Add("ReleaseNoteIcon");
@@ -140,8 +141,7 @@ namespace Game.Tests
         [Fact]
         public void JoystickPushesTheExampleBody()
         {
-            Player.Add("JoystickPlayerExample");
-            var example = Object.FindObjectOfType<JoystickPlayerExample>();
+            var example = Player.Add("JoystickPlayerExample").GetComponent<JoystickPlayerExample>();
             var press = new PointerEventData(EventSystem.current) { position = new Vector2(1f, 0f) };
             example.variableJoystick.OnPointerDown(press);
             Player.Wait(0.2f);
