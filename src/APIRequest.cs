@@ -32,7 +32,8 @@ public static class APIRequest
 
     /// <summary>
     /// Runs on the caller's synchronization context, so callbacks come back on the main thread, and
-    /// never before the call returns (a fast local answer would otherwise complete it at once).
+    /// never before the call returns (a fast local answer would otherwise complete it at once); the
+    /// request itself leaves at once, so one sent while the game quits still arrives.
     /// onDone gets the body of a successful answer; onFail, when given, gets the raw body of every
     /// answer, successful or not. As with a web request in Unity, the answer never comes back inside the
     /// call: a loopback answer can be complete before it is awaited, so the callbacks run a step later,

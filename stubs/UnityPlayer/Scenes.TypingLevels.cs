@@ -12,9 +12,10 @@ namespace UnityPlayer
     {
         // The levels game: its data reader, and its UI (the ready panel's play button, a button per level of
         // levelconfig.json on the level choice, the typing panel with balloon and arrow prefabs, the result panel).
-        private static void AddedGameController(GameObject go)
+        private static void FillGameController(string path)
         {
-            string root = go.name + "/";
+            GameObject go = Player.Find(path);
+            string root = path + "/";
             go.AddComponent<ReadDataFormJson>();
             GameObject ui = TypingChild(go.transform, "gametyping", typeof(GameUIController));
             Set(go.GetComponent<GameController>(), "gametyping", ui);
@@ -65,9 +66,9 @@ namespace UnityPlayer
         }
 
         // The tuning form opens and closes with the auto button.
-        private static void AddedTypingAuto(GameObject go)
+        private static void FillTypingAuto(string path)
         {
-            string root = go.name + "/";
+            string root = path + "/";
             Under(root + "autoPopup", root + "btnOk", root + "ipfRandomStart", root + "ipfRandomEnd", root + "ipfPredicate", root + "ipfShotPercent");
         }
     }

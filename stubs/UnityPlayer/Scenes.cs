@@ -99,12 +99,18 @@ namespace UnityPlayer
             }
         }
 
-        // A component put into the scene with `add` gets what an editor user would give it: methods Added<Type>(object).
-        internal static void Added(GameObject go)
+        // A component added with the player's add gets the field values its scene or prefab file held from a method
+        // Fill<Type>(root path) in Scenes.<Type>.cs, run before it wakes.
+        internal static void FillAdded(Type type, string root)
         {
-            foreach (Component c in go.GetComponents<Component>())
+            MethodInfo values = typeof(Scenes).GetMethod("Fill" + type.Name, BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(string) }, null);
+            try
             {
-                typeof(Scenes).GetMethod("Added" + c.GetType().Name, BindingFlags.Static | BindingFlags.NonPublic)?.Invoke(null, new object[] { go });
+                values?.Invoke(null, new object[] { root });
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogWarning(type.Name + ": field values not set by " + values.Name + ": " + e.InnerException?.Message);
             }
         }
 
