@@ -1,6 +1,8 @@
 // Stand-in for Unity's UnityEngine.Animator (engine not available here).
+using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -9,6 +11,10 @@ namespace UnityEngine
         private readonly Dictionary<int, object> _parameters = new Dictionary<int, object>();
 
         public Avatar avatar { get; set; }
+
+        // The controller the scene gives it: what the clip a trigger plays does (its events, the objects it shows),
+        // done once the call that set the trigger is over.
+        public Dictionary<string, Action<Animator>> Clips { get; set; }
 
         // Unity hashes parameter names with CRC-32 of their UTF-8 bytes.
         public static int StringToHash(string name)
@@ -26,6 +32,19 @@ namespace UnityEngine
 
         public void SetFloat(int id, float value) => _parameters[id] = value;
 
-        public void SetTrigger(string name) => _parameters[StringToHash(name)] = true;
+        public void SetTrigger(string name)
+        {
+            _parameters[StringToHash(name)] = true;
+            if (Clips != null && Clips.TryGetValue(name, out Action<Animator> clip))
+            {
+                SynchronizationContext.Current.Post(_ =>
+                {
+                    if (this)
+                    {
+                        clip(this);
+                    }
+                }, null);
+            }
+        }
     }
 }
