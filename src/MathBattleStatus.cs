@@ -124,6 +124,6 @@ public class MathBattleStatus : MonoBehaviour
 
     public void SetInteractableBtnStart(bool isActive)
     {
-        btnReady.gameObject.SetActive(isActive);
+        btnStart.interactable = isActive;
     }
 }

@@ -159,6 +159,11 @@ namespace GameServer
             switch (action)
             {
                 case UserConnectAction.JOIN_MAIN_SCREEN:
+                    // Back on the map (the spectator's exit sends nothing else): out of a room whose match is over.
+                    if (S.RoomOf(s.User)?.Match == null)
+                    {
+                        _server.Lobby.Leave(s.User);
+                    }
                     JoinMap(s, s.MapId ?? _server.LastMap(s.User));
                     break;
                 case UserConnectAction.LEAVE_MAIN_SCREEN:

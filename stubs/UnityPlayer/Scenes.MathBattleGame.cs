@@ -20,7 +20,13 @@ namespace UnityPlayer
             Under(root + "/mathBattleInvite/objInvite", root + "/mathBattleInvite/txtStatus", root + "/mathBattleInvite/search",
                 root + "/mathBattleInvite/refreshButton", root + "/mathBattleInvite/listFriendContent", root + "/mathBattleInvite/searchResultContent");
             Under(root + "/ranking/popupRanking", root + "/ranking/btnHide", root + "/ranking/content");
-            Inactive(root + "/objPreparePlay", root + "/resultPanel", root + "/waitingPanel", root + "/mathBattleStatus/goViewer",
+            Under(root + "/resultPanel/panelRewardTicket", root + "/resultPanel/txtAmountTicket");
+            // The host who only watches leaves from the end-of-match viewer panel.
+            var viewerControl = new GameObject("viewerControl");
+            viewerControl.AddComponent<ViewerControlUI>();
+            viewerControl.transform.SetParent(Player.Find(root + "/mathBattleStatus/goViewerEndGame").transform, false);
+            Engine.Wire(viewerControl);
+            Inactive(root + "/resultPanel/txtWpm", root + "/objPreparePlay", root + "/resultPanel", root + "/waitingPanel", root + "/mathBattleStatus/goViewer",
                 root + "/mathBattleStatus/goViewerEndGame", root + "/mathBattleInvite/objInvite", root + "/ranking/popupRanking");
             // The ranking popup's animator expands and collapses it.
             GameObject popup = Player.Find(root + "/ranking/popupRanking");

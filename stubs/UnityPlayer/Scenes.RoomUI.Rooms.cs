@@ -24,6 +24,8 @@ namespace UnityPlayer
                 RoomsFillList(prefab.GetComponents<MonoBehaviour>()[0], "ticketImages", 3);
                 Set(Owner("RoomUI/create/createTicket", field), field, prefab);
             }
+            // The room panels are opened from the NPC's dialog (the list's first showing marks it as opened).
+            Inactive("RoomUI/list", "RoomUI/create", "RoomUI/joinWithPass");
             Inactive("RoomUI/create/createNormal/ipfPass", "RoomUI/create/createNormal/ipfMaxPlayer", "RoomUI/create/createTicket/ipfPass",
                 "RoomUI/create/createTicket/ipfMaxPlayer", "RoomUI/create/createTicket/drItemSelection", "RoomUI/create/createTicket/drRewardItems",
                 "RoomUI/create/createTicket/playersReward", "RoomUI/create/createTicket/amountReward",

@@ -1,0 +1,443 @@
+extern alias server;
+using System;
+using System.Linq;
+using Brirovel.Room;
+using Newtonsoft.Json.Linq;
+using UnityPlayer;
+using Xunit;
+using Member = server::GameServer.Member;
+using ServerRoom = server::GameServer.Room;
+using Session = server::GameServer.Session;
+using UserGameAction = server::Brirovel.Room.UserGameAction;
+
+namespace Game.Tests
+{
+    // Rooms and the lobby of online typing and math battle (jobs O1-O13, B4).
+    public class RoomTests : GameTest
+    {
+        public RoomTests()
+        {
+            RoomOptionParam.Instance.ResetRoomOptions();
+        }
+
+        [Theory]
+        [InlineData("objMathBattle", "MathBattleGame", "TypingGame")]
+        [InlineData("objTypingOnline", "TypingGame", "MathBattleGame")]
+        public void O1_TheNpcOpensTheRoomListOfItsGame(string npc, string game, string otherGame)
+        {
+            MakeRoom("binh", "Phòng của Bình", game);
+            MakeRoom("chi", "Phòng khác", otherGame);
+            OpenRooms("nam", npc);
+            Assert.Contains("roomName \"Phòng của Bình\"", Screen);
+            Assert.Contains("ownerName \"Binh\"", Screen);
+            Assert.Contains("playerNumber \"1/6\"", Screen);
+            Assert.DoesNotContain("Phòng khác", Screen);
+        }
+
+        [Fact]
+        public void O2_RefreshShowsTheRoomsMadeSince()
+        {
+            OpenRooms();
+            Assert.DoesNotContain("RoomItem", Screen);
+            MakeRoom("binh", "Phòng mới");
+            Player.Click("RoomUI/list/btnRefresh");
+            WaitForText("roomName \"Phòng mới\"");
+        }
+
+        [Fact]
+        public void O3_QuickJoinTakesAnOpenRoomOrSaysThereIsNone()
+        {
+            OpenRooms();
+            Player.Click("RoomUI/list/btnQuickJoin");
+            WaitForText("Hiện chưa có phòng nào đang chờ, hãy tạo phòng mới nhé!");
+            Player.Click("NoticePopup(Clone)/btnCancel");
+            MakeRoom("chi", "Có mật khẩu", password: "abc");
+            var open = MakeRoom("binh", "Phòng mở");
+            Player.Click("RoomUI/list/btnQuickJoin");
+            WaitFor(() => IsLoaded("MathBattleGame") && Shows("txtName \"Binh\"") && Shows("txtName \"Nam\""), 10, "the open room");
+            Assert.True(InRoom(open, "nam"));
+        }
+
+        [Fact]
+        public void O4_ALockedRoomAsksForItsPassword()
+        {
+            var room = MakeRoom("binh", "Phòng khóa", password: "ab12");
+            OpenRooms();
+            Player.Click("RoomItem(Clone)/joinButton");
+            Player.Type("RoomUI/joinWithPass/ipfPass", "ab");
+            Player.Click("RoomUI/joinWithPass/btnJoin");
+            WaitForText("Sai mật khẩu");
+            Player.Click("NoticePopup(Clone)/btnCancel");
+            Assert.False(InRoom(room, "nam"));
+            Player.Type("RoomUI/joinWithPass/ipfPass", "ab12");
+            Player.Click("RoomUI/joinWithPass/btnJoin");
+            WaitFor(() => IsLoaded("MathBattleGame") && Shows("txtName \"Binh\""), 10, "the locked room");
+            Assert.True(InRoom(room, "nam"));
+        }
+
+        [Fact]
+        public void O4_AFullRoomSaysSoAndTheListRefreshes()
+        {
+            var room = MakeRoom("binh", "Hai người", size: 2);
+            OpenRooms();
+            Assert.Contains("playerNumber \"1/2\"", Screen);
+            Seat(room, "chi");
+            Player.Click("RoomItem(Clone)/joinButton");
+            WaitForText("Phòng đã đầy");
+            WaitForText("playerNumber \"2/2\"");
+            Assert.Contains("[button-disabled] RoomUI/list/content/RoomItem(Clone)/joinButton", Screen);
+            Assert.False(InRoom(room, "nam"));
+        }
+
+        [Fact]
+        public void O5_ANormalRoomChecksEachFieldAndMakesMeItsOwner()
+        {
+            OpenRooms("binh", "objTypingOnline");
+            Player.Click("RoomUI/list/btnCreateRoom");
+            string form = "RoomUI/create/createNormal/";
+            Player.Type(form + "ipfName", "<b>ab</b>");
+            Assert.Contains("[input] " + form + "ipfName = \"ab\"", Screen);
+            Assert.Contains("[button-disabled] " + form + "btnCreate", Screen);
+            Player.Type(form + "ipfName", "Gõ nhanh");
+            Player.Click(form + "tgPassword");
+            Player.Type(form + "ipfPass", "a!");
+            Assert.Contains("[button-disabled] " + form + "btnCreate", Screen);
+            Player.Type(form + "ipfPass", "ab-12");
+            Player.Click(form + "tgMaxPlayer");
+            Player.Type(form + "ipfMaxPlayer", "7");
+            Player.Click(form + "btnCreate");
+            WaitForText("Số người chơi phải nằm trong khoảng từ 2-6");
+            Player.Click("NoticePopup(Clone)/btnCancel");
+            Player.Type(form + "ipfMaxPlayer", "3");
+            Player.Click(form + "btnCreate");
+            WaitFor(() => IsLoaded("MathBattleGame") && Shows("mathBattleStatus/btnStart"), 10, "my room");
+            var room = Server.State.Rooms.Single();
+            Assert.Equal(("Gõ nhanh", "ab12", 3, GameType.TypingGame.ToString()), (room.Name, room.Password, room.Capacity, room.Type.ToString()));
+            Assert.Equal(Server.User("binh"), room.Owner);
+        }
+
+        [Fact]
+        public void O6_ATicketRoomAsksAnEntryTicketAndGivesTickets()
+        {
+            OpenRooms();
+            Player.Click("RoomUI/list/btnCreateRoom");
+            string form = "RoomUI/create/createTicket/";
+            Player.Type(form + "ipfName", "Đấu vé");
+            WaitFor(() => InventoryManager.Instance.InventoryTicketDatas.Count > 0, 5, "my tickets");
+            Player.Click(form + "tgRequireItem");
+            Player.Type(form + "drItemSelection", "Vé đồng");
+            Player.Type(form + "drRewardItems", "Vé đồng");
+            Player.Type(form + "ipfNumberPlayerReward", "0");
+            Player.Type(form + "ipfAmountReward", "2");
+            Player.Click(form + "btnCreate");
+            WaitForText("Số người được thưởng phải lớn hơn 0");
+            Player.Click("NoticePopup(Clone)/btnCancel");
+            Player.Type(form + "ipfNumberPlayerReward", "1");
+            Player.Click(form + "btnCreate");
+            WaitFor(() => IsLoaded("MathBattleGame"), 10, "the ticket room");
+            var room = Server.State.Rooms.Single();
+            Assert.Equal(("ticket_bronze", 1), (room.RequiredItem, room.NumOfReward));
+            Assert.Equal(2, (int)room.RewardItems.Single()["Amount"]);
+        }
+
+        [Fact]
+        public void O6_WithoutTicketsNoTicketRoom()
+        {
+            Server.User("nam").Items.Remove("ticket_bronze");
+            OpenRooms();
+            Player.Click("RoomUI/list/btnCreateRoom");
+            WaitFor(() => Active("RoomUI/create/createTicket/tgRequireItem"), 5, "the ticket form");
+            Player.Wait(0.5f);
+            Player.Click("RoomUI/create/createTicket/tgRequireItem");
+            WaitForText("Bạn không đủ vé để tạo phòng");
+            Assert.Contains("[toggle off] RoomUI/create/createTicket/tgRequireItem", Screen);
+        }
+
+        [Fact]
+        public void O7_InvitesOnlyAFreeFriendAndShowsTheAnswer()
+        {
+            Befriend("nam", "binh");
+            Befriend("nam", "chi");
+            using var binh = new SecondPlayer();
+            binh.EnterWorld("binh");
+            CreateRoom();
+            Player.Click("mathBattleInvite/btnShowInvite");
+            WaitForText("txtStatus \"Trực tuyến 1/2\"");
+            Player.Wait(0.1f);
+            Assert.Contains("[button-disabled] MathBattleGame/mathBattleInvite/objInvite/listFriendContent/itemSailingInvite(Clone)#1/btnInvite", Screen);
+            Assert.Contains("itemSailingInvite(Clone)#1/txtStatusOnline \"<color=grey>Không trực tuyến</color>\"", Screen);
+            Player.Click("itemSailingInvite(Clone)/btnInvite");
+            binh.WaitForText("mời bạn vào phòng Phòng của Nam");
+            binh.Run("click NoticePopup(Clone)/btnCancel");
+            WaitForText("<color=yellow>Binh</color> từ chối vào phòng");
+        }
+
+        [Fact]
+        public void O8_AcceptingAnInvitationJoinsTheRoom()
+        {
+            Befriend("nam", "binh");
+            using var binh = new SecondPlayer();
+            binh.EnterWorld("binh");
+            CreateRoom();
+            Player.Click("mathBattleInvite/btnShowInvite");
+            WaitForText("txtName \"Binh\"");
+            Player.Wait(0.1f);
+            Player.Click("itemSailingInvite(Clone)/btnInvite");
+            binh.WaitForText("txtConfirm \"Đồng ý\"");
+            binh.Run("click NoticePopup(Clone)/btnConfirm");
+            binh.WaitForText("scenes: MathBattleGame (active)");
+            WaitForText("MathBattlePlayer(Clone)/txtName \"Binh\"");
+            WaitForText("txtStatusOnline \"<color=yellow>Đã ở trong phòng</color>\"");
+            Assert.True(InRoom(Server.State.Rooms.Single(), "binh"));
+        }
+
+        [Fact]
+        public void O9_ReadyTogglesMyReadyFlag()
+        {
+            var room = MakeRoom("binh", "Phòng của Bình");
+            OpenRooms();
+            Player.Click("RoomItem(Clone)/joinButton");
+            WaitFor(() => IsLoaded("MathBattleGame") && Shows("mathBattleStatus/btnReady"), 10, "the room");
+            Player.Click("mathBattleStatus/btnReady");
+            WaitFor(() => room.Member(Server.User("nam")).IsReady, 5, "ready on the server");
+            Player.Click("mathBattleStatus/btnReady");
+            WaitFor(() => !room.Member(Server.User("nam")).IsReady, 5, "not ready on the server");
+        }
+
+        [Fact]
+        public void O10_TheOwnerStartsOnceTwoAreReady()
+        {
+            using var binh = new SecondPlayer();
+            binh.EnterWorld("binh");
+            CreateRoom();
+            JoinFromList(binh);
+            WaitForText("MathBattlePlayer(Clone)/txtName \"Binh\"");
+            Assert.Contains("[button-disabled] MathBattleGame/mathBattleStatus/btnStart", Screen);
+            binh.Run("click mathBattleStatus/btnReady");
+            WaitForText("[button] MathBattleGame/mathBattleStatus/btnStart");
+            Player.Click("mathBattleStatus/btnStart");
+            WaitForText("MathBattleBalloon(Clone)/txtContent", 15);
+            binh.WaitForText("MathBattleBalloon(Clone)/txtContent");
+            Assert.Equal(2, Server.State.Rooms.Single().Match.Conns.Count);
+        }
+
+        [Fact]
+        public void O10_StartFailsWhenAPlayerNeverConnects()
+        {
+            Server.State.Seed.Match.ConnectSeconds = 1;
+            CreateRoom();
+            JoinReady("chi");
+            WaitForText("[button] MathBattleGame/mathBattleStatus/btnStart");
+            Player.Click("mathBattleStatus/btnStart");
+            WaitForText("Vui phòng bắt đầu lại do thành viên gặp lỗi kết nối: Chi", 10);
+            Assert.Contains("[button] MathBattleGame/mathBattleStatus/btnStart", Screen);
+        }
+
+        [Fact]
+        public void O11_LeavingGoesBackToTheWorldAndPassesOwnership()
+        {
+            CreateRoom();
+            var room = JoinReady("chi");
+            WaitForText("txtName \"Chi\"");
+            Player.Click("MathBattleGame/btnBack");
+            WaitForText("Bạn chắc chắn muốn thoát phòng chứ?");
+            Player.Click("NoticePopup(Clone)/btnConfirm");
+            WaitFor(() => IsLoaded("MainGame") && IsLoaded("UIGlobal"), 10, "the world");
+            Assert.False(InRoom(room, "nam"));
+            Assert.Equal(Server.User("chi"), room.Owner);
+        }
+
+        [Fact]
+        public void O12_TheHostCanOnlyWatch()
+        {
+            OpenRooms();
+            Player.Click("RoomUI/list/btnCreateRoom");
+            Player.Type("RoomUI/create/createTicket/ipfName", "Xem thi");
+            Player.Click("RoomUI/create/createTicket/tgViewer");
+            Player.Click("RoomUI/create/createTicket/btnCreate");
+            WaitForText("viewerHolder/viewer/txtName \"Nam\"");
+            Assert.DoesNotContain("MathBattlePlayer(Clone)", Screen);
+            var room = Server.State.Rooms.Single();
+            Assert.True(room.Member(Server.User("nam")).IsViewer);
+            Assert.Contains("\"IsOnlyViewer\":true", room.ConfigJson);
+        }
+
+        [Fact]
+        public void O13_ANotReadyPlayerIsSentBackWhenTheMatchStarts()
+        {
+            var room = MakeRoom("binh", "Phòng của Bình");
+            JoinReady("chi", room);
+            OpenRooms();
+            Player.Click("RoomItem(Clone)/joinButton");
+            WaitFor(() => IsLoaded("MathBattleGame") && Shows("txtName \"Chi\""), 10, "the room");
+            Ask("binh", UserGameAction.START_GAME, new { ListUserIdReady = new[] { Server.User("chi").Id } });
+            WaitForText("Bạn được mời ra khỏi phòng do chưa sẵn sàng.");
+            Player.Click("NoticePopup(Clone)/btnCancel");
+            WaitFor(() => IsLoaded("MainGame"), 10, "the world");
+            Assert.False(InRoom(room, "nam"));
+        }
+
+        [Fact]
+        public void O13_LosingTheGameConnectionSendsMeBack()
+        {
+            CreateRoom();
+            var room = JoinReady("chi");
+            WaitForText("[button] MathBattleGame/mathBattleStatus/btnStart");
+            Player.Click("mathBattleStatus/btnStart");
+            var nam = Server.User("nam");
+            WaitFor(() => room.Match?.Conns.ContainsKey(nam) == true, 10, "my game connection");
+            lock (Server.State.Sync)
+            {
+                room.Match.Conns[nam].Close();
+            }
+            WaitForText("Bạn đã mất kết nối tới trò chơi");
+            Player.Click("NoticePopup(Clone)/btnCancel");
+            WaitFor(() => IsLoaded("MainGame"), 10, "the world");
+            Assert.False(InRoom(room, "nam"));
+        }
+
+        [Fact]
+        public void B4_LoggingInAgainRejoinsTheRunningMatch()
+        {
+            using (var binh = new SecondPlayer())
+            {
+                binh.EnterWorld("binh");
+                CreateRoom();
+                JoinFromList(binh);
+                binh.Run("click mathBattleStatus/btnReady");
+                WaitForText("[button] MathBattleGame/mathBattleStatus/btnStart");
+                Player.Click("mathBattleStatus/btnStart");
+                binh.WaitForText("MathBattleBalloon(Clone)/txtContent");
+            }
+            using var again = new SecondPlayer();
+            again.EnterWorld("binh");
+            again.WaitForText("Bạn đang trong một trận đấu");
+            again.Run("click NoticePopup(Clone)/btnConfirm");
+            again.WaitForText("MathBattleBalloon(Clone)/txtContent");
+            Assert.Contains("txtName \"Nam\"", again.Screen());
+        }
+
+        // ---- helpers ----
+
+        private bool Active(string path)
+        {
+            try
+            {
+                return Player.Find(path).activeInHierarchy;
+            }
+            catch (ArgumentException)
+            {
+                return false;
+            }
+        }
+
+        private bool InRoom(ServerRoom room, string user)
+        {
+            lock (Server.State.Sync)
+            {
+                return room.Member(Server.User(user)) != null;
+            }
+        }
+
+        // A room as the server keeps it, made by an owner who plays elsewhere.
+        private ServerRoom MakeRoom(string owner, string name, string game = "MathBattleGame", string password = "", int size = 6)
+        {
+            lock (Server.State.Sync)
+            {
+                var body = JObject.FromObject(new { regionId = game, roomName = name, password, configJson = "{\"Team\":" + size + ",\"PlayersPerTeam\":1}" });
+                Server.Lobby.Create(Server.User(owner), body);
+                return Server.State.Rooms.Last();
+            }
+        }
+
+        private void Seat(ServerRoom room, string user)
+        {
+            lock (Server.State.Sync)
+            {
+                int seat = Enumerable.Range(0, room.Teams).First(i => room.Members.All(m => m.PositionIndex != i));
+                room.Members.Add(new Member { User = Server.User(user), PositionIndex = seat, TeamId = seat.ToString() });
+            }
+        }
+
+        // Another player who plays elsewhere asks the room server, as their client would.
+        private void Ask(string user, UserGameAction action, object data)
+        {
+            lock (Server.State.Sync)
+            {
+                Server.Lobby.Handle(new Session { User = Server.User(user) }, action, JObject.FromObject(data));
+            }
+        }
+
+        // That player joins the room (mine unless given) and marks ready.
+        private ServerRoom JoinReady(string user, ServerRoom room = null)
+        {
+            room ??= Server.State.Rooms.Single();
+            Ask(user, UserGameAction.REQUEST_JOIN_ROOM, new { RoomId = room.Id });
+            Ask(user, UserGameAction.READY_PLAY_GAME, new { RoomId = room.Id });
+            return room;
+        }
+
+        private void Befriend(string a, string b)
+        {
+            lock (Server.State.Sync)
+            {
+                Server.State.Friends[server::GameServer.State.PairKey(Server.User(a).Id, Server.User(b).Id)] = DateTime.UtcNow;
+            }
+        }
+
+        // O1: into the NPC's trigger, "Có", and the list shows.
+        private void OpenRooms(string user = "nam", string npc = "objMathBattle")
+        {
+            if (!IsLoaded("MainGame"))
+            {
+                EnterWorld(user);
+            }
+            WaitFor(() =>
+            {
+                try
+                {
+                    Player.Enter("NPCSpawn/" + npc);
+                    return true;
+                }
+                catch (InvalidOperationException)
+                {
+                    return false;
+                }
+            }, 10, "my avatar");
+            WaitFor(() => Active("RoomUI/dialog/btnYes"), 10, "the NPC's dialog");
+            Player.Click("RoomUI/dialog/btnYes");
+            WaitFor(() => Active("RoomUI/list/btnRefresh"), 10, "the room list");
+            Player.Wait(0.1f);
+        }
+
+        private static void OpenRooms(SecondPlayer other)
+        {
+            var end = DateTime.UtcNow.AddSeconds(10);
+            while (other.Run("enter NPCSpawn/objMathBattle").Contains("error") && DateTime.UtcNow < end)
+            {
+                other.Run("wait 0.2");
+            }
+            other.WaitForText("RoomUI/dialog/btnYes");
+            other.Run("click RoomUI/dialog/btnYes");
+            other.WaitForText("RoomUI/list/btnRefresh");
+        }
+
+        private static void JoinFromList(SecondPlayer other)
+        {
+            OpenRooms(other);
+            other.WaitForText("RoomItem(Clone)/joinButton");
+            other.Run("click RoomItem(Clone)/joinButton");
+            other.WaitForText("mathBattleStatus/btnReady");
+        }
+
+        // O5/O6: nam makes a math room from the form and sits in it as its owner.
+        private void CreateRoom()
+        {
+            OpenRooms();
+            Player.Click("RoomUI/list/btnCreateRoom");
+            Player.Type("RoomUI/create/createTicket/ipfName", "Phòng của Nam");
+            Player.Click("RoomUI/create/createTicket/btnCreate");
+            WaitFor(() => IsLoaded("MathBattleGame") && Shows("mathBattleStatus/btnStart"), 10, "my room");
+        }
+    }
+}
