@@ -1,6 +1,7 @@
 extern alias server;
 using System;
 using System.Linq;
+using System.Net.Sockets;
 using Brirovel.Room;
 using Newtonsoft.Json.Linq;
 using UnityPlayer;
@@ -359,12 +360,19 @@ namespace Game.Tests
             }
         }
 
-        // Another player who plays elsewhere asks the room server, as their client would.
+        // Another player, online on a client that is not watched here (what it is sent goes nowhere), asks the
+        // room server as that client would.
         private void Ask(string user, UserGameAction action, object data)
         {
             lock (Server.State.Sync)
             {
-                Server.Lobby.Handle(new Session { User = Server.User(user) }, action, JObject.FromObject(data));
+                var session = Server.State.Sessions.FirstOrDefault(x => x.User == Server.User(user));
+                if (session == null)
+                {
+                    session = new Session { User = Server.User(user), Socket = new Socket(SocketType.Stream, ProtocolType.Tcp) };
+                    Server.State.Sessions.Add(session);
+                }
+                Server.Lobby.Handle(session, action, JObject.FromObject(data));
             }
         }
 
