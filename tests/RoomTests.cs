@@ -14,13 +14,8 @@ using UserGameAction = server::Brirovel.Room.UserGameAction;
 namespace Game.Tests
 {
     // Rooms and the lobby of online typing and math battle (jobs O1-O13, B4).
-    public class RoomTests : GameTest
+    public class RoomTests : RoomTest
     {
-        public RoomTests()
-        {
-            RoomOptionParam.Instance.ResetRoomOptions();
-        }
-
         [Theory]
         [InlineData("objMathBattle", "MathBattleGame", "TypingGame")]
         [InlineData("objTypingOnline", "TypingGame", "MathBattleGame")]
@@ -251,12 +246,8 @@ namespace Game.Tests
         [Fact]
         public void O12_TheHostCanOnlyWatch()
         {
-            OpenRooms();
-            Player.Click("RoomUI/list/btnCreateRoom");
-            Player.Type("RoomUI/create/createTicket/ipfName", "Xem thi");
-            Player.Click("RoomUI/create/createTicket/tgViewer");
-            Player.Click("RoomUI/create/createTicket/btnCreate");
-            WaitForText("viewerHolder/viewer/txtName \"Nam\"");
+            CreateRoom("objMathBattle", "tgViewer");
+            Assert.Contains("viewerHolder/viewer/txtName \"Nam\"", Screen);
             Assert.DoesNotContain("MathBattlePlayer(Clone)", Screen);
             var room = Server.State.Rooms.Single();
             Assert.True(room.Member(Server.User("nam")).IsViewer);
@@ -317,10 +308,18 @@ namespace Game.Tests
             again.WaitForText("MathBattleBalloon(Clone)/txtContent");
             Assert.Contains("txtName \"Nam\"", again.Screen());
         }
+    }
 
-        // ---- helpers ----
+    // What the room and match tests share: rooms on the server, other players, and the way into a room.
+    public abstract class RoomTest : GameTest
+    {
+        protected RoomTest()
+        {
+            RoomOptionParam.Instance.ResetRoomOptions();
+        }
 
-        private bool Active(string path)
+
+        protected bool Active(string path)
         {
             try
             {
@@ -332,7 +331,7 @@ namespace Game.Tests
             }
         }
 
-        private bool InRoom(ServerRoom room, string user)
+        protected bool InRoom(ServerRoom room, string user)
         {
             lock (Server.State.Sync)
             {
@@ -341,7 +340,7 @@ namespace Game.Tests
         }
 
         // A room as the server keeps it, made by an owner who plays elsewhere.
-        private ServerRoom MakeRoom(string owner, string name, string game = "MathBattleGame", string password = "", int size = 6)
+        protected ServerRoom MakeRoom(string owner, string name, string game = "MathBattleGame", string password = "", int size = 6)
         {
             lock (Server.State.Sync)
             {
@@ -351,7 +350,7 @@ namespace Game.Tests
             }
         }
 
-        private void Seat(ServerRoom room, string user)
+        protected void Seat(ServerRoom room, string user)
         {
             lock (Server.State.Sync)
             {
@@ -362,7 +361,7 @@ namespace Game.Tests
 
         // Another player, online on a client that is not watched here (what it is sent goes nowhere), asks the
         // room server as that client would.
-        private void Ask(string user, UserGameAction action, object data)
+        protected void Ask(string user, UserGameAction action, object data)
         {
             lock (Server.State.Sync)
             {
@@ -377,7 +376,7 @@ namespace Game.Tests
         }
 
         // That player joins the room (mine unless given) and marks ready.
-        private ServerRoom JoinReady(string user, ServerRoom room = null)
+        protected ServerRoom JoinReady(string user, ServerRoom room = null)
         {
             room ??= Server.State.Rooms.Single();
             Ask(user, UserGameAction.REQUEST_JOIN_ROOM, new { RoomId = room.Id });
@@ -385,7 +384,7 @@ namespace Game.Tests
             return room;
         }
 
-        private void Befriend(string a, string b)
+        protected void Befriend(string a, string b)
         {
             lock (Server.State.Sync)
             {
@@ -394,7 +393,7 @@ namespace Game.Tests
         }
 
         // O1: into the NPC's trigger, "Có", and the list shows.
-        private void OpenRooms(string user = "nam", string npc = "objMathBattle")
+        protected void OpenRooms(string user = "nam", string npc = "objMathBattle")
         {
             if (!IsLoaded("MainGame"))
             {
@@ -415,35 +414,43 @@ namespace Game.Tests
             WaitFor(() => Active("RoomUI/dialog/btnYes"), 10, "the NPC's dialog");
             Player.Click("RoomUI/dialog/btnYes");
             WaitFor(() => Active("RoomUI/list/btnRefresh"), 10, "the room list");
+            // What just showed gets its Start (and its listeners) in the next frame, before a player could click it.
             Player.Wait(0.1f);
         }
 
-        private static void OpenRooms(SecondPlayer other)
+        protected static void OpenRooms(SecondPlayer other, string npc = "objMathBattle")
         {
             var end = DateTime.UtcNow.AddSeconds(10);
-            while (other.Run("enter NPCSpawn/objMathBattle").Contains("error") && DateTime.UtcNow < end)
+            while (other.Run("enter NPCSpawn/" + npc).Contains("error") && DateTime.UtcNow < end)
             {
                 other.Run("wait 0.2");
             }
             other.WaitForText("RoomUI/dialog/btnYes");
             other.Run("click RoomUI/dialog/btnYes");
             other.WaitForText("RoomUI/list/btnRefresh");
+            other.Run("wait 0.1");
         }
 
-        private static void JoinFromList(SecondPlayer other)
+        protected static void JoinFromList(SecondPlayer other, string npc = "objMathBattle")
         {
-            OpenRooms(other);
+            OpenRooms(other, npc);
             other.WaitForText("RoomItem(Clone)/joinButton");
+            other.Run("wait 0.1");
             other.Run("click RoomItem(Clone)/joinButton");
             other.WaitForText("mathBattleStatus/btnReady");
+            other.Run("wait 0.1");
         }
 
-        // O5/O6: nam makes a math room from the form and sits in it as its owner.
-        private void CreateRoom()
+        // O5/O6: nam makes a room of the NPC's game from the form (with the toggles clicked) and sits in it as its owner.
+        protected void CreateRoom(string npc = "objMathBattle", params string[] toggles)
         {
-            OpenRooms();
+            OpenRooms("nam", npc);
             Player.Click("RoomUI/list/btnCreateRoom");
             Player.Type("RoomUI/create/createTicket/ipfName", "Phòng của Nam");
+            foreach (string toggle in toggles)
+            {
+                Player.Click("RoomUI/create/createTicket/" + toggle);
+            }
             Player.Click("RoomUI/create/createTicket/btnCreate");
             WaitFor(() => IsLoaded("MathBattleGame") && Shows("mathBattleStatus/btnStart"), 10, "my room");
         }
