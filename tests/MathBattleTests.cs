@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -29,8 +30,9 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void P1_ASpectatorCannotShoot()
+        public void P1_ASpectatorCannotShootAndLeavesAfterTheMatch()
         {
+            Server.State.Seed.Match.Questions = 1;
             using var binh = new SecondPlayer();
             using var chi = new SecondPlayer();
             binh.EnterWorld("binh");
@@ -48,6 +50,17 @@ namespace Game.Tests
             Assert.DoesNotContain("MathBattleGame/btnShoot", Screen);
             Player.Key("Return");
             Assert.Throws<InvalidOperationException>(() => Player.Type("MathBattleGame/ipfContent", Question(Screen)));
+            chi.WaitForText("[input] MathBattleGame/ipfContent");
+            binh.Run("key Return");
+            chi.Run("key Return");
+            WaitForText("goViewerEndGame/viewerControl/exitButton", 15);
+            Assert.DoesNotContain("resultPanel", Screen);
+            Player.Wait(0.1f);
+            Player.Click("goViewerEndGame/viewerControl/exitButton");
+            WaitFor(() => IsLoaded("MainGame"), 10, "the world");
+            var room = Server.State.Rooms.Single();
+            WaitFor(() => !InRoom(room, "nam"), 5, "out of the room");
+            Assert.Equal(Server.User("binh"), room.Owner);
         }
 
         [Fact]

@@ -86,6 +86,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void O4_ARoomWhoseMatchRunsIsNotOpen()
+        {
+            var room = MakeRoom("binh", "Đang thi", "TypingGame");
+            MakeRoom("dung", "Phòng toán");
+            OpenRooms("nam", "objTypingOnline");
+            JoinReady("chi", room);
+            Ask("binh", UserGameAction.START_GAME, new { ListUserIdReady = new[] { Server.User("chi").Id } });
+            Player.Click("RoomItem(Clone)/joinButton");
+            WaitForText("Phòng không tồn tại");
+            Player.Click("NoticePopup(Clone)/btnCancel");
+            Player.Wait(1);
+            Assert.Contains("roomName \"Đang thi\"", Screen);
+            Assert.DoesNotContain("Phòng toán", Screen);
+            Assert.False(InRoom(room, "nam"));
+        }
+
+        [Fact]
         public void O5_ANormalRoomChecksEachFieldAndMakesMeItsOwner()
         {
             OpenRooms("binh", "objTypingOnline");
@@ -162,6 +179,9 @@ namespace Game.Tests
             Player.Wait(0.1f);
             Assert.Contains("[button-disabled] MathBattleGame/mathBattleInvite/objInvite/listFriendContent/itemSailingInvite(Clone)#1/btnInvite", Screen);
             Assert.Contains("itemSailingInvite(Clone)#1/txtStatusOnline \"<color=grey>Không trực tuyến</color>\"", Screen);
+            Player.Type("mathBattleInvite/objInvite/search", "ch");
+            Assert.DoesNotContain("txtName \"Binh\"", Screen);
+            Player.Type("mathBattleInvite/objInvite/search", "");
             Player.Click("itemSailingInvite(Clone)/btnInvite");
             binh.WaitForText("mời bạn vào phòng Phòng của Nam");
             binh.Run("click NoticePopup(Clone)/btnCancel");

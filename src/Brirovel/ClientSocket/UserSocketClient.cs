@@ -777,7 +777,7 @@ namespace Brirovel.ClientSocket
                                 API.GetListRoom("MathBattleGame");
                                 break;
                             case GameType.TypingGame:
-                                API.GetListRoom("MathBattleGame");
+                                API.GetListRoom("TypingGame");
                                 break;
                         }
 
