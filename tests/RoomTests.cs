@@ -6,7 +6,6 @@ using Brirovel.Room;
 using Newtonsoft.Json.Linq;
 using UnityPlayer;
 using Xunit;
-using Member = server::GameServer.Member;
 using ServerRoom = server::GameServer.Room;
 using Session = server::GameServer.Session;
 using UserGameAction = server::Brirovel.Room.UserGameAction;
@@ -77,7 +76,7 @@ namespace Game.Tests
             var room = MakeRoom("binh", "Hai người", size: 2);
             OpenRooms();
             Assert.Contains("playerNumber \"1/2\"", Screen);
-            Seat(room, "chi");
+            Ask("chi", UserGameAction.REQUEST_JOIN_ROOM, new { RoomId = room.Id });
             Player.Click("RoomItem(Clone)/joinButton");
             WaitForText("Phòng đã đầy");
             WaitForText("playerNumber \"2/2\"");
@@ -338,7 +337,6 @@ namespace Game.Tests
             RoomOptionParam.Instance.ResetRoomOptions();
         }
 
-
         protected bool Active(string path)
         {
             try
@@ -367,15 +365,6 @@ namespace Game.Tests
                 var body = JObject.FromObject(new { regionId = game, roomName = name, password, configJson = "{\"Team\":" + size + ",\"PlayersPerTeam\":1}" });
                 Server.Lobby.Create(Server.User(owner), body);
                 return Server.State.Rooms.Last();
-            }
-        }
-
-        protected void Seat(ServerRoom room, string user)
-        {
-            lock (Server.State.Sync)
-            {
-                int seat = Enumerable.Range(0, room.Teams).First(i => room.Members.All(m => m.PositionIndex != i));
-                room.Members.Add(new Member { User = Server.User(user), PositionIndex = seat, TeamId = seat.ToString() });
             }
         }
 

@@ -47,13 +47,15 @@ namespace UnityPlayer
             var player = (MathBattlePlayer)Field(typeof(MathBattleGame), "mathBattlePlayerPrefab").GetValue(game);
             RoomsParts(player);
             var skin = (PlayerSkin)Field(typeof(MathBattlePlayer), "curSkin").GetValue(player);
-            if (!skin.GetComponent<Animator>())
+            Animator bow = skin.GetComponent<Animator>();
+            if (!bow)
             {
-                skin.gameObject.AddComponent<Animator>().Clips = new Dictionary<string, Action<Animator>>
-                {
-                    [nameof(AnimationName.SHOOT)] = a => a.SendMessage("Shoot", null),
-                };
+                bow = skin.gameObject.AddComponent<Animator>();
             }
+            bow.Clips ??= new Dictionary<string, Action<Animator>>
+            {
+                [nameof(AnimationName.SHOOT)] = a => a.SendMessage("Shoot", null),
+            };
             // A balloon board holds, for n players, n small balloons to shoot.
             var balloon = (MathBattleBalloon)Field(typeof(MathBattleGame), "mathBattleMultiBalloonPrefab").GetValue(game);
             RoomsFillList(balloon, "sprAvatars", 3);
