@@ -885,6 +885,9 @@ public static class API
                 case GameType.TypingGame:
                     RoomUI.Instance.UpdateRoomList(receData.data.results);
                     break;
+                case GameType.SailingGame:
+                    RoomUI.Instance.UpdateRoomList(receData.data.results);
+                    break;
             }
 
             Singleton<LoadingManager>.Instance.Hide();

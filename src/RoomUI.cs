@@ -99,7 +99,7 @@ public class RoomUI : MonoBehaviour
             }, null, 10f
         );
 
-        API.GetListRoom("MathBattleGame");
+        API.GetListRoom(Singleton<RoomData>.Instance.GameType.ToString());
 
         dialog.ShowDialogListRoom();
     }

@@ -184,6 +184,12 @@ public class SailingGame : MonoBehaviour
     }
     public void SendStartGameData()
     {
+        List<string> listUserIdReady = new List<string>();
+        foreach (var player in _playersOnBoat)
+        {
+            listUserIdReady.Add(player.UserId);
+        }
+        UserSocketClient.SendStartGameRequest(Singleton<Config>.Instance.UserData.data.id, RoomOptionParam.Instance.roomId, listUserIdReady);
     }
 
     public void SendAnswerQuestion(Brirovel.Common.DTO.SailingGameQuestionResponseDTO question, string answer)

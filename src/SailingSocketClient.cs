@@ -346,7 +346,10 @@ public class SailingSocketClient : Singleton<SailingSocketClient>
     private Tuple<string, byte> ReceiveData(Socket socket)
     {
         byte[] lengthbyte = new byte[4];
-        socket.Receive(lengthbyte, lengthbyte.Length, System.Net.Sockets.SocketFlags.None);
+        if (socket.Receive(lengthbyte, lengthbyte.Length, System.Net.Sockets.SocketFlags.None) == 0)
+        {
+            throw new Exception("Connection closed while receiving data");
+        }
         int length = BitConverter.ToInt32(lengthbyte, 0);
         if (length > 30000 || length < 0)
         {

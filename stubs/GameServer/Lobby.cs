@@ -363,9 +363,9 @@ namespace GameServer
                     captain = next.User.DisplayName;
                 }
             }
-            member.TeamId = "-1";
             member.IsCaptain = false;
             member.PositionIndex = FreeChair(room);
+            member.TeamId = "-1";
             if (room.TeamReady[team])
             {
                 room.TeamReady[team] = false;

@@ -144,6 +144,8 @@ namespace GameServer
                 int rank = ranking.IndexOf(t) + 1;
                 var crew = Room.Boat(t).Select(m =>
                 {
+                    // The result's exp bar runs from the totals before this race's reward.
+                    var totals = JObject.FromObject(Totals(m.User));
                     long gold = 0, exp = 0;
                     if (final)
                     {
@@ -171,7 +173,7 @@ namespace GameServer
                         m.IsViewer,
                         CharacterEquipments = m.User.Equipment
                     });
-                    row.Merge(JObject.FromObject(Totals(m.User)));
+                    row.Merge(totals);
                     return row;
                 }).ToList();
                 return (object)new { ListPlayerSocket = crew, Score = _score[t], Index = t, Rank = rank, ScoreForThisQuestion = _round[t] };

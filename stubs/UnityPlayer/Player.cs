@@ -102,6 +102,14 @@ namespace UnityPlayer
                 case "enter":
                     Enter(arg);
                     return "";
+                case "hold":
+                    int at = arg.LastIndexOf(' ');
+                    if (at < 0 || !float.TryParse(arg.Substring(at + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out float held))
+                    {
+                        throw new ArgumentException("hold needs a path and seconds, e.g. hold SailingPlayer(Clone) 1.5");
+                    }
+                    Hold(arg.Substring(0, at), held);
+                    return "";
                 case "scroll":
                     if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float delta))
                     {
@@ -119,7 +127,7 @@ namespace UnityPlayer
                     Wait(seconds);
                     return "";
                 default:
-                    throw new ArgumentException("unknown command: " + line.Trim() + " (screen, click, type, paste, key, scroll, enter, add, wait, quit)");
+                    throw new ArgumentException("unknown command: " + line.Trim() + " (screen, click, hold, type, paste, key, scroll, enter, add, wait, quit)");
             }
         }
 
@@ -395,6 +403,16 @@ namespace UnityPlayer
         // held for one frame.
         private void ClickInWorld(Collider collider, string path)
         {
+            PointAt(collider, path);
+            EventSystem.PointerOverGameObject = true;
+            Engine.PressKey(KeyCode.Mouse0);
+            Frame();
+            EventSystem.PointerOverGameObject = false;
+            Frame();
+        }
+
+        private static void PointAt(Collider collider, string path)
+        {
             Camera camera = Camera.main;
             Vector3 point = camera != null ? camera.WorldToScreenPoint(collider.transform.position) : Vector3.zero;
             if (point.z <= 0f)
@@ -402,10 +420,24 @@ namespace UnityPlayer
                 throw new InvalidOperationException("not in view of the main camera: " + path);
             }
             Engine.MoveMouse(point);
-            EventSystem.PointerOverGameObject = true;
-            Engine.PressKey(KeyCode.Mouse0);
+        }
+
+        // A long press on an object in the world (one with a collider): button 0 goes down with the pointer on it, stays
+        // down for the seconds and is let go there.
+        public void Hold(string path, float seconds)
+        {
+            Engine.RunStarts();
+            GameObject target = FindActive(path);
+            Collider collider = target.GetComponentInParent<Collider>();
+            if (collider == null)
+            {
+                throw new InvalidOperationException("nothing to hold at " + path);
+            }
+            PointAt(collider, path);
+            Engine.HoldKey(KeyCode.Mouse0, true);
+            Wait(seconds);
+            Engine.HoldKey(KeyCode.Mouse0, false);
             Frame();
-            EventSystem.PointerOverGameObject = false;
             Frame();
         }
 

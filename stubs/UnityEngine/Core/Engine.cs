@@ -116,6 +116,20 @@ namespace UnityEngine.Host
             }
         }
 
+        // Holds a key (or mouse button) down from the next frame on, until it is let go (hold false).
+        public static void HoldKey(KeyCode key, bool hold)
+        {
+            if (hold)
+            {
+                Input.s_Kept.Add(key);
+                PressKey(key);
+            }
+            else
+            {
+                Input.s_Kept.Remove(key);
+            }
+        }
+
         // Turns the mouse wheel for one frame (positive away from the user).
         public static void Scroll(float delta)
         {

@@ -11,6 +11,7 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> s_Up = new HashSet<KeyCode>();
         internal static readonly List<KeyCode> s_Pending = new List<KeyCode>();
+        internal static readonly HashSet<KeyCode> s_Kept = new HashSet<KeyCode>();
         internal static float s_PendingScroll;
         private static float s_Scroll;
 
@@ -47,14 +48,17 @@ namespace UnityEngine
 
         private static float Pair(KeyCode a, KeyCode b) => GetKey(a) || GetKey(b) ? 1f : 0f;
 
-        // Runs at the start of each frame: last frame's keys go up, the queued presses go down.
+        // Runs at the start of each frame: last frame's keys go up (unless kept held), the queued presses go down.
         internal static void NextFrame()
         {
             s_Up.Clear();
-            foreach (KeyCode k in s_Down)
+            foreach (KeyCode k in new List<KeyCode>(s_Held))
             {
-                s_Held.Remove(k);
-                s_Up.Add(k);
+                if (!s_Kept.Contains(k))
+                {
+                    s_Held.Remove(k);
+                    s_Up.Add(k);
+                }
             }
             s_Down.Clear();
             var text = new System.Text.StringBuilder();
@@ -82,6 +86,7 @@ namespace UnityEngine
             s_Down.Clear();
             s_Held.Clear();
             s_Up.Clear();
+            s_Kept.Clear();
             lock (s_Pending)
             {
                 s_Pending.Clear();
