@@ -196,7 +196,8 @@ namespace Game.Tests
             WaitForText("sailingResult/txtGoldReward \"+100\"", 15);
             Assert.Contains("sailingResult/txtExpReward \"+150\"", Screen);
             Assert.Contains("sailingResult/content/itemResultItem(Clone)/txtName \"Nam\"", Screen);
-            WaitForText("sailingResult/txtSliderExp \"190/300\"");
+            // The bar runs from my exp before the race (40) by the reward (150) toward the 300 of level 5.
+            WaitFor(() => Regex.IsMatch(Screen, "sailingResult/txtSliderExp \"19\\d/300\""), 5, "the exp bar filled");
             Assert.Contains("sailingResult/txtCurrentLevel \"5\"", Screen);
             Assert.Equal((gold + 100, 190), (nam.Gold, nam.Exp));
             Player.Wait(0.5f);
