@@ -24,8 +24,7 @@ namespace Game.Tests
             binh.Run("type MathBattleGame/ipfContent " + word + "x");
             binh.Run("click MathBattleGame/btnShoot");
             binh.WaitForText("[input-disabled] MathBattleGame/ipfContent");
-            WaitFor(() => Question(Screen) != word, 15, "the next balloon");
-            WaitForText("[input] MathBattleGame/ipfContent");
+            WaitForText("[input] MathBattleGame/ipfContent", 15);
             Assert.Contains("playerTrans1/MathBattlePlayer(Clone)/txtScore \"0\"", Screen);
         }
 

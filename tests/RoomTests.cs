@@ -291,16 +291,16 @@ namespace Game.Tests
         [Fact]
         public void O13_LosingTheGameConnectionSendsMeBack()
         {
+            // Long enough a wait for chi (who never connects) that the match is still starting when my connection drops.
+            Server.State.Seed.Match.ConnectSeconds = 60;
             CreateRoom();
             var room = JoinReady("chi");
             WaitForText("[button] MathBattleGame/mathBattleStatus/btnStart");
             Player.Click("mathBattleStatus/btnStart");
             var nam = Server.User("nam");
             WaitFor(() => room.Match?.Conns.ContainsKey(nam) == true, 10, "my game connection");
-            lock (Server.State.Sync)
-            {
-                room.Match.Conns[nam].Close();
-            }
+            // The network drops the game connection.
+            MathBattleSocketClient.ClientSocket.Shutdown(SocketShutdown.Both);
             WaitForText("Bạn đã mất kết nối tới trò chơi");
             Player.Click("NoticePopup(Clone)/btnCancel");
             WaitFor(() => IsLoaded("MainGame"), 10, "the world");
@@ -318,6 +318,7 @@ namespace Game.Tests
                 binh.Run("click mathBattleStatus/btnReady");
                 WaitForText("[button] MathBattleGame/mathBattleStatus/btnStart");
                 Player.Click("mathBattleStatus/btnStart");
+                WaitForText("MathBattleBalloon(Clone)/txtContent", 15);
                 binh.WaitForText("MathBattleBalloon(Clone)/txtContent");
             }
             using var again = new SecondPlayer();
