@@ -6,6 +6,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Threading.Tasks;
 using Brirovel.Room;
 using Newtonsoft.Json.Linq;
 
@@ -144,7 +145,8 @@ namespace GameServer
                 return;
             }
             Conns.Remove(user);
-            new Timer(_ =>
+            // A delay task, unlike an unreferenced timer, cannot be collected before it fires.
+            Task.Delay(1000).ContinueWith(_ =>
             {
                 lock (S.Sync)
                 {
@@ -153,7 +155,7 @@ namespace GameServer
                         S.Online(user)?.Send(MessageGroup.CONNECT, UserConnectAction.OUT_ROOM_GAME, "");
                     }
                 }
-            }, null, 1000, Timeout.Infinite);
+            });
         }
 
         protected bool WaitUntil(Func<bool> condition, int ms)
