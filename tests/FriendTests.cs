@@ -291,6 +291,7 @@ namespace Game.Tests
             other.Run("click UIFriend/btnFriendRequest");
             other.WaitForText("Friend 0/row/txtName \"NAM\"");
             other.Run("click Friend 0/row/btnAccept");
+            WaitFor(() => Friends("nam", "binh"), 5, "the accepted request");
             WaitForText(OlderRow + "name \"BINH\"");
             Assert.True(Active(OlderRow + "unFriendBtn"));
 

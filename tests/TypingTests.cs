@@ -12,6 +12,11 @@ namespace Game.Tests
     {
         private TMP_InputField Input => Player.Find("TypingGame/ipfContent").GetComponent<TMP_InputField>();
 
+        public TypingTests()
+        {
+            TypingConfig.CONTENT_CACHE = string.Empty;
+        }
+
         private bool Active(string path) => Player.Find(path).activeInHierarchy;
 
         private bool Ready() => IsLoaded("TypingGame") && Active("TypingGame/ipfContent") && Input.interactable
@@ -44,7 +49,7 @@ namespace Game.Tests
         // Waits for the balloon to stop, then types its word (or the given text) and shoots with Enter.
         private string Shoot(string text = null)
         {
-            WaitFor(Ready, 10, "a balloon to shoot");
+            WaitFor(() => Ready() && TypingConfig.CONTENT_CACHE != string.Empty, 10, "a balloon to shoot");
             string word = TypingConfig.CONTENT_CACHE;
             Player.Type("ipfContent", text ?? word);
             Player.Key("Return");
