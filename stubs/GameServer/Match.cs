@@ -34,7 +34,11 @@ namespace GameServer
             _listener = new TcpListener(IPAddress.Parse(server.Host), 0);
             _listener.Start();
             Port = ((IPEndPoint)_listener.LocalEndpoint).Port;
-            new Thread(AcceptLoop) { IsBackground = true }.Start();
+            Wire.Serve(_listener, S.Sync, "match message", socket =>
+            {
+                _sockets.Add(socket);
+                return msg => Receive(socket, msg);
+            });
             new Thread(() =>
             {
                 lock (S.Sync)
@@ -52,70 +56,25 @@ namespace GameServer
             }) { IsBackground = true }.Start();
         }
 
-        private void AcceptLoop()
+        private void Receive(Socket socket, JObject msg)
         {
-            while (true)
+            if (msg == null)
             {
-                Socket socket;
-                try
-                {
-                    socket = _listener.AcceptSocket();
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-                lock (S.Sync)
-                {
-                    _sockets.Add(socket);
-                }
-                new Thread(() => ReadLoop(socket)) { IsBackground = true }.Start();
+                Lost(socket);
+                return;
             }
-        }
-
-        private void ReadLoop(Socket socket)
-        {
-            var stream = new NetworkStream(socket);
-            while (true)
+            var inner = Wire.Obj(Wire.Get(msg, "Data"));
+            if (Wire.Enum<MessageGroup>(Wire.Get(msg, "MessageGroup")) == MessageGroup.CONNECT)
             {
-                JObject msg;
-                try
+                Prepare(socket, Wire.Obj(Wire.Get(inner, "Data")));
+            }
+            else
+            {
+                var request = Wire.Obj(Wire.Get(inner, "Data"));
+                var user = Conns.FirstOrDefault(c => c.Value == socket).Key;
+                if (user != null)
                 {
-                    msg = Wire.Read(stream, out _);
-                }
-                catch (Exception)
-                {
-                    msg = null;
-                }
-                lock (S.Sync)
-                {
-                    if (msg == null)
-                    {
-                        Lost(socket);
-                        return;
-                    }
-                    try
-                    {
-                        var inner = Wire.Obj(Wire.Get(msg, "Data"));
-                        if (Wire.Enum<MessageGroup>(Wire.Get(msg, "MessageGroup")) == MessageGroup.CONNECT)
-                        {
-                            Prepare(socket, Wire.Obj(Wire.Get(inner, "Data")));
-                        }
-                        else
-                        {
-                            var request = Wire.Obj(Wire.Get(inner, "Data"));
-                            var user = Conns.FirstOrDefault(c => c.Value == socket).Key;
-                            if (user != null)
-                            {
-                                Handle(user, Wire.Get(request, "ActionType"), Wire.Obj(Wire.Get(request, "Data")));
-                            }
-                        }
-                    }
-                    catch (Exception e)
-                    {
-                        Console.Error.WriteLine("match message: " + e.Message);
-                    }
-                    Monitor.PulseAll(S.Sync);
+                    Handle(user, Wire.Get(request, "ActionType"), Wire.Obj(Wire.Get(request, "Data")));
                 }
             }
         }

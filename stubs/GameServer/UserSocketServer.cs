@@ -21,7 +21,12 @@ namespace GameServer
             _server = server;
             _listener = new TcpListener(IPAddress.Parse(server.Host), port);
             _listener.Start();
-            new Thread(AcceptLoop) { IsBackground = true }.Start();
+            Wire.Serve(_listener, S.Sync, "user socket", socket =>
+            {
+                var session = new Session { Socket = socket };
+                S.Sessions.Add(session);
+                return msg => Receive(session, msg);
+            });
         }
 
         private State S => _server.State;
@@ -38,80 +43,34 @@ namespace GameServer
             }
         }
 
-        private void AcceptLoop()
+        private void Receive(Session s, JObject msg)
         {
-            while (true)
+            if (msg == null)
             {
-                Socket socket;
-                try
-                {
-                    socket = _listener.AcceptSocket();
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-                var session = new Session { Socket = socket };
-                lock (S.Sync)
-                {
-                    S.Sessions.Add(session);
-                }
-                new Thread(() => ReadLoop(session)) { IsBackground = true }.Start();
+                Quit(s);
+                S.Sessions.Remove(s);
+                return;
             }
-        }
-
-        private void ReadLoop(Session s)
-        {
-            var stream = new NetworkStream(s.Socket);
-            while (true)
+            var inner = Wire.Obj(Wire.Get(msg, "Data"));
+            var action = Wire.Get(inner, "ActionType");
+            var data = Wire.Obj(Wire.Get(inner, "Data"));
+            switch (Wire.Enum<MessageGroup>(Wire.Get(msg, "MessageGroup")))
             {
-                JObject msg;
-                try
-                {
-                    msg = Wire.Read(stream, out _);
-                }
-                catch (Exception)
-                {
-                    msg = null;
-                }
-                lock (S.Sync)
-                {
-                    if (msg == null)
+                case MessageGroup.CONNECT:
+                    Connect(s, Wire.Enum<UserConnectAction>(action), data);
+                    break;
+                case MessageGroup.GAME:
+                    if (s.User != null)
                     {
-                        Quit(s);
-                        S.Sessions.Remove(s);
-                        return;
+                        _server.Lobby.Handle(s, Wire.Enum<UserGameAction>(action), data);
                     }
-                    try
+                    break;
+                case MessageGroup.CHAT:
+                    if (s.User != null)
                     {
-                        var inner = Wire.Obj(Wire.Get(msg, "Data"));
-                        var action = Wire.Get(inner, "ActionType");
-                        var data = Wire.Obj(Wire.Get(inner, "Data"));
-                        switch (Wire.Enum<MessageGroup>(Wire.Get(msg, "MessageGroup")))
-                        {
-                            case MessageGroup.CONNECT:
-                                Connect(s, Wire.Enum<UserConnectAction>(action), data);
-                                break;
-                            case MessageGroup.GAME:
-                                if (s.User != null)
-                                {
-                                    _server.Lobby.Handle(s, Wire.Enum<UserGameAction>(action), data);
-                                }
-                                break;
-                            case MessageGroup.CHAT:
-                                if (s.User != null)
-                                {
-                                    Chat(s, Wire.Enum<UserChatAction>(action), data);
-                                }
-                                break;
-                        }
+                        Chat(s, Wire.Enum<UserChatAction>(action), data);
                     }
-                    catch (Exception e)
-                    {
-                        Console.Error.WriteLine("user socket: " + e.Message);
-                    }
-                    Monitor.PulseAll(S.Sync);
-                }
+                    break;
             }
         }
 

@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using Brirovel.Room;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -43,6 +44,68 @@ namespace GameServer
                 body = ReadExact(stream, len);
             }
             return body == null ? null : JObject.Parse(Encoding.UTF8.GetString(body));
+        }
+
+        // Accepts connections until the listener stops; accept (under the lock) takes each one in and gives the
+        // handler of its messages, which each connection's own thread calls under the lock, waking the lock's
+        // waiters after each message, and once more with null when the connection is lost.
+        public static void Serve(TcpListener listener, object sync, string name, Func<Socket, Action<JObject>> accept)
+        {
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    Socket socket;
+                    try
+                    {
+                        socket = listener.AcceptSocket();
+                    }
+                    catch (Exception)
+                    {
+                        return;
+                    }
+                    Action<JObject> handle;
+                    lock (sync)
+                    {
+                        handle = accept(socket);
+                    }
+                    new Thread(() => ReadLoop(socket, sync, name, handle)) { IsBackground = true }.Start();
+                }
+            }) { IsBackground = true }.Start();
+        }
+
+        private static void ReadLoop(Socket socket, object sync, string name, Action<JObject> handle)
+        {
+            var stream = new NetworkStream(socket);
+            while (true)
+            {
+                JObject msg;
+                try
+                {
+                    msg = Read(stream, out _);
+                }
+                catch (Exception)
+                {
+                    msg = null;
+                }
+                lock (sync)
+                {
+                    if (msg == null)
+                    {
+                        handle(null);
+                        return;
+                    }
+                    try
+                    {
+                        handle(msg);
+                    }
+                    catch (Exception e)
+                    {
+                        Console.Error.WriteLine(name + ": " + e.Message);
+                    }
+                    Monitor.PulseAll(sync);
+                }
+            }
         }
 
         private static byte[] ReadExact(Stream stream, int count)
