@@ -9,7 +9,7 @@ namespace UnityPlayer
         private static void FillMainGame_Profile()
         {
             WorldPlayer avatar = Resources.Load<WorldPlayer>("WorldPlayer");
-            ((Component)ProfileValue(avatar, "camera")).gameObject.tag = "MainCamera";
+            ((Component)Value(avatar, "camera")).gameObject.tag = "MainCamera";
         }
     }
 }

@@ -36,12 +36,12 @@ namespace UnityPlayer
                 ["Collapse"] = _ => popup.SetActive(false),
             };
             Player.Find(root + "/timer/objTimer").AddComponent<Image>();
-            RoomsFillList(Player.Find(root + "/playerPosition").GetComponent<TypingPlayerPositionControl>(), "playerTrans", 12);
+            FillList(Player.Find(root + "/playerPosition").GetComponent<TypingPlayerPositionControl>(), "playerTrans", 12);
             RoomsParts(Player.Find(root + "/viewerHolder/viewer").GetComponent<MathBattleViewer>());
             var result = Player.Find(root + "/resultPanel").GetComponent<MathBattleResult>();
-            RoomsFillList(result, "listImgTicket", 1);
-            RoomsFillList(result, "listSpriteTicket", 3);
-            RoomsFillList(result, "imgRanks", 4);
+            FillList(result, "listImgTicket", 1);
+            FillList(result, "listSpriteTicket", 3);
+            FillList(result, "imgRanks", 4);
 
             // Prefabs: a seated player with its outfit parts and a bow whose shot ends in the clip's event.
             var player = (MathBattlePlayer)Field(typeof(MathBattleGame), "mathBattlePlayerPrefab").GetValue(game);
@@ -58,27 +58,27 @@ namespace UnityPlayer
             };
             // A balloon board holds, for n players, n small balloons to shoot.
             var balloon = (MathBattleBalloon)Field(typeof(MathBattleGame), "mathBattleMultiBalloonPrefab").GetValue(game);
-            RoomsFillList(balloon, "sprAvatars", 3);
-            RoomsFillList(balloon, "listBalloonHolder", 7);
+            FillList(balloon, "sprAvatars", 3);
+            FillList(balloon, "listBalloonHolder", 7);
             var holders = (List<BalloonHolder>)Field(typeof(MathBattleBalloon), "listBalloonHolder").GetValue(balloon);
             for (int n = 0; n < holders.Count; n++)
             {
-                RoomsFillList(holders[n], "subBalloons", n);
-                RoomsFillList(holders[n], "sprAvatars", 3);
+                FillList(holders[n], "subBalloons", n);
+                FillList(holders[n], "sprAvatars", 3);
             }
             var rankingRow = (MathBattleRankingItem)Field(typeof(MathBattleRanking), "itemPrefab").GetValue(Player.Find(root + "/ranking").GetComponent<MathBattleRanking>());
-            RoomsFillList(rankingRow, "iconsRank", 4);
+            FillList(rankingRow, "iconsRank", 4);
             // A friend row to invite is a prefab, with an icon per state.
             GameObject inviteRow = Engine.CreatePrefab("itemSailingInvite", typeof(MathBattleInviteItem));
-            RoomsFillList(inviteRow.GetComponent<MathBattleInviteItem>(), "avatars", 1);
-            RoomsFillList(inviteRow.GetComponent<MathBattleInviteItem>(), "iconStatus", 4);
+            FillList(inviteRow.GetComponent<MathBattleInviteItem>(), "avatars", 1);
+            FillList(inviteRow.GetComponent<MathBattleInviteItem>(), "iconStatus", 4);
             Set(Player.Find(root + "/mathBattleInvite").GetComponent<MathBattleInvite>(), "itemSailingInvite", inviteRow.GetComponent<MathBattleInviteItem>());
         }
 
         // A body's outfit parts (head, upper body, lower body, feet), each with a look for every outfit index.
         private static void RoomsParts(Component body)
         {
-            RoomsFillList(body, "shopPartChange", 4, typeof(SkinnedMeshRenderer));
+            FillList(body, "shopPartChange", 4, typeof(SkinnedMeshRenderer));
             foreach (PartChange part in (List<PartChange>)Field(body.GetType(), "shopPartChange").GetValue(body))
             {
                 var looks = (List<MaterialOption>)Field(typeof(PartChange), "materialOptions").GetValue(part);

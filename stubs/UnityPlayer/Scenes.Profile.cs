@@ -59,7 +59,7 @@ namespace UnityPlayer
             GameObject frame = Engine.CreatePrefab("ProFileFrameAvatar", typeof(ProFileFrameAvatar), typeof(Button));
             Set(frame.GetComponent<ProFileFrameAvatar>(), "button", frame.GetComponent<Button>());
             Set(popup, "frame", frame.GetComponent<ProFileFrameAvatar>());
-            ProfileSprites((Component)ProfileValue(popup, "imageFrames"), "imageFrames", new[] { "wing", "banner" }, ProfileFrames);
+            ProfileSprites((Component)Value(popup, "imageFrames"), "imageFrames", new[] { "wing", "banner" }, ProfileFrames);
 
             Component achievement = Player.Find("UIProfile/profileAchievement").GetComponent<ProfileAchievement>();
             GameObject item = Engine.CreatePrefab("ProfileAchievementItem", typeof(ProfileAchievementItem), typeof(Button));
@@ -71,23 +71,21 @@ namespace UnityPlayer
             GameObject row = Engine.CreatePrefab("ProfileAchievementItemInfo", typeof(ProfileAchievementItemInfo));
             Component rowInfo = row.GetComponent<ProfileAchievementItemInfo>();
             ProfileList(rowInfo, "listImgAchievement", ProfileNames("badge", ProfileBadges));
-            Transform reward = ((GameObject)ProfileValue(rowInfo, "objReward")).transform;
+            Transform reward = ((GameObject)Value(rowInfo, "objReward")).transform;
             foreach (string part in new[] { "txtGold", "txtExp", "btnClaim" })
             {
-                ((Component)ProfileValue(rowInfo, part)).transform.SetParent(reward, false);
+                ((Component)Value(rowInfo, part)).transform.SetParent(reward, false);
             }
             Set(details, "achievementItemInfo", rowInfo);
 
             // The item image lists the profile and its item prefab use: one list per item type, one sprite per index.
-            var lists = new HashSet<Component> { (Component)ProfileValue(ui, "listImageItem"), (Component)ProfileValue(inventoryItem.GetComponent<ProfileInventoryItem>(), "listImg") };
-            previews.ForEach(p => lists.Add((Component)ProfileValue(p, "imgItems")));
+            var lists = new HashSet<Component> { (Component)Value(ui, "listImageItem"), (Component)Value(inventoryItem.GetComponent<ProfileInventoryItem>(), "listImg") };
+            previews.ForEach(p => lists.Add((Component)Value(p, "imgItems")));
             foreach (Component images in lists)
             {
                 ProfileSprites(images, "imgShopItems", ProfileNames("item", ProfileItemTypes), ProfileItemSprites);
             }
         }
-
-        private static object ProfileValue(Component owner, string field) => Field(owner.GetType(), field).GetValue(owner);
 
         private static string[] ProfileNames(string name, int count)
         {

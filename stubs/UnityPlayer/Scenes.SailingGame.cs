@@ -45,10 +45,10 @@ namespace UnityPlayer
             GameObject player = Engine.CreatePrefab("SailingPlayer", typeof(SailingPlayer), typeof(WorldSelect), typeof(BoxCollider));
             player.GetComponent<BoxCollider>().isTrigger = true;
             var sailor = player.GetComponent<SailingPlayer>();
-            RoomsFillList(sailor, "skins", 4, typeof(Animator));
+            FillList(sailor, "skins", 4, typeof(Animator));
             foreach (PlayerSkin skin in (List<PlayerSkin>)Field(typeof(SailingPlayer), "skins").GetValue(sailor))
             {
-                RoomsFillList(skin, "paddles", 1);
+                FillList(skin, "paddles", 1);
             }
             SailingUnder(player, "objInfo", "txtName", "bgDefault", "bgMine", "txtZoomName", "bgZoomDefault", "bgZoomMine", "iconKey");
             SailingUnder(player, "objDetail", "btnDetail", "btnInviteBoat", "btnSwapCaptain");
@@ -58,19 +58,19 @@ namespace UnityPlayer
             // A boat: a model per lane and seat count, six seats side by side (seat 0 is the captain's), the join, exit
             // and ready buttons, its score shown once the race starts, and the arrow telling where it is when off screen.
             var boat = (SailingBoat)Field(typeof(SailingCreateBoat), "boatPrefab").GetValue(Player.Find(root + "sailingCreateBoat").GetComponent<SailingCreateBoat>());
-            RoomsFillList(boat, "holders", 4);
+            FillList(boat, "holders", 4);
             foreach (SailingBoatHolder holder in (List<SailingBoatHolder>)Field(typeof(SailingBoat), "holders").GetValue(boat))
             {
-                RoomsFillList(holder, "listBoats", 4);
+                FillList(holder, "listBoats", 4);
             }
-            RoomsFillList(boat, "positions", 6);
+            FillList(boat, "positions", 6);
             var seats = (List<SailingBoatPosition>)Field(typeof(SailingBoat), "positions").GetValue(boat);
             for (int i = 0; i < seats.Count; i++)
             {
                 seats[i].transform.localPosition = new Vector3(-5f + 2f * i, 1f, 0f);
             }
             var distance = (SailingDistance)Field(typeof(SailingBoat), "sailingDistance").GetValue(boat);
-            RoomsFillList(distance, "sterns", 4);
+            FillList(distance, "sterns", 4);
             SailingUnder(distance.gameObject, "_sailingArrow/leftArrow", "_sailingArrow/distanceLeft");
             SailingUnder(distance.gameObject, "_sailingArrow/rightArrow", "_sailingArrow/distanceRight");
             SailingUnder(boat.gameObject, "objScore", "txtScore");
@@ -78,7 +78,7 @@ namespace UnityPlayer
 
             // The mini map's boat marks, one look per lane.
             var mark = (SailingBoatAvt)Field(typeof(SailingGameMiniMap), "SailingBoatAvtPrefab").GetValue(Player.Find(root + "sailingMiniMap").GetComponent<SailingGameMiniMap>());
-            RoomsFillList(mark, "avts", 4);
+            FillList(mark, "avts", 4);
 
             // The question popup with its timer; the popup telling how the boat answered.
             Under(root + "sailingQuestion/objQuestion", root + "sailingQuestion/txtTitle", root + "sailingQuestion/txtQuestion", root + "sailingQuestion/txtDescription",
@@ -90,13 +90,13 @@ namespace UnityPlayer
             Under(root + "sailingRanking/objRanking", root + "sailingRanking/content", root + "sailingRanking/btnClose", root + "sailingRanking/btnBack");
             GameObject boatRow = Engine.CreatePrefab("SailingBoatRanking", typeof(SailingBoatRanking));
             var boatRanking = boatRow.GetComponent<SailingBoatRanking>();
-            RoomsFillList(boatRanking, "backGrounds", 2);
-            RoomsFillList(boatRanking, "iconRanks", 4);
-            RoomsFillList(boatRanking, "avatars", 4);
+            FillList(boatRanking, "backGrounds", 2);
+            FillList(boatRanking, "iconRanks", 4);
+            FillList(boatRanking, "avatars", 4);
             var seatRow = (SailingPlayerRanking)Field(typeof(SailingBoatRanking), "playerRankingPrefab").GetValue(boatRanking);
-            RoomsFillList(seatRow, "stt", 6);
-            RoomsFillList(seatRow, "backGrounds", 3);
-            RoomsFillList(seatRow, "avatars", 4);
+            FillList(seatRow, "stt", 6);
+            FillList(seatRow, "backGrounds", 3);
+            FillList(seatRow, "avatars", 4);
             Set(Player.Find(root + "sailingRanking").GetComponent<SailingRanking>(), "sailingBoatRanking", boatRanking);
 
             // Inviting friends: the list, and the search results under the search field.
@@ -104,15 +104,15 @@ namespace UnityPlayer
                 root + "sailingInvite/listFriendContent", root + "sailingInvite/searchResult");
             Under(root + "sailingInvite/objInvite/searchResult", root + "sailingInvite/searchResultContent");
             GameObject inviteRow = Engine.CreatePrefab("itemSailingInvite", typeof(SailingInviteItem));
-            RoomsFillList(inviteRow.GetComponent<SailingInviteItem>(), "avatars", 4);
-            RoomsFillList(inviteRow.GetComponent<SailingInviteItem>(), "iconStatus", 4);
+            FillList(inviteRow.GetComponent<SailingInviteItem>(), "avatars", 4);
+            FillList(inviteRow.GetComponent<SailingInviteItem>(), "iconStatus", 4);
             Set(Player.Find(root + "sailingInvite").GetComponent<SailingInvite>(), "itemSailingInvite", inviteRow.GetComponent<SailingInviteItem>());
 
             // The race result of my boat: its rank, my rewards and a row per crew member.
             var result = Player.Find(root + "sailingResult").GetComponent<SailingResult>();
-            RoomsFillList(result, "imgRanks", 4);
+            FillList(result, "imgRanks", 4);
             GameObject resultRow = Engine.CreatePrefab("itemResultItem", typeof(SailingResultItem));
-            RoomsFillList(resultRow.GetComponent<SailingResultItem>(), "imgRanks", 4);
+            FillList(resultRow.GetComponent<SailingResultItem>(), "imgRanks", 4);
             Set(result, "itemResultItem", resultRow.GetComponent<SailingResultItem>());
 
             Inactive(root + "objCountdown", root + "objPreparePlay", root + "objConfirm", root + "waitingPanel", root + "questionResult/popupSailingQuestionResult",

@@ -162,8 +162,6 @@ namespace UnityPlayer
             new GameObject(name).transform.SetParent(Player.Find(parentPath).transform, false);
         }
 
-        private static object Value(Component owner, string field) => Field(owner.GetType(), field).GetValue(owner);
-
         // Moves the objects of the owner's fields under the object of its first field, as the prefab nests them.
         private static void Nest(Component owner, string parentField, params string[] fields)
         {

@@ -30,11 +30,11 @@ namespace UnityPlayer
             // One frame and banner for every player level.
             var soAvatar = (SOAvatar)Field(typeof(TypingGame), "soAvatar").GetValue(game);
             Field(typeof(SOAvatar), "_avatars").SetValue(soAvatar, new List<InfoAvatar> { new InfoAvatar { LevelStart = 0, LevelEnd = int.MaxValue } });
-            TypingList(Player.Find(root + "playerPosition").GetComponent<TypingPlayerPositionControl>(), "playerTrans", 12);
+            FillList(Player.Find(root + "playerPosition").GetComponent<TypingPlayerPositionControl>(), "playerTrans", 12);
 
             // Prefabs: the player with its outfit parts and a bow whose shot ends in the clip's event; a balloon.
             var player = (TypingPlayer)Field(typeof(TypingGame), "typingPlayerPrefab").GetValue(game);
-            TypingList(player, "shopPartChange", 4, typeof(SkinnedMeshRenderer));
+            FillList(player, "shopPartChange", 4, typeof(SkinnedMeshRenderer));
             foreach (PartChange part in (List<PartChange>)Field(typeof(TypingPlayer), "shopPartChange").GetValue(player))
             {
                 var looks = (List<MaterialOption>)Field(typeof(PartChange), "materialOptions").GetValue(part);
@@ -51,7 +51,7 @@ namespace UnityPlayer
                     [nameof(AnimationName.SHOOT)] = a => a.SendMessage("Shoot", null),
                 };
             }
-            TypingList((TypingBalloon)Field(typeof(TypingGame), "typingBalloonPrefab").GetValue(game), "sprAvatars", 3);
+            FillList((TypingBalloon)Field(typeof(TypingGame), "typingBalloonPrefab").GetValue(game), "sprAvatars", 3);
 
             // The offline result: the fail title sits in its own box, the continue label on its button, four stars.
             const string result = root + "resultPanelOffline/";
@@ -59,8 +59,8 @@ namespace UnityPlayer
             Under(result + "title", result + "txtTittle");
             Under(result + "btnContinue", result + "txtBtnContinue");
             Under(result + "btnContinue", result + "timerResultOffline");
-            TypingList(Player.Find(result).GetComponent<TypingResultOffline>(), "listImgStar", 4);
-            TypingList(Player.Find(root + "resultCertificate").GetComponent<ResultCertificate>(), "iconRanks", 7);
+            FillList(Player.Find(result).GetComponent<TypingResultOffline>(), "listImgStar", 4);
+            FillList(Player.Find(root + "resultCertificate").GetComponent<ResultCertificate>(), "iconRanks", 7);
             Inactive(result + "objCongratulations");
             GameObject input = Player.Find(root + "ipfContent");
             TypingKeyboard(root + "objKeyboard", input);
@@ -132,38 +132,6 @@ namespace UnityPlayer
                 go.AddComponent(t);
             }
             return go;
-        }
-
-        // Fills an empty list field with count new values: sprites, or child objects carrying the element component
-        // after the components it needs (made as the owner is made: in its scene, or as part of its prefab).
-        private static void TypingList(Component owner, string field, int count, params Type[] needs)
-        {
-            FieldInfo f = Field(owner.GetType(), field);
-            var list = (IList)f.GetValue(owner);
-            Type element = f.FieldType.GetGenericArguments()[0];
-            bool asset = !owner.gameObject.scene.IsValid();
-            for (int i = list.Count; i < count; i++)
-            {
-                string name = field + i;
-                if (element == typeof(Sprite))
-                {
-                    list.Add(new Sprite { name = name });
-                    continue;
-                }
-                var types = new List<Type>(needs);
-                if (element != typeof(GameObject) && element != typeof(Transform))
-                {
-                    types.Add(element);
-                }
-                GameObject go = asset ? Engine.CreatePrefab(name, types.ToArray()) : new GameObject(name);
-                go.transform.SetParent(owner.transform, false);
-                if (!asset)
-                {
-                    types.ForEach(t => go.AddComponent(t));
-                    Engine.Wire(go);
-                }
-                list.Add(element == typeof(GameObject) ? go : element == typeof(Transform) ? go.transform : (object)go.GetComponent(element));
-            }
         }
     }
 }

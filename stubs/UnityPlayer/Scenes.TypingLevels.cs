@@ -46,8 +46,8 @@ namespace UnityPlayer
 
             // The typing panel's prefabs: a balloon showing its word, an arrow with its animator.
             GameObject balloon = Engine.CreatePrefab("balloonPrefab", typeof(Image), typeof(Balloon));
-            TypingList(balloon.GetComponent<Balloon>(), "balloon", 2);
-            TypingList(balloon.GetComponent<Balloon>(), "breakBallon", 2);
+            FillList(balloon.GetComponent<Balloon>(), "balloon", 2);
+            FillList(balloon.GetComponent<Balloon>(), "breakBallon", 2);
             typing.balloonPrefab = balloon;
             typing.arrowPrefab = Engine.CreatePrefab("arrowPrefab", typeof(Animator), typeof(Arrow));
 

@@ -167,6 +167,8 @@ namespace UnityPlayer
             return null;
         }
 
+        private static object Value(Component owner, string field) => Field(owner.GetType(), field).GetValue(owner);
+
         // The component at the path that has the field.
         private static Component Owner(string path, string field)
         {
@@ -228,6 +230,38 @@ namespace UnityPlayer
             else
             {
                 Set(owner, field, list);
+            }
+        }
+
+        // Fills a list field up to count values: sprites, or child objects carrying the element component
+        // after the components it needs (made as the owner is made: in its scene, or as part of its prefab).
+        private static void FillList(Component owner, string field, int count, params Type[] needs)
+        {
+            FieldInfo f = Field(owner.GetType(), field);
+            var list = (IList)f.GetValue(owner);
+            Type element = f.FieldType.GetGenericArguments()[0];
+            bool asset = !owner.gameObject.scene.IsValid();
+            for (int i = list.Count; i < count; i++)
+            {
+                string name = field + i;
+                if (element == typeof(Sprite))
+                {
+                    list.Add(new Sprite { name = name });
+                    continue;
+                }
+                var types = new List<Type>(needs);
+                if (element != typeof(GameObject) && element != typeof(Transform))
+                {
+                    types.Add(element);
+                }
+                GameObject go = asset ? Engine.CreatePrefab(name, types.ToArray()) : new GameObject(name);
+                go.transform.SetParent(owner.transform, false);
+                if (!asset)
+                {
+                    types.ForEach(t => go.AddComponent(t));
+                    Engine.Wire(go);
+                }
+                list.Add(element == typeof(GameObject) ? go : element == typeof(Transform) ? go.transform : (object)go.GetComponent(element));
             }
         }
     }
