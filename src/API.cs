@@ -736,7 +736,7 @@ public static class API
 
     public static void GetFriendSearchList(string keyword, Action<DataAPIList<FriendData>> onDone=null)
     {
-        var request = APIRequest.Call("/relationship/search-user?filter="+keyword, Endpoints.GET,(string res) =>
+        var request = APIRequest.Call("/relationship/search-user?filter="+UnityWebRequest.EscapeURL(keyword), Endpoints.GET,(string res) =>
         {
             DataAPIList<FriendData> friendListData = JsonUtility.FromJson<DataAPIList<FriendData>>(res);
             onDone?.Invoke(friendListData);
@@ -850,7 +850,7 @@ public static class API
 
     public static void SendFriendRequest(FriendData friData, string mess, Action onDone=null, Action onFail=null)
     {
-        var request = APIRequest.Call("/relationship/send-friend-request?userId="+ friData.userId+"&message="+mess, Endpoints.POST,(string res) =>
+        var request = APIRequest.Call("/relationship/send-friend-request?userId="+ friData.userId+"&message="+UnityWebRequest.EscapeURL(mess), Endpoints.POST,(string res) =>
         {
             DataAPIList<string> requestData = JsonUtility.FromJson<DataAPIList<string>>(res);
             Singleton<LoadingManager>.Instance.Show(true, () =>
@@ -1001,11 +1001,11 @@ public static class API
         string endpoint = string.Empty;
         if(categoryId!=string.Empty && LibraryControl.Instance.searchText != string.Empty)
         {
-            endpoint = "/book/list-books?title=" + LibraryControl.Instance.searchText + "&type=" + categoryId + "&page=" + pageResult + "&pageSize=" + LibraryControl.Instance.BookNumberInPage;
+            endpoint = "/book/list-books?title=" + UnityWebRequest.EscapeURL(LibraryControl.Instance.searchText) + "&type=" + categoryId + "&page=" + pageResult + "&pageSize=" + LibraryControl.Instance.BookNumberInPage;
         }
         else if(LibraryControl.Instance.searchText != string.Empty)
         {
-            endpoint = "/book/list-books?title=" + LibraryControl.Instance.searchText + "&page=" + pageResult + "&pageSize="  + LibraryControl.Instance.BookNumberInPage;
+            endpoint = "/book/list-books?title=" + UnityWebRequest.EscapeURL(LibraryControl.Instance.searchText) + "&page=" + pageResult + "&pageSize="  + LibraryControl.Instance.BookNumberInPage;
         }
         else if(categoryId!=string.Empty)
         {
@@ -1041,7 +1041,7 @@ public static class API
                 //renew pagetext
                 LibraryControl.Instance.SetPageText();
             }
-            if(receData.data.results.Count <= 0)
+            if(receData.data.results == null || receData.data.results.Count <= 0)
             {
                 Debug.Log("book null");
                 LibraryControl.Instance.SetEmptyBook(true);

@@ -167,12 +167,12 @@ namespace Game.Tests
             WaitForText("Friend 0/row/txtName \"BINH\"");
             Player.Click("Friend 0/row/objAddFriend/btnAddFriend");
             Assert.Contains("kết bạn với </color><b><color=#002FD9>Binh", Screen);
-            Player.Type("ipfAddFriendMess", "Chào Bình, kết bạn nhé");
+            Player.Type("ipfAddFriendMess", "Chào Bình & kết bạn nhé");
             Player.Click("btnPopupConfirmAddFriend");
             WaitForText("Friend 0/row/btnCancelRequest");
-            Assert.Equal(1, Requests(r => r.From == U("nam").Id && r.To == U("binh").Id && r.Message == "Chào Bình, kết bạn nhé"));
+            Assert.Equal(1, Requests(r => r.From == U("nam").Id && r.To == U("binh").Id && r.Message == "Chào Bình & kết bạn nhé"));
 
-            other.WaitForText("friendUnitExample(Clone)/messTxt \"Chào Bình, kết bạn nhé\"");
+            other.WaitForText("friendUnitExample(Clone)/messTxt \"Chào Bình & kết bạn nhé\"");
             other.Run("click UIFriend/btnFriendRequest");
             other.WaitForText("Friend 0/row/txtName \"NAM\"");
         }

@@ -58,6 +58,9 @@ namespace UnityEngine.Networking
         public long responseCode { get; private set; }
         public bool isDone => _isDone;
 
+        // Form-style escaping, as Unity does: a space becomes '+'.
+        public static string EscapeURL(string s) => System.Net.WebUtility.UrlEncode(s);
+
         public void SetRequestHeader(string name, string value)
         {
             _headers[name] = value;
