@@ -50,6 +50,7 @@ namespace AddFriend
         void SendToAFriend()
         {
             this.btnGift.Select();
+            this.Select();
             SendGiftManager.Instance.CallBtnSend();
         }
         void Select()
