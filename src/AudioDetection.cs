@@ -25,7 +25,7 @@ public class AudioDetection : MonoBehaviour
 
     public void MicrophoneDetect()
     {
-        if (typeVoice == VoiceEnum.Agora)
+        if (typeVoice == VoiceEnum.Agora && Microphone.devices.Length > 0)
         {
             string microphone = Microphone.devices[0];
             microphoneClip = Microphone.Start(microphone, true, 20, AudioSettings.outputSampleRate);
