@@ -113,10 +113,10 @@ public class AvatarDisplay : MonoBehaviour
         {
             try
             {
-                if (hasHead)
+                if (hasHead && fittings.TryGetValue(BodyPositionEnum.HEAD, out var fittingHead))
                 {
                     imgHeadAvatar.sprite =
-                        Singleton<Config>.Instance.GetImageAvatarHead(fittings[BodyPositionEnum.HEAD]);
+                        Singleton<Config>.Instance.GetImageAvatarHead(fittingHead);
                 }
 
                 if (hasBody)
