@@ -77,12 +77,15 @@ namespace BellaDex {
                     // Waits at most 15 seconds for the asynchronous connect, then judges success
                     // only by Connected, so a timeout returns false just as a thrown error does.
                     TCPSocket.BeginConnect(tcpIp, tcpPort, null, null).AsyncWaitHandle.WaitOne(new TimeSpan(0, 0, 15), true);
-                    return TCPSocket.Connected;
+                    if (TCPSocket.Connected)
+                        return true;
+                    TCPSocket.Close();
+                    return false;
                 }
                 catch (Exception ex)
                 {
                     Console.WriteLine("COE bot connect ex: " + ex.Message);
-
+                    TCPSocket.Close();
                 }
             }
             catch (Exception ex)
@@ -107,7 +110,8 @@ namespace BellaDex {
             }
             catch
             {
-
+                if (UdpClient != null)
+                    UdpClient.Close();
             }
             return false;
         }
