@@ -18,6 +18,8 @@ public class BlockCharacter : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        tmpInputField?.onValueChanged.RemoveListener(BlockSpace);
+        inputField?.onValueChanged.RemoveListener(BlockSpace);
         tmpInputField?.onValueChanged.AddListener(BlockSpace);
         inputField?.onValueChanged.AddListener(BlockSpace);
     }
