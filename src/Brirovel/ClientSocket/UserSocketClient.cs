@@ -37,6 +37,7 @@ namespace Brirovel.ClientSocket
             try
             {
                 _clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                _isCloseByClient = false;
                 try
                 {
                     _clientSocket.BeginConnect(REALTIME_SOCKET_BASE, 1032, null, null)
@@ -59,7 +60,7 @@ namespace Brirovel.ClientSocket
         
         private void ReceiveData()
         {
-            while (_clientSocket != null && _clientSocket.Connected)
+            while (_clientSocket?.Connected == true)
                 try
                 {
                     var receiveDataFromSocket = SocketUtils.ReceivedData(_clientSocket);
@@ -389,7 +390,8 @@ namespace Brirovel.ClientSocket
                                          messageResponse.Data.ToString());
                     UnityMainThread.Instance.StartAnAction(() =>
                     {
-                        SailingGame.Instance.HandleInviteTeamResponse(messageResponse);
+                        if (SailingGame.Instance)
+                            SailingGame.Instance.HandleInviteTeamResponse(messageResponse);
                     });
                     break;
                 case UserGameAction.ANNOUNCE_PORT_GAME:
@@ -1584,6 +1586,10 @@ namespace Brirovel.ClientSocket
             while (_left2 > 0)
             {
                 var _offset = socket.Receive(_buffer2, _total2 - _left2, _left2, SocketFlags.None);
+                if (_offset == 0)
+                {
+                    return "";
+                }
                 _left2 -= _offset;
             }
 
