@@ -14,8 +14,9 @@ public class ButtonKeyCode : MonoBehaviour
     public UnityEngine.Events.UnityAction OnClick {
         get { return _onClick; }
         set {
-            _onClick = value;
             _btn = GetComponent<Button> ();
+            if (_onClick != null) _btn.onClick.RemoveListener (_onClick);
+            _onClick = value;
             _btn.onClick.AddListener (_onClick);
         }
     }
