@@ -85,7 +85,7 @@ public class ButtonStatus : MonoBehaviour
         {
             SelectMonitor.SetActive(false);
         }
-        if (spriteOn != null)
+        if (spriteOff != null)
         {
             image.sprite = spriteOff;
         }
