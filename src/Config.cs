@@ -730,6 +730,7 @@ public class Notice : Singleton<Notice>
 	/// after an invitation is accepted.
 	/// </summary>
 	private Queue<InviteNoticeInfor> _queueInvite = new Queue<InviteNoticeInfor>();
+	private bool _isShowingInvite = false;
 	/// <summary>
 	/// Changes font size and alignment through NoticePopup.Setup. It needs a popup created earlier
 	/// by one of the Show overloads.
@@ -740,7 +741,7 @@ public class Notice : Singleton<Notice>
     }
 	/// <summary>
 	/// Wraps a room invitation in popup texts and two callbacks, queues it and starts a coroutine
-	/// to display the queue.
+	/// to display the queue when none is already running.
 	/// </summary>
 	public void AddInviteNotice(InviteRoomResponse inviteRoomResponse)
 	{
@@ -786,7 +787,10 @@ public class Notice : Singleton<Notice>
 									};
 									
 		_queueInvite.Enqueue(invite);
-		StartCoroutine(ShowInviteNotice());
+		if (!_isShowingInvite)
+		{
+			StartCoroutine(ShowInviteNotice());
+		}
 	}
 	/// <summary>
 	/// Shows one queued invitation per second until the queue is empty. Each one reuses the shared
@@ -794,12 +798,14 @@ public class Notice : Singleton<Notice>
 	/// </summary>
 	private IEnumerator ShowInviteNotice()
 	{
+		_isShowingInvite = true;
 		while(_queueInvite.Count > 0)
 		{
 			InviteNoticeInfor invite = _queueInvite.Dequeue();
 			Show(invite.Tittle, invite.Content, invite.Confirm, invite.Cancel, invite.OnConfirm, invite.OnCancel, invite.IsHideConfirm);
 			yield return new WaitForSeconds(1.0f);
 		}
+		_isShowingInvite = false;
 	}
 	private void DeclineAllInvite()
 	{
