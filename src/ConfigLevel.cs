@@ -54,6 +54,6 @@ public class Questions
 
     public override string ToString()
     {
-        return String.Format($"{Question} + {Time} + {Answear}");
+        return $"{Question} + {Time} + {Answear}";
     }
 }
