@@ -38,8 +38,8 @@ public class Control_Chicken : MonoBehaviour
         // The first Move1 call therefore finds the object already within 0.1 of waypoint 0, so it
         // pauses 2 seconds and then heads for waypoint 1.
         transform.position = movePositions[targetIndex].position;
-        // The call rate is fixed, but each step is Speed * Time.deltaTime, so at Speed 1 and about
-        // 60 fps a call moves roughly 0.0167 units.
+        // The call rate is fixed, and each step is Speed * 0.02, so at Speed 1 a call moves 0.02
+        // units.
         InvokeRepeating(nameof(Move1), 0.0f, 0.02f);
     }
 
@@ -57,10 +57,11 @@ public class Control_Chicken : MonoBehaviour
         }
         for (int i = 0; i < movePositions.Count; i++)
         {
-            var nPos = Instantiate(new GameObject(), holder);
+            var nPos = new GameObject();
+            nPos.transform.SetParent(holder, false);
             nPos.name = "pos_" + i;
-            // The waypoint's world position is written as a local position under holder.
-            nPos.transform.localPosition = movePositions[i].position;
+            // The waypoint's world position is written as the marker's world position under holder.
+            nPos.transform.position = movePositions[i].position;
         }
     }
 
@@ -98,7 +99,7 @@ public class Control_Chicken : MonoBehaviour
         // still.
         if (targetIndex <= movePositions.Count  -1 && !_isGoal)
         {
-            transform.position = Vector3.MoveTowards(transform.position, movePositions[targetIndex].position, Speed * Time.deltaTime);
+            transform.position = Vector3.MoveTowards(transform.position, movePositions[targetIndex].position, Speed * 0.02f);
             idle.SetBool("walk", true);
             if (Vector3.Distance(transform.position, movePositions[targetIndex].position) < 0.1f)
             {
@@ -131,9 +132,10 @@ public class Control_Chicken : MonoBehaviour
         // branch below adds the leg back to waypoint 0.
         for (int i = 1; i < movePositions.Count; i++)
         {
+            var index = i;
             tween = sequence.Append(transform.DOMove(movePositions[i].position, 3f).SetSpeedBased(true)).OnStart(() =>
             {
-                if (Vector3.Distance(transform.position, movePositions[i].position) < 0.1f)
+                if (Vector3.Distance(transform.position, movePositions[index].position) < 0.1f)
                 {
                     Debug.Log("oki");
                     idle.SetBool("walk", false);
