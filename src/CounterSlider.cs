@@ -19,6 +19,7 @@ public class CounterSlider : MonoBehaviour
     [SerializeField] private bool hasAnimation;
     [ShowIf("hasAnimation", true)]
     [SerializeField] private float stepFerFrame = 0.1f;
+    private Coroutine animationRoutine;
     
     
     public void Initialize(float currentValue, float maxValue, string displayFormat = "{0}/{1}")
@@ -34,7 +35,8 @@ public class CounterSlider : MonoBehaviour
     {
         if (hasAnimation)
         {
-            StartCoroutine(IEAnimateToTarget(targetValue));
+            if (animationRoutine != null) StopCoroutine(animationRoutine);
+            animationRoutine = StartCoroutine(IEAnimateToTarget(targetValue));
             return;
         }
         
