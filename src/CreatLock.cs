@@ -7,14 +7,22 @@ public class CreatLock:MonoBehaviour
 
     public GameObject locks;
 
+    private readonly List<GameObject> createdLocks = new List<GameObject>();
+
     private void OnEnable()
     {
+        foreach (GameObject createdLock in createdLocks)
+        {
+            if (createdLock != null)
+                Destroy(createdLock);
+        }
+        createdLocks.Clear();
         if (locks != null)
         {
             foreach (Transform itemImageParent in parents)
             {
                 if(itemImageParent!=null)
-                    Instantiate(locks, itemImageParent);
+                    createdLocks.Add(Instantiate(locks, itemImageParent));
             }
         }
     }
