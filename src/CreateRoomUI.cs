@@ -11,7 +11,7 @@ using System.Linq;
 public class CreateRoomUI : MonoBehaviour
 {
     Quaternion upward = new Quaternion(180f, 0, 0, 0);
-    Quaternion downward = new Quaternion(0f, 0, 0, 0);
+    Quaternion downward = Quaternion.identity;
 
     #region Instance
     public static CreateRoomUI Instance;
