@@ -61,7 +61,6 @@ public class DailyQuest : Quest
         set
         {
             _state = value;
-            CurrentPage = 0;
             if (value == EQuestType.DailyQuest)
             {
                 _currentScroll = scrollQuest;
@@ -73,6 +72,7 @@ public class DailyQuest : Quest
                 SetDisplayAchieObj(true);
             }
             _currentScroll.Reload(new List<List<DailyQuestItemData>>());
+            CurrentPage = 0;
         }
         get { return _state; }
     }
@@ -91,7 +91,7 @@ public class DailyQuest : Quest
 
             int maxPage = _currentScroll.scroller.NumberOfCells;
 
-            if (maxPage == 1)
+            if (maxPage <= 1)
             {
                 btnScrollPrev.DeselectAndNonInteractable();
                 btnScrollNext.DeselectAndNonInteractable();
