@@ -118,6 +118,9 @@ namespace DraneTia
                     if (_queuePlayers.Count > 0)
                     {
                         player = _queuePlayers.Dequeue();
+                        player.transform.position = position;
+                        player.gameObject.SetActive(true);
+                        _players.Add(player);
                     }
                     else
                     {
@@ -180,6 +183,8 @@ namespace DraneTia
             if (_queuePlayers.Count > 0)
             {
                 player = _queuePlayers.Dequeue();
+                player.gameObject.SetActive(true);
+                _players.Add(player);
             }
             else
             {
@@ -232,6 +237,9 @@ namespace DraneTia
                     if (_queuePlayers.Count > 0)
                     {
                         player = _queuePlayers.Dequeue();
+                        player.transform.position = position;
+                        player.gameObject.SetActive(true);
+                        _players.Add(player);
                     }
                     else
                     {
