@@ -32,6 +32,7 @@ namespace DraneTia
             int time = 1000 - (item.StatValue % 1000000);
             TimeTxt.text = time.ToString();
             this.gameObject.SetActive(true);
+            Background.sprite = isPlayer ? FillMyPlayer : FillNormal;
             if (item.Position == 0)
             {
                 RangeTxt.transform.localScale *= 2f;
