@@ -54,6 +54,7 @@ namespace DraneTia
             if (PlayerPrefs.HasKey(EffectKey))
             {
                 var effectValue = PlayerPrefs.GetInt(EffectKey);
+                BrokenBalloon_Sound.volume = effectValue;
                 Win_Sound.volume = effectValue;
                 Lose_Sound.volume = effectValue;
                 Applause_Sound.volume = effectValue;
