@@ -12,6 +12,8 @@ namespace DraneTia
         {
             gameObject.SetActive(true);
             text.text = Singleton<Config>.Instance.UserInfo.displayName;
+            userLevel = PlayerPrefs.GetInt(UserLevel);
+            UpdateUI(userLevel);
         }
 
         private void Update()
