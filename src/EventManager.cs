@@ -35,7 +35,7 @@ public class EventManager : Singleton<EventManager>
     {
         var listObserver = CreateListObserverForTopic(topicName);
        
-        foreach (var observer in listObserver)
+        foreach (var observer in new List<CallBackObserver>(listObserver))
         {
             observer.Invoke(Data);
         }        
@@ -45,7 +45,7 @@ public class EventManager : Singleton<EventManager>
     {
         var listObserver = CreateListObserverForTopic(topicName);
 
-        foreach (var observer in listObserver)
+        foreach (var observer in new List<CallBackObserver>(listObserver))
         {
             observer.Invoke(null);
         }
