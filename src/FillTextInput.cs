@@ -30,7 +30,7 @@ public static class TMP_InputFieldExtension
     public static void AddText(this TMP_InputField txt, string msg)
     {
         var text = txt.text + msg;
-        var pos = txt.caretPosition + msg.Length;
+        var pos = text.Length;
         txt.text = text;
         txt.Select();
         txt.ActivateInputField();
