@@ -1,6 +1,6 @@
 /*
  * When a 3D trigger tagged Player touches the goal, it saves the next scene's build index as the
- * level reached and shows the completion panel.
+ * level reached (unless a higher level is already saved) and shows the completion panel.
  */
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -22,7 +22,7 @@ public class GOAL : MonoBehaviour
     {
         if (target.CompareTag("Player"))
         {
-            PlayerPrefs.SetInt("levelReached", unlock);
+            PlayerPrefs.SetInt("levelReached", Mathf.Max(unlock, PlayerPrefs.GetInt("levelReached", 0)));
             level_complete.SetActive(true);
         }
     }
