@@ -144,6 +144,7 @@ public class GamePanelController : MonoBehaviour
                 break;
             case TypingText.Incorrect:
                 StopAllCoroutines();
+                Destroy(arrow);
                 Destroy(obj);
                 SetCurrentWord();
                 TimeTotal += TimeEnd;
@@ -151,6 +152,7 @@ public class GamePanelController : MonoBehaviour
                 break;
             case TypingText.TimeOut:
                 StopAllCoroutines();
+                Destroy(arrow);
                 Destroy(obj);
                 SetCurrentWord();
                 TypingState = TypingText.None;
@@ -197,7 +199,8 @@ public class GamePanelController : MonoBehaviour
 
         SetTextUI();
 
-        buttonConfirm.onClick.AddListener(() => { TypingCorrect(); });
+        buttonConfirm.onClick.RemoveListener(TypingCorrect);
+        buttonConfirm.onClick.AddListener(TypingCorrect);
         SetCurrentWord();
     }
 
@@ -214,6 +217,12 @@ public class GamePanelController : MonoBehaviour
 
     void TypingCorrect()
     {
+        if (!wordInput.text.Equals(currentAnswear))
+        {
+            TypingState = TypingText.Incorrect;
+            return;
+        }
+
         TypingState = TypingText.Correct;
         arrow.GetComponent<Arrow>().arrowSuccess();
         obj.GetComponent<Balloon>().destroyBalloon();
@@ -319,7 +328,7 @@ public class GamePanelController : MonoBehaviour
 
     private void RemoveLetter()
     {
-        remainingWord.Remove(0, 1);
+        remainingWord = remainingWord.Remove(0, 1);
     }
 
     private bool IsWordComplete()

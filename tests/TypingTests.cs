@@ -275,7 +275,7 @@ namespace Game.Tests
         }
 
         // S1: the typing-levels game put in with add: only the first level is open; its words are typed against the
-        // timer, the passed level shows its reward and Continue goes on to level 2.
+        // timer (a wrong word is not counted), the passed level shows its reward and Continue goes on to level 2.
         [Fact]
         public void TypingLevelsGameChoosesPlaysAndGoesOn()
         {
@@ -288,9 +288,17 @@ namespace Game.Tests
             for (int i = 0; i < 5; i++)
             {
                 WaitFor(() => confirm.interactable, 5, "word " + (i + 1));
+                if (i == 0)
+                {
+                    Player.Type("wordInput", "zzz");
+                    Player.Key("Return");
+                    Player.Wait(1.5f);
+                    Assert.Contains("ScoreText \"Số từ đúng:0/5\"", Screen);
+                    continue;
+                }
                 Player.Type("wordInput", Player.Find("balloonPrefab(Clone)/balloonText").GetComponent<Text>().text);
                 Player.Key("Return");
-                WaitForText("ScoreText \"Số từ đúng:" + (i + 1) + "/5\"", 3);
+                WaitForText("ScoreText \"Số từ đúng:" + i + "/5\"", 3);
             }
             WaitForText("StatusLabel \"Chúc mừng con\"", 5);
             Assert.Contains("ScoreLabel \"Thưởng: 10\"", Screen);
