@@ -58,6 +58,8 @@ public class GameUIController : MonoBehaviour
             ResultLevelPanel.SetActive(false);
         if (ReadyPanel)
             ReadyPanel.SetActive(false);
+        if (ChoosingLevelPanel)
+            ChoosingLevelPanel.SetActive(false);
     }
 
     public void OnGamePlay()
