@@ -82,6 +82,11 @@ namespace Invector.vCharacterController
         private Thread t;
 
         /// <summary>
+        /// Keeps the sender loop running; cleared when this avatar is destroyed.
+        /// </summary>
+        private volatile bool _isSending;
+
+        /// <summary>
         /// Mouse position at the previous frame while the right button is held, used to turn the
         /// camera by pixel deltas.
         /// </summary>
@@ -151,6 +156,7 @@ namespace Invector.vCharacterController
                 // As a background thread, it does not keep the process alive after the main thread
                 // ends.
                 t.IsBackground = true;
+                _isSending = true;
                 t.Start();
 
                 Renderer = GetComponentInChildren<SkinnedMeshRenderer>();
@@ -170,6 +176,12 @@ namespace Invector.vCharacterController
 
         private void OnDisable()
         {
+        }
+
+        private void OnDestroy()
+        {
+            _isSending = false;
+            SyncSocket.receiveEvt.RemoveListener(ReceiveSyncData);
         }
 
 
@@ -196,7 +208,7 @@ namespace Invector.vCharacterController
         {
             // Input is read before UpdateAnimator, so the animator sees this frame's cc.input.
             InputHandle();
-            if (Singleton<Config>.Instance.MyPlayer.NavMesh.StateMove == StateMove.Normal)
+            if (!cc.IsSelfControl || Singleton<Config>.Instance.MyPlayer.NavMesh.StateMove == StateMove.Normal)
             {
                 cc.UpdateAnimator();
                 if (!cc.IsSelfControl)
@@ -276,7 +288,7 @@ namespace Invector.vCharacterController
         /// </summary>
         void SendSyncInput()
         {
-            while (true)
+            while (_isSending)
             {
                 /*
                  * note: 
@@ -286,7 +298,7 @@ namespace Invector.vCharacterController
                  */
                 UnityMainThread.Instance.StartSyncAction(() =>
                 {
-                    if (cc.IsSelfControl)
+                    if (_isSending && cc.IsSelfControl)
                     {
                         SendSync();
                     }
@@ -321,7 +333,7 @@ namespace Invector.vCharacterController
                 PositionX = this.cc.transform.position.x,
                 PositionY = this.cc.transform.position.y,
                 PositionZ = this.cc.transform.position.z,
-                JumpInput = this.cc.isJumping && JumpConditions(),
+                JumpInput = this.cc.isJumping,
                 SprintInput = this.cc.isSprinting,
                 HorizontalInput = this.cc.input.x,
                 VerticalInput = this.cc.input.z,
