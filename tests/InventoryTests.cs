@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Brirovel.Common.Enum;
 using UnityEngine;
+using UnityPlayer;
 using Xunit;
 using BodyPosition = server::Brirovel.Common.Enum.BodyPositionEnum;
 
@@ -125,7 +126,8 @@ namespace Game.Tests
             Assert.True(Shows("statsItems/lucky \"5\"") && !Shows("statsItems/luckyCompare"), Screen);
         }
 
-        // S5: the older screen lists the owned items (all, other, fashion) and shows the chosen one's info.
+        // S5: the older screen lists the owned items (all, other, fashion), blank cells filling the thirty places, and
+        // shows the chosen one's info.
         [Fact]
         public void OlderScreenListsOwnedItemsAndShowsTheirInfo()
         {
@@ -133,6 +135,7 @@ namespace Game.Tests
             WaitFor(() => OlderRows().Count == 8, 5, "the owned items");
             Player.Click("InventoryHandle/otherBtn");
             WaitFor(() => OlderRows().Count == 1, 5, "the tickets");
+            Assert.Equal(30, Player.Find("inventory1").transform.childCount);
             Player.Click(OlderRows()[0]);
             Assert.True(Shows("itemInfor/txtItemName \"Vé đồng\"") && Shows("txtItemSelectNumber \"Số lượng : <color=white>2</color>\""), Screen);
             Assert.True(Shows("itemInfor/txtDescription \"Vé vào phòng thi đấu\""), Screen);

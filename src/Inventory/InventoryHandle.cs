@@ -30,6 +30,7 @@ namespace Inventory
         private const int CAPACITY_INVENTORY = 30;
         private const string TEXT_DEFAULT = "Số lượng : ";
         private INVENTORY_MODE curMode = INVENTORY_MODE.UNKNOW;
+        private readonly List<GameObject> emptyCells = new List<GameObject>();
 
         void Awake()
         {
@@ -129,12 +130,17 @@ namespace Inventory
 
             for (int i = 0; i < CAPACITY_INVENTORY - ItemNumber; i++)
             {
-                Instantiate(EmptyCell, this.inventory1.transform);
+                emptyCells.Add(Instantiate(EmptyCell, this.inventory1.transform));
             }
         }
 
         private void ResetInventory()
         {
+            foreach (var cell in emptyCells)
+            {
+                if (cell != null) Destroy(cell);
+            }
+            emptyCells.Clear();
             var itemInventorys = FindObjectsOfType<InventoryItem>();
             if (itemInventorys == null) return;
             foreach (var item in itemInventorys)
