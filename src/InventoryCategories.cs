@@ -127,7 +127,6 @@ public class InventoryCategories : MonoBehaviour
 
     public void ShowItemBlank()
     {
-        ResetScroll();
         ResetCatergories();
         ResetItemBlank();
         for (int i = 0; i < 15; i++)
@@ -148,7 +147,14 @@ public class InventoryCategories : MonoBehaviour
             foreach (ItemInfo itemInfo in inventoryDatas)
             {
                 var itemInventory = Instantiate(inventoryItem, content);
-                itemInventory.Init(itemInfo, partChanges[indexPos], itemType);
+                if (itemType == ItemType.TICKET)
+                {
+                    itemInventory.InitTicket(itemInfo, itemType);
+                }
+                else
+                {
+                    itemInventory.Init(itemInfo, partChanges[indexPos], itemType);
+                }
                 if (UIInventory.Instance.ItemInfoCurrent != null)
                 {
                     if (UIInventory.Instance.ItemInfoCurrent.itemId.Equals(itemInfo.itemId))
@@ -207,7 +213,14 @@ public class InventoryCategories : MonoBehaviour
                 var itemInfo = inventoryDatas[i];
                 var indexPos = (int) itemType - 2;
                 var itemInventory  = Instantiate(inventoryItem, content);
-                itemInventory.Init(itemInfo, partChanges[indexPos], itemType);
+                if (itemType == ItemType.TICKET)
+                {
+                    itemInventory.InitTicket(itemInfo, itemType);
+                }
+                else
+                {
+                    itemInventory.Init(itemInfo, partChanges[indexPos], itemType);
+                }
                 if (UIInventory.Instance.ItemInfoCurrent != null)
                 {
                     if (UIInventory.Instance.ItemInfoCurrent.itemId.Equals(itemInfo.itemId))
