@@ -251,7 +251,7 @@ public class InventoryItemInfo : MonoBehaviour
     {
         customAttribute.TryGetValue(ShopManager.STATS_RELIABILITY, out var value);
       
-        txtReliability.text = value.ToString() + "/" + value.ToString();
+        txtReliability.text = value?.ToString() + "/" + value?.ToString();
 
     }
     private void SetTextDateRecived(string date)
@@ -337,6 +337,10 @@ public class InventoryItemInfo : MonoBehaviour
         defaultStats.TryGetValue(InventoryManager.STATS_LUCKY, out var luckyDefault);
         defaultStats.TryGetValue(InventoryManager.STATS_STRENGTH, out var strengthDefault);
         defaultStats.TryGetValue(InventoryManager.STATS_INTELLIGENCE, out var intelligenceDefault);
+
+        _statsLucky = 0;
+        _statsStrength = 0;
+        _statsIntelligence = 0;
 
         if (luckyCurrent != null)
         {
