@@ -35,7 +35,7 @@ public class InventoryManager : Singleton<InventoryManager>
     public const string BUY_ALL = "Bạn đã mua hết vật phẩm trong cửa hàng";
     public const string AMOUNT = "Số lượng: ";
 
-    public static Color COLOR_UP = new Color(80f / 255f, 213 / 255f, 0, 1);
+    public static Color COLOR_UP = new Color(80f / 255f, 213f / 255f, 0, 1);
     public static Color COLOR_DOWN = new Color(254f / 255f, 119f / 255f, 127f / 255f, 1);
 
 
