@@ -271,6 +271,11 @@ public class Keyboard : MonoBehaviour
                 m_inputKeycap = KeyCode.Equals.ToString();
                 DetectInputKeyCap();
             }
+            else if (Input.GetKeyDown(KeyCode.Backspace))
+            {
+                m_inputKeycap = KeyCode.Backspace.ToString();
+                DetectWordHaveToTypeAfterReturn();
+            }
         }
     }
     private void InputKeyRow3()
@@ -824,7 +829,7 @@ public class Keyboard : MonoBehaviour
         #region enable action
         if (m_inputKeycap != KeyCode.LeftControl.ToString())
         {
-            if (m_inputKeycap != KeyCode.V.ToString().ToLower() && m_inputKeycap.CompareTo(m_wordHaveToType) != 0)
+            if (!(Input.GetKey(KeyCode.LeftControl) && m_inputKeycap == KeyCode.V.ToString().ToLower()) && m_inputKeycap.CompareTo(m_wordHaveToType) != 0)
             {
                 HightlightWrongWord(m_inputKeycap, m_wordHaveToType);
             }
