@@ -42,7 +42,7 @@ public class Keycap : MonoBehaviour
 
         DOVirtual.DelayedCall(1.0f, () =>
         {
-            SetCorrectColor();
+            SetWrongColor();
         });
 
         DOVirtual.DelayedCall(1.5f, () =>
