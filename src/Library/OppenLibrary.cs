@@ -10,6 +10,10 @@ namespace Library
         {
             acceptBnt.onClick.AddListener(OppenLib);
         }
+        private void OnDisable()
+        {
+            acceptBnt.onClick.RemoveListener(OppenLib);
+        }
         public void OppenLib()
         {
         }
