@@ -117,8 +117,8 @@ namespace Library
             UnityWebRequest webData = UnityWebRequestTexture.GetTexture(imageUrl);
             yield return webData.SendWebRequest();
             loadImage.SetActive(false);
-            Texture2D tex = new Texture2D(0, 0);
-            if (webData.result == UnityWebRequest.Result.ConnectionError)
+            Texture2D tex = null;
+            if (webData.result != UnityWebRequest.Result.Success)
             {
                 Debug.Log("connectErorr");
             }
@@ -127,11 +127,16 @@ namespace Library
                 tex = DownloadHandlerTexture.GetContent(webData);
                 if (tex != null)
                 {
+                    if (contents.texture != null)
+                    {
+                        Destroy(contents.texture);
+                    }
                     contents.texture = tex;
                     pageInput.text = page.ToString();
                     checkFirstPage();
                 }
             }
+            webData.Dispose();
         }
 
         private void checkFirstPage()
