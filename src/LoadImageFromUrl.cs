@@ -23,12 +23,12 @@ public class LoadImageFromUrl : MonoBehaviour
     IEnumerator LoadImage(string imageUrl)
     {
         loadImage.SetActive(true);
-        UnityWebRequest webData = UnityWebRequestTexture.GetTexture(imageUrl);
+        using UnityWebRequest webData = UnityWebRequestTexture.GetTexture(imageUrl);
         yield return webData.SendWebRequest();
        
         loadImage.SetActive(false);
         Texture2D texturePic = new Texture2D(0, 0);
-        if (webData.result == UnityWebRequest.Result.ConnectionError)
+        if (webData.result != UnityWebRequest.Result.Success)
         {
             Debug.Log("connectErorr");
         }
