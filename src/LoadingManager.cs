@@ -49,7 +49,11 @@ public class LoadingManager : Singleton<LoadingManager>
         // timeout to do nothing but hide.
         _isNotTimeout = false;
         if (checkTimeout)
+        {
+            if (_coroutine != null)
+                StopCoroutine(_coroutine);
             _coroutine = StartCoroutine(RequestTimeout(onTimeOut, timeOut));
+        }
     }
 
     private IEnumerator RequestTimeout(Action onTimeOut, float timeOut)
@@ -91,7 +95,7 @@ public class LoadingManager : Singleton<LoadingManager>
     private IEnumerator IEWaitToHide(float timeout)
     {
         yield return new WaitForSeconds(timeout);
-        if (_canvasGroup.alpha == 1)
+        if (_canvasGroup.alpha == 0)
         {
             HideTransparent();
         }
