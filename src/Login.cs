@@ -163,6 +163,9 @@ public class Login : MonoBehaviour
         objLoadingAPI.SetActive(false);
         ShowLoginForm();
         _time = 0;
+        _timeData = 0;
+        if (_coroutineLoadDataAPI != null) StopCoroutine(_coroutineLoadDataAPI);
+        if (_coroutineLoadDataSocket != null) StopCoroutine(_coroutineLoadDataSocket);
 
         IsReceivedSocket = false;
         Singleton<ShopManager>.Instance.IsReceivedShopData = false;
@@ -271,7 +274,7 @@ public class Login : MonoBehaviour
             });
         }
         
-        StartCoroutine(IE_LoadDataSocket());
+        _coroutineLoadDataSocket = StartCoroutine(IE_LoadDataSocket());
         
         _coroutineTimeOut = IE_TimeOutLogin(false);
         StartCoroutine(_coroutineTimeOut);
@@ -346,7 +349,7 @@ public class Login : MonoBehaviour
         HideLoginForm();
 
         continuePanel.SetActive(false);
-        StartCoroutine(IE_LoadDataAPI());
+        _coroutineLoadDataAPI = StartCoroutine(IE_LoadDataAPI());
         
     }
 
@@ -388,7 +391,7 @@ public class Login : MonoBehaviour
 
         Singleton<ConnectionChecker>.Instance.ResetParams();
         StartCoroutine(Singleton<ConnectionChecker>.Instance.CheckInternetConnection());
-        StartCoroutine(IE_LoadDataAPI());
+        _coroutineLoadDataAPI = StartCoroutine(IE_LoadDataAPI());
         
         _coroutineTimeOut = IE_TimeOutLogin();
         StartCoroutine(_coroutineTimeOut);
@@ -477,6 +480,8 @@ public class Login : MonoBehaviour
 
     private float _time;
     private float _timeData;
+    private Coroutine _coroutineLoadDataAPI;
+    private Coroutine _coroutineLoadDataSocket;
 
     private IEnumerator IE_LoadDataSocket()
     {
