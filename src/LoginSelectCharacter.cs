@@ -37,7 +37,7 @@ public class LoginSelectCharacter : MonoBehaviour
     {
         if (!ReceiveKeyCode)
             return;
-        if (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter))
+        if ((Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter)) && btnGotoSelectMap.interactable)
         {
             if (Singleton<SkinManager>.Instance.SkinUsers.Count >= 4)
             {
@@ -91,7 +91,7 @@ public class LoginSelectCharacter : MonoBehaviour
 
     void OnClickGotoSelectMap()
     {
-        if (ipfName.text.Length < 3)
+        if (Login.Instance.DisplayNameInput.Length < 3)
         {
             txtDesInputName.text = Login.DISPLAYNAME_MIN;
             txtDesInputName.color = Color.red;
@@ -183,10 +183,10 @@ public class LoginSelectCharacter : MonoBehaviour
 
     void OnCreateName(string text)
     {
-        ipfName.text = Standardize(text).Trim();
+        ipfName.text = Standardize(text).TrimStart();
         txtDesInputName.text = "Tên nhân vật không nên vượt quá 12 ký tự";
         txtDesInputName.color = Color.white;
-        Login.Instance.DisplayNameInput = ipfName.text;
+        Login.Instance.DisplayNameInput = ipfName.text.Trim();
         CheckActiveBtnSelectMap();
     }
 
