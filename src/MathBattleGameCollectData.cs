@@ -116,7 +116,7 @@ public class MathBattleGameCollectData : Singleton<MathBattleGameCollectData>
         {
             foreach (var playerMathBattle in this.ListMathBattlePlayer)
             {
-                if (playerMathBattle.TeamId.ToLower().Equals(readyRespond.DisplayName.ToLower()))
+                if (playerMathBattle.DisplayName.ToLower().Equals(readyRespond.DisplayName.ToLower()))
                 {
                     playerMathBattle.IsReady = readyRespond.IsReady;
                 }
