@@ -164,7 +164,7 @@ public class MathBattleResult : MonoBehaviour
                 startExp = currentExp;
                 expToNextLevel = Config.Instance.UserInfo.expLevel[currentLevel].exp;
                 currentLevel++;
-                time += Time.deltaTime;
+                time = 0f;
                 currentExp = startExp + time / timeMax * expReward;
                 txtSliderExp.text = $"{Math.Min(Math.Floor(currentExp), totalExp)}/{Utils.ConvertMoneyToString(expToNextLevel)}";
                 txtCurrentLevel.text = currentLevel.ToString();
