@@ -151,11 +151,13 @@ public class MathBattleResultOffline : MonoBehaviour
 
             if (currentExp >= expToNextLevel)
             {
+                currentExp -= expToNextLevel;
+                totalExp -= expToNextLevel;
                 expReward = totalExp - currentExp;
                 startExp = currentExp;
                 currentLevel++;
                 expToNextLevel = Config.Instance.UserInfo.expToNextLevel;
-                time += Time.deltaTime;
+                time = 0;
                 currentExp = startExp + time / timeMax * expReward;
                 txtLevelSlider.text = String.Format("{0}/{1}", Math.Floor(currentExp), expToNextLevel);
                 txtLevelStart.text = currentLevel.ToString();
