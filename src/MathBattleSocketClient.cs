@@ -33,6 +33,7 @@ public class MathBattleSocketClient : Singleton<MathBattleSocketClient>
         try
         {
             _clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            _isCloseByClient = false;
 
             try
             {
@@ -60,7 +61,7 @@ public class MathBattleSocketClient : Singleton<MathBattleSocketClient>
     private void ReceiveData()
     {
         Debug.LogError("MathBattleSOCKET ReceiveData");
-        while (_clientSocket != null && _clientSocket.Connected)
+        while (_clientSocket?.Connected == true)
         {
             try
             {
