@@ -75,11 +75,7 @@ public class NPC : MonoBehaviour {
             SceneBase.Instance.RemoveScene("RoomUI");
             RoomData.Instance.Detail = null;
             RoomData.Instance.GameType = Brirovel.Room.GameType.None;
-        }
-
-        RoomData.Instance.IsOpenListRoom = false;
-        if (player)
-        {
+            RoomData.Instance.IsOpenListRoom = false;
             player.IdNpcTarget = null;
         }
     }
@@ -87,7 +83,7 @@ public class NPC : MonoBehaviour {
     private void OnTriggerStay(Collider other)
     {
         WorldPlayer player = other.GetComponent<WorldPlayer>();
-        if (player && player.IsMine 
+        if (player && player.IsMine && !string.IsNullOrEmpty (Id)
             && player.IdNpcTarget == Id)
         {
             StartCoroutine (IEPostAfterInitNPC ());
