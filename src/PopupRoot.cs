@@ -66,7 +66,7 @@ public class PopupRoot : Singleton<PopupRoot>
     }
     private void Cache()
     {
-        _cachePopups = PopupHolder.transform.GetComponentsInChildren<Popup>().ToList();
+        _cachePopups = PopupHolder.transform.GetComponentsInChildren<Popup>().Where(p => p != _currentPopup).ToList();
     }
 
     // Set active one popup. If another popup is showing. That popup would be cached and active false.
