@@ -119,7 +119,7 @@ public class ReadDataFormJson : MonoBehaviour
         }
         var content = JsonConvert.SerializeObject(userLevelInfoList, setting);
         Debug.Log("a:" + content);
-        File.WriteAllText(Path.Combine(Application.dataPath, "userLevelInfo.json"), content);
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "userLevelInfo.json"), content);
     }
 
     public List<ConfigLevel> GetConfigLevel()
