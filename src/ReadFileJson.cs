@@ -28,7 +28,7 @@ public class ReadFileJson
             Formatting = Formatting.Indented,
             ReferenceLoopHandling = ReferenceLoopHandling.Ignore
         };
-        gateUnLockNameList = JsonConvert.DeserializeObject<List<string>>(File.ReadAllText(path));
+        gateUnLockNameList = File.Exists(path) ? JsonConvert.DeserializeObject<List<string>>(File.ReadAllText(path)) : null;
         // A file holding JSON null gives a null list, so it is replaced with an empty one.
         if (gateUnLockNameList == null)
         {
