@@ -150,7 +150,7 @@ public class ResultCertificate : MonoBehaviour
             yield break;
         }
 
-        while (currentExp <= totalExp)
+        while (currentExp < totalExp)
         {
             time += Time.deltaTime;
             currentExp = startExp + time / timeMax * expReward;
@@ -159,11 +159,11 @@ public class ResultCertificate : MonoBehaviour
 
             if (currentExp >= expToNextLevel)
             {
-                expReward = totalExp - currentExp;
+                expReward = Math.Max(0, totalExp - currentExp);
                 startExp = currentExp;
                 expToNextLevel = Config.Instance.UserInfo.expLevel[currentLevel].exp;
                 currentLevel++;
-                time += Time.deltaTime;
+                time = 0;
                 currentExp = startExp + time / timeMax * expReward;
                 tmpLevelSlider.text = $"{Math.Min(Math.Floor(currentExp),totalExp)}/{Utils.ConvertMoneyToString(expToNextLevel)}";
                 tmpLevelStart.text = $"{currentLevel}";
