@@ -28,7 +28,11 @@ public class ResultLevelPanelController : MonoBehaviour
     }
     void OnEnable()
     {
+        TimeCountDown = 60;
+        timerIsRunning = true;
         HomeButton.GetComponentInChildren<Text>().text = "Chọn level";
+        HomeButton.onClick.RemoveAllListeners();
+        LevelButton.onClick.RemoveAllListeners();
         HomeButton.onClick.AddListener(() =>
         {
             GameUIController.Instance.ClearUIGame();
@@ -103,7 +107,7 @@ public class ResultLevelPanelController : MonoBehaviour
     void DisplayTime(string status, float timeToDisplay)
     {
         timeToDisplay += 1;
-        float seconds = Mathf.FloorToInt(timeToDisplay % 60);
+        float seconds = Mathf.FloorToInt(timeToDisplay);
         LevelButton.GetComponentInChildren<Text>().text = string.Format("{0} {1:00}s", status, seconds);
     }
 }
