@@ -50,7 +50,7 @@ public class RoomCreateNormal : MonoBehaviour
         _isStableMaxPlayer = ipfMaxPlayer.text.Length > 0;
         if (_isStableMaxPlayer)
         {
-            _maxPlayer = int.Parse(ipfMaxPlayer.text);
+            _isStableMaxPlayer = int.TryParse(ipfMaxPlayer.text, out _maxPlayer);
         }
         UpdateCreateButtonStatus();
     }
@@ -64,8 +64,8 @@ public class RoomCreateNormal : MonoBehaviour
 
     void OnEditRoomName(string s)
     {
-        ipfName.text = Standardize(s).Trim();
-        _isStableName = ipfName.text.Length > 2 ;
+        ipfName.text = Standardize(s).TrimStart();
+        _isStableName = ipfName.text.Trim().Length > 2 ;
         UpdateCreateButtonStatus();
     }
 
@@ -145,7 +145,7 @@ public class RoomCreateNormal : MonoBehaviour
         var roomData = new RoomGame
         {
             regionId = regionId,
-            roomName = ipfName.text,
+            roomName = ipfName.text.Trim(),
             password = ipfPass.text,
             gameType = (int)Singleton<RoomData>.Instance.GameType,
             PlayerIndex = Singleton<Config>.Instance.UserInfo.lastSelectedCharacterIndex,
