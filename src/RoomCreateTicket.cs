@@ -92,7 +92,7 @@ public class RoomCreateTicket : MonoBehaviour
         {
             Sprite icon = rewardItemPrefab.GetComponent<RewardItemUI>().GetRewardImage(element);
             TMP_Dropdown.OptionData itemOption = new TMP_Dropdown.OptionData(element.name, icon);
-            if (!drRewardItems.options.Contains(itemOption))
+            if (!drRewardItems.options.Exists(option => option.text == itemOption.text))
             {
                 drRewardItems.options.Add(itemOption);
             }
@@ -101,7 +101,7 @@ public class RoomCreateTicket : MonoBehaviour
         {
             Sprite icon = requireItemPrefab.GetComponent<RequireItem>().GetItemImage(element);
             TMP_Dropdown.OptionData itemOption = new TMP_Dropdown.OptionData(element.name, icon);
-            if (!drItemSelection.options.Contains(itemOption))
+            if (!drItemSelection.options.Exists(option => option.text == itemOption.text))
             {
                 drItemSelection.options.Add(itemOption);
             }
@@ -117,7 +117,7 @@ public class RoomCreateTicket : MonoBehaviour
         _isStableMaxPlayer = ipfMaxPlayer.text.Length > 0;
         if (_isStableMaxPlayer)
         {
-            _maxPlayer = int.Parse(ipfMaxPlayer.text);
+            _isStableMaxPlayer = int.TryParse(ipfMaxPlayer.text, out _maxPlayer);
         }
         UpdateCreateButtonStatus();
     }
@@ -128,7 +128,7 @@ public class RoomCreateTicket : MonoBehaviour
         _isStableNumberPlayerReward = ipfNumberPlayerReward.text.Length > 0;
         if (_isStableNumberPlayerReward )
         {
-            _numberPlayerReward = int.Parse(ipfNumberPlayerReward.text);
+            _isStableNumberPlayerReward = int.TryParse(ipfNumberPlayerReward.text, out _numberPlayerReward);
         }
         UpdateCreateButtonStatus();
     }
@@ -139,7 +139,7 @@ public class RoomCreateTicket : MonoBehaviour
         _isStableAmountReward = ipfAmountReward.text.Length > 0;
         if (_isStableAmountReward )
         {
-            _amountReward = int.Parse(ipfAmountReward.text);
+            _isStableAmountReward = int.TryParse(ipfAmountReward.text, out _amountReward);
         }
         UpdateCreateButtonStatus();
     }
@@ -153,8 +153,8 @@ public class RoomCreateTicket : MonoBehaviour
 
     void OnEditRoomName(string s)
     {
-        ipfName.text = Standardize(s).Trim();
-        _isStableName = ipfName.text.Length > 2 ;
+        ipfName.text = Standardize(s).TrimStart();
+        _isStableName = ipfName.text.Trim().Length > 2 ;
         UpdateCreateButtonStatus();
     }
 
@@ -292,7 +292,7 @@ public class RoomCreateTicket : MonoBehaviour
         var roomData = new CreateRoomDto
         {
             RegionId = regionId,
-            RoomName = ipfName.text,
+            RoomName = ipfName.text.Trim(),
             Password = ipfPass.text,
             GameType = Singleton<RoomData>.Instance.GameType,
             PlayerIndex = Singleton<Config>.Instance.UserInfo.lastSelectedCharacterIndex,
