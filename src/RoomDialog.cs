@@ -24,18 +24,22 @@ public class RoomDialog : MonoBehaviour
         txtNPCName.text = detail.dialogAvatarName;
         _detail = detail;
         gameObject.SetActive(true);
+        btnYes.onClick.RemoveAllListeners();
         btnYes.onClick.AddListener(() =>
         {
             onClickYes?.Invoke();
         });
+        btnNo.onClick.RemoveAllListeners();
         btnNo.onClick.AddListener(() =>
         {
             onClickNo?.Invoke();
         });
+        btnCertificatePractice?.onClick.RemoveAllListeners();
         btnCertificatePractice?.onClick.AddListener(() =>
         {
             onClickCertificatePractice?.Invoke();
         });
+        btnCertificateCompetition?.onClick.RemoveAllListeners();
         btnCertificateCompetition?.onClick.AddListener(() =>
         {
             onClickCertificateCompetition?.Invoke();
