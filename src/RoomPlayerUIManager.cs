@@ -10,6 +10,8 @@ public class RoomPlayerUIManager : MonoBehaviour
     {
         if (playerInRoom.Equals(maxPlayers))
         {
+            unavailableIcon.SetActive(false);
+            availableIcon.SetActive(false);
             fullIcon.SetActive(true);
             return;
         }
