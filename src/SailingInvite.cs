@@ -33,6 +33,7 @@ public class SailingInvite : MonoBehaviour
     public void InitUI(int numberFriend)
     {
         ClearListFriend();
+        ClearSearchResult();
         for (int i = 0; i < numberFriend; i++)
         {
             var item = Instantiate(itemSailingInvite, listFriendContent.transform);
@@ -53,7 +54,7 @@ public class SailingInvite : MonoBehaviour
         int countOnline = 0;
         for (int i = 0; i < friends.Count; i++)
         {
-            if (friends[i].userState == ResponseInvite.FREE)
+            if (friends[i].userState == ResponseInvite.FREE || friends[i].userState == ResponseInvite.NONE)
             {
                 countOnline++;
             }
@@ -121,6 +122,8 @@ public class SailingInvite : MonoBehaviour
                 Destroy(searchResultContent.transform.GetChild(i).gameObject);
             }
         }
+        
+        _searchResult.Clear();
     }
 
     private void OnClickShowInvite()
