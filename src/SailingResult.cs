@@ -95,11 +95,13 @@ public class SailingResult : MonoBehaviour
 			sliderExp.value = currentExp / expToNextLevel;
 			if (currentExp >= expToNextLevel)
 			{
+				currentExp -= expToNextLevel;
+				totalExp -= expToNextLevel;
 				expReward = totalExp - currentExp;
 				startExp = currentExp;
 				currentLevel += 1;
 				expToNextLevel = Singleton<Config>.Instance.UserInfo.expToNextLevel;
-				time += Time.deltaTime;
+				time = 0;
 				currentExp = startExp + time / timeMax * expReward;
 				txtSliderExp.text = string.Format("{0}/{1}", System.Math.Floor(currentExp), expToNextLevel);
 				txtCurrentLevel.text = currentLevel.ToString();
