@@ -85,7 +85,7 @@ namespace Shop
         private void SetReliability(Dictionary<string, object> customAttribute)
         {
             customAttribute.TryGetValue(ShopManager.STATS_RELIABILITY, out object reliability);
-            txtReliability.text = reliability.ToString() + "/" + reliability.ToString();
+            txtReliability.text = (reliability ?? 0).ToString() + "/" + (reliability ?? 0).ToString();
         }
 
         private void SetDescription(string description)
@@ -135,6 +135,9 @@ namespace Shop
             statsDefault.TryGetValue(ShopManager.STATS_STRENGTH, out object statsStrengthRef);
             statsDefault.TryGetValue(ShopManager.STATS_INTELLIGENCE, out object statsIntelligenceRef);
 
+            _statsLucky = 0;
+            _statsStrength = 0;
+            _statsIntelligence = 0;
             if (statsLucky != null)
                 _statsLucky = System.Convert.ToInt32(statsLucky);
             if (statsStrength != null)
