@@ -36,7 +36,7 @@ public class SliderBranch : MonoBehaviour
     {
         set
         {
-            float ratio = 0f;
+            float ratio = value >= limitGifts[limitGifts.Count - 1] ? 1f : 0f;
             // With five thresholds, each segment is 0.25 of the bar.
             float eachPiece = 1f / (limitGifts.Count - 1);
 
@@ -142,7 +142,8 @@ public class SliderBranch : MonoBehaviour
 
                 btn_Gifts[index].SelectAndInteractable();
 
-                DailyQuestManager.Instance.ActualListCanReceive.Add(index);
+                if (!DailyQuestManager.Instance.ActualListCanReceive.Contains(index))
+                    DailyQuestManager.Instance.ActualListCanReceive.Add(index);
             }
             else
             {
