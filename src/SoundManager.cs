@@ -56,7 +56,9 @@ public class SoundManager : MonoBehaviour {
     }
 
     public void PlaySoundBackground(string key, bool isLoop = true, float delay = 0) {
-        _sfxSource.PlayOneShot(this.GetAudioClip(key), Config.Instance.SfxVolume);
+        _bgSource.clip = this.GetAudioClip(key);
+        _bgSource.loop = isLoop;
+        _bgSource.PlayDelayed(delay);
     }
 
     public void SetBackgroundSoundVolume(float bgVolume)

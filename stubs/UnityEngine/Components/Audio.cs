@@ -6,6 +6,8 @@ namespace UnityEngine
         private float _volume = 1f;
 
         public bool isPlaying { get; private set; }
+        public AudioClip clip { get; set; }
+        public bool loop { get; set; }
 
         public float volume
         {
@@ -14,6 +16,9 @@ namespace UnityEngine
         }
 
         public void Play() => isPlaying = true;
+
+        // There is no sound output, so a delayed start is playing from the call on.
+        public void PlayDelayed(float delay) => isPlaying = true;
 
         public void Stop() => isPlaying = false;
 
