@@ -21,7 +21,7 @@ public class Swipe : MonoBehaviour
     public void Init(int childCount, Action<int> onChangeTargetIndex)
     {
         pos = new float[childCount];
-        distance = 1f / (pos.Length - 1f);
+        distance = pos.Length > 1 ? 1f / (pos.Length - 1f) : 1f;
 
         for (int i = 0; i < pos.Length; i++)
         {
