@@ -72,6 +72,9 @@ public class SyncInput
                 this.PositionY = v.PositionY;
                 this.PositionZ = v.PositionZ;
             }
-        }catch{}
+        }catch (System.Exception e)
+        {
+            throw new InvalidDataException("SyncInput payload could not be read", e);
+        }
     }
 }
