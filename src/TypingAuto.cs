@@ -30,10 +30,15 @@ public class TypingAuto : MonoBehaviour
 
     private void OnClickOk()
     {
-        TypingConfig.TIME_START = int.Parse(ipfRandomStart.text);
-        TypingConfig.TIME_END = int.Parse(ipfRandomEnd.text);
+        int timeStart, timeEnd, shotPercent;
+        if (!int.TryParse(ipfRandomStart.text, out timeStart) ||
+            !int.TryParse(ipfRandomEnd.text, out timeEnd) ||
+            !int.TryParse(ipfShotPercent.text, out shotPercent))
+            return;
+        TypingConfig.TIME_START = timeStart;
+        TypingConfig.TIME_END = timeEnd;
         TypingConfig.PRE_NAME =  ipfPredicate.text;
-        TypingConfig.SHOT_PERCENT = int.Parse(ipfShotPercent.text);
+        TypingConfig.SHOT_PERCENT = shotPercent;
         
         autoPopup.SetActive(false);
         _isShow = false;
