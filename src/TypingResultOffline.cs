@@ -166,7 +166,7 @@ public class TypingResultOffline : MonoBehaviour
                 // level's entry.
                 expToNextLevel = Config.Instance.UserInfo.expLevel[currentLevel].exp;
                 currentLevel++;
-                time += Time.deltaTime;
+                time = 0;
                 currentExp = startExp + (time / timeMax) * expReward;
                 
                 txtLevelSlider.text = string.Format("{0}/{1}", Math.Min(Math.Floor(currentExp), totalExp), Utils.ConvertMoneyToString(expToNextLevel));
