@@ -39,6 +39,7 @@ public class TypingResultTimer : MonoBehaviour
         if (_time <= 0)
         {
             _time = 0;
+            _isStartCountDown = false;
             OnTimeOver?.Invoke();
         }
 
