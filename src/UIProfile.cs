@@ -325,6 +325,8 @@ public class UIProfile : MonoBehaviour
         else
         {
             Debug.LogError("LIKE UNSUCCES");
+            btnLike.interactable = true;
+            btnUnLike.interactable = true;
         }
     }
     public void ChangeFrame(Sprite wing, Sprite banner, int index)
