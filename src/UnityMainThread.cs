@@ -22,6 +22,7 @@ internal class UnityMainThread : MonoBehaviour
     private Queue<Action> syncQueue = new Queue<Action>();
     private Queue<Action> receiveSyncQueue = new Queue<Action>();
     private string tempScene = " ";
+    private Coroutine automaticLogoutCoroutine;
     private string nameCurrentScene;
     public string NameCurrentScene
     {
@@ -157,19 +158,29 @@ internal class UnityMainThread : MonoBehaviour
             Login.Instance.ReceiveKeyCode(false);
         }
         
-        // Logs out after five seconds even if the popup is not closed. If both paths call
-        // ReturnToLogin, its SceneStatus check stops a second Login load.
-        StartCoroutine(AutomaticLogout());
+        // Logs out after five seconds even if the popup is not closed. Any earlier call of
+        // ReturnToLogin cancels this timer.
+        if (automaticLogoutCoroutine != null)
+        {
+            StopCoroutine(automaticLogoutCoroutine);
+        }
+        automaticLogoutCoroutine = StartCoroutine(AutomaticLogout());
     }
 
     private IEnumerator AutomaticLogout()
     {
         yield return new WaitForSecondsRealtime(5f);
+        automaticLogoutCoroutine = null;
         ReturnToLogin();
     }
 
     public void ReturnToLogin()
     {
+        if (automaticLogoutCoroutine != null)
+        {
+            StopCoroutine(automaticLogoutCoroutine);
+            automaticLogoutCoroutine = null;
+        }
         Debug.LogError("EDG ReturnToMainMenu Stacktrace: " + Environment.StackTrace);
         API.LogKibana("ReturnToMainMenu", Environment.StackTrace);
         UserSocketClient.SendLeaveMainScreen();
