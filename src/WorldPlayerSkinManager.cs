@@ -42,6 +42,10 @@ public class WorldPlayerSkinManager : MonoBehaviour
         }
         // Wraps the index; for example, 17 with 16 skins picks skin 1.
         index %= numberSkin;
+        if (playerSkin != null)
+        {
+            Destroy(playerSkin);
+        }
         playerSkin = Instantiate(skins[index].gameObject);
         childAnimator = playerSkin.GetComponent<Animator>();
         playerSkin.transform.parent = this.gameObject.transform;
