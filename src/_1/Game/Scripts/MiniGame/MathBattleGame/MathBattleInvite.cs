@@ -50,7 +50,7 @@ namespace _1.Game.Scripts.MiniGame.MathBattleGame
             var online = 0;
             for (var i = 0; i < friends.Count; i++)
             {
-                if (friends[i].userState == ResponseInvite.FREE)
+                if (friends[i].userState == ResponseInvite.FREE || friends[i].userState == ResponseInvite.NONE)
                 {
                     online++;
                 }
