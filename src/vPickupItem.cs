@@ -8,6 +8,8 @@ public class vPickupItem : MonoBehaviour
 {
     private AudioSource _audioSource;
 
+    private bool _collected;
+
     public AudioClip _audioClip;
 
     public GameObject _particle;
@@ -19,8 +21,9 @@ public class vPickupItem : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        if (other.CompareTag("Player"))
+        if (!_collected && other.CompareTag("Player"))
         {
+            _collected = true;
             foreach (Renderer _renderer in GetComponentsInChildren<Renderer>())
             {
                 _renderer.enabled = false;
