@@ -34,6 +34,7 @@ public class SailingSocketClient : Singleton<SailingSocketClient>
         try
         {
             _clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            _isCloseByClient = false;
             try
             {
                 Debug.LogError("EDG urlSailingSocket: " + urlSailingSocket);
