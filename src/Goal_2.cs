@@ -14,7 +14,7 @@ public class Goal_2 : MonoBehaviour
     void Start()
     {
         unlock = SceneManager.GetActiveScene().buildIndex + 1;
-        PlayerPrefs.SetInt("levelReached", unlock);
+        PlayerPrefs.SetInt("levelReached", Mathf.Max(unlock, PlayerPrefs.GetInt("levelReached", 0)));
         level_complete.SetActive(true);
     }
 }
