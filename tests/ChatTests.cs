@@ -71,7 +71,7 @@ namespace Game.Tests
 
         private static int Count(string screen, string pattern) => Regex.Matches(screen, pattern).Count;
 
-        // J1: the conversations with their unread counts; a refresh shows what came since.
+        // The conversations with their unread counts; a refresh shows what came since.
         [Fact]
         public void ConversationListShowsUnreadCountsAndRefreshes()
         {
@@ -96,7 +96,7 @@ namespace Game.Tests
             Assert.Contains("CellUser1/notify/txtNumberNotify \"2\"", Screen);
         }
 
-        // J2: a conversation shows both sides, oldest first; opening it marks it read.
+        // A conversation shows both sides, oldest first; opening it marks it read.
         [Fact]
         public void ConversationShowsBothSidesNewestLastAndIsMarkedRead()
         {
@@ -120,7 +120,7 @@ namespace Game.Tests
             Assert.Contains("CellUser0/notify/txtNumberNotify \"0\"", Screen);
         }
 
-        // J3: the conversation pane pages back 20 messages at a time; a short page is the last.
+        // The conversation pane pages back 20 messages at a time; a short page is the last.
         // The chat is opened as the older friend list's chat button leaves it (FriendUnit.OpenChatUI).
         [Fact]
         public void OlderMessagesComeInPagesOfTwenty()
@@ -152,7 +152,7 @@ namespace Game.Tests
             Assert.Contains("TimeChat(Clone)/showTime", screen);
         }
 
-        // J4: global and private messages reach the other player; an empty one is not sent, and the global
+        // Global and private messages reach the other player; an empty one is not sent, and the global
         // channel waits 30 seconds between two of mine.
         [Fact]
         public void MessagesReachTheOtherPlayerAndTheGlobalCooldownHolds()
@@ -186,7 +186,7 @@ namespace Game.Tests
             Assert.DoesNotContain("Lan nua", other.Screen());
         }
 
-        // J5: messages that come while I look elsewhere are counted on the tabs' badges; mine are not.
+        // Messages that come while I look elsewhere are counted on the tabs' badges; mine are not.
         [Fact]
         public void BadgesCountOtherPlayersMessagesWhileElsewhere()
         {
@@ -218,7 +218,7 @@ namespace Game.Tests
             Assert.Contains("notifyGlobal/txtNumberNotify \"0\"", Screen);
         }
 
-        // J6: in a math-battle room the chat opens on the room's channel, which reaches the room's members only.
+        // In a math-battle room the chat opens on the room's channel, which reaches the room's members only.
         // The room is made by the call the room form sends (RoomCreateNormal.OnClickCreate); the second member is
         // put in on the server.
         [Fact]
@@ -256,7 +256,7 @@ namespace Game.Tests
             Assert.DoesNotContain("Bat dau thoi", other.Screen());
         }
 
-        // J6: the sailing lobby holds the chat on the room's channel (the team tab opens on boarding a boat).
+        // The sailing lobby holds the chat on the room's channel (the team tab opens on boarding a boat).
         [Fact]
         public void SailingLobbyHasTheChatOnTheRoomChannel()
         {

@@ -9,7 +9,7 @@ using ServerState = server::GameServer.State;
 
 namespace Game.Tests
 {
-    // Friends (H1–H10) and gifts between friends (I1–I3): the Friend screen, its older AddFriend screen that
+    // Friends and gifts between friends: the Friend screen, its older AddFriend screen that
     // listens to the live FRIEND pushes, and the SendGift and ReceiveGift popups.
     public class FriendTests : GameTest
     {
@@ -94,7 +94,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void H1_BrowsesFriendsReceivedAndSentRequestsWithCountersAndAnEmptyListPopup()
+        public void BrowsesFriendsReceivedAndSentRequestsWithCountersAndAnEmptyListPopup()
         {
             OpenFriends();
             WaitFor(() => Active("UIFriend/popupListNull"), 5, "empty list popup");
@@ -121,7 +121,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void H2_SearchNeedsThreeCharactersAndOffersTheActionOfEachRelationship()
+        public void SearchNeedsThreeCharactersAndOffersTheActionOfEachRelationship()
         {
             Befriend("nam", "chi");
             Request("dung", "nam");
@@ -153,7 +153,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void H3_RequestWithAMessageReachesTheOtherPlayerLive()
+        public void RequestWithAMessageReachesTheOtherPlayerLive()
         {
             EnterWorld();
             using var other = new SecondPlayer();
@@ -178,7 +178,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void H3_ASecondRequestShowsTheServersMessage()
+        public void ASecondRequestShowsTheServersMessage()
         {
             Request("nam", "giang");
             OpenFriends();
@@ -191,7 +191,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void H4_CancelsOneSentRequestThenAll()
+        public void CancelsOneSentRequestThenAll()
         {
             Request("nam", "chi");
             Request("nam", "dung");
@@ -210,7 +210,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void H5_AcceptsOneRequestThenAll()
+        public void AcceptsOneRequestThenAll()
         {
             Request("chi", "nam");
             Request("dung", "nam");
@@ -230,7 +230,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void H6_RejectsOneRequestThenAll()
+        public void RejectsOneRequestThenAll()
         {
             Request("chi", "nam");
             Request("dung", "nam");
@@ -249,7 +249,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void H7_UnfriendsOnlyAfterTheConfirmation()
+        public void UnfriendsOnlyAfterTheConfirmation()
         {
             Befriend("nam", "chi");
             Befriend("nam", "dung");
@@ -269,7 +269,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void H8_ChatButtonClosesFriendAndOpensChatOnThatFriend()
+        public void ChatButtonClosesFriendAndOpensChatOnThatFriend()
         {
             Befriend("nam", "chi");
             OpenFriends();
@@ -280,7 +280,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void H9_LivePushesUpdateTheOlderScreensRowsAndCounter()
+        public void LivePushesUpdateTheOlderScreensRowsAndCounter()
         {
             Request("nam", "binh");
             OpenFriends();
@@ -344,7 +344,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void H10_OlderScreenFillsItsTabsSearchesAndActs()
+        public void OlderScreenFillsItsTabsSearchesAndActs()
         {
             Befriend("nam", "chi");
             Request("dung", "nam");
@@ -389,7 +389,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void I1_SendsAChosenGiftAndLocksThoseAboveMyLevel()
+        public void SendsAChosenGiftAndLocksThoseAboveMyLevel()
         {
             Befriend("nam", "chi");
             OpenFriends();
@@ -416,7 +416,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void I2_ReceivesTheGiftAFriendSentAndGoldIsRefreshed()
+        public void ReceivesTheGiftAFriendSentAndGoldIsRefreshed()
         {
             Befriend("nam", "chi");
             Gift("chi", "nam");
@@ -432,7 +432,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void I3_ReceivesAllPendingGiftsOrSaysNoneAreLeft()
+        public void ReceivesAllPendingGiftsOrSaysNoneAreLeft()
         {
             Befriend("nam", "chi");
             Befriend("nam", "dung");

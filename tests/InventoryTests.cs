@@ -35,7 +35,7 @@ namespace Game.Tests
             return SkinManager.Instance.DicSkinPlayer.TryGetValue(playerName, out var outfit) ? outfit.GetValueOrDefault(BodyPositionEnum.HEAD) : null;
         }
 
-        // F1: owned items by category and type, each once, tickets under "other".
+        // Owned items by category and type, each once, tickets under "other".
         [Fact]
         public void ListsOwnedItemsByCategoryAndTypeTicketsIncluded()
         {
@@ -53,7 +53,7 @@ namespace Game.Tests
             Assert.Empty(Rows("UIInventory"));
         }
 
-        // F2: selecting tries the item on and shows its details and stats; selecting it again restores the part.
+        // Selecting tries the item on and shows its details and stats; selecting it again restores the part.
         // A ticket shows its details only.
         [Fact]
         public void SelectingTriesTheItemOnAndSelectingAgainRestoresThePart()
@@ -78,7 +78,7 @@ namespace Game.Tests
             Assert.Equal("head_01", Worn("UIInventory"));
         }
 
-        // F3: the equipped item is saved when the inventory closes; another player on the map sees the new
+        // The equipped item is saved when the inventory closes; another player on the map sees the new
         // outfit, and the next login shows it equipped.
         [Fact]
         public void EquipmentIsSavedOnCloseSeenByOthersAndAtNextLogin()
@@ -110,7 +110,7 @@ namespace Game.Tests
             }
         }
 
-        // F4: reset puts the preview back to the outfit worn now, an item equipped in this visit included.
+        // Reset puts the preview back to the outfit worn now, an item equipped in this visit included.
         [Fact]
         public void ResetReturnsThePreviewToTheCurrentOutfit()
         {
@@ -126,7 +126,7 @@ namespace Game.Tests
             Assert.True(Shows("statsItems/lucky \"5\"") && !Shows("statsItems/luckyCompare"), Screen);
         }
 
-        // S5: the older screen lists the owned items (all, other, fashion), blank cells filling the thirty places, and
+        // The older screen lists the owned items (all, other, fashion), blank cells filling the thirty places, and
         // shows the chosen one's info.
         [Fact]
         public void OlderScreenListsOwnedItemsAndShowsTheirInfo()

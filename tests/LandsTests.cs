@@ -6,7 +6,7 @@ using ServerUser = server::GameServer.User;
 
 namespace Game.Tests
 {
-    // N1: walking into a locked land tells the level or gold it needs, or offers to unlock it with gold.
+    // Walking into a locked land tells the level or gold it needs, or offers to unlock it with gold.
     public class LandsTests : GameTest
     {
         private T Read<T>(Func<ServerUser, T> read, string userName)

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Issue 17: components that no loaded scene holds, each put into the scene with the player's add (jobs S2-S9).
+    // Components that no loaded scene holds, each put into the scene with the player's add.
     public class LegacyTests : GameTest
     {
         private readonly List<string> _logs = new List<string>();
@@ -42,7 +42,7 @@ namespace Game.Tests
             base.Dispose();
         }
 
-        // S3: the test call asks the server for Alex through the network manager and logs the person it answers with.
+        // The test call asks the server for Alex through the network manager and logs the person it answers with.
         [Fact]
         public void TestCallLogsThePersonTheServerNames()
         {
@@ -57,7 +57,7 @@ namespace Game.Tests
             }
         }
 
-        // S6: added notes are listed (also one added later, not one whose id is there already), a clicked note and
+        // Added notes are listed (also one added later, not one whose id is there already), a clicked note and
         // then all notes are marked read and their unread marks go; the icon shows new notes; exit quits.
         [Fact]
         public void ReleaseNotesAreListedAndMarkedRead()
@@ -91,7 +91,7 @@ namespace Game.Tests
             Assert.True(Engine.QuitRequested);
         }
 
-        // S7: the story board loads the story the saved arena key names and waits for players; a key without a story
+        // The story board loads the story the saved arena key names and waits for players; a key without a story
         // is reported.
         [Fact]
         public void ArenaBoardLoadsTheSavedStory()
@@ -108,7 +108,7 @@ namespace Game.Tests
             Assert.True(Logged("Don't have key for story"));
         }
 
-        // S8: the viewer and language toggles set the room options; the password toggle shows its field and locks the
+        // The viewer and language toggles set the room options; the password toggle shows its field and locks the
         // item toggles, and an item toggle switches the reward on with its fields and locks the password toggle.
         [Fact]
         public void CreateRoomTogglesSetTheRoomOptions()
@@ -136,7 +136,7 @@ namespace Game.Tests
             Assert.Contains("[toggle-disabled off] CreateRoomUI/firstPanel/firstPanelPassCheckbox", Screen);
         }
 
-        // S9: the example's body is pushed the way the variable joystick is held (the player's click presses and lets
+        // The example's body is pushed the way the variable joystick is held (the player's click presses and lets
         // go in one frame, so the test holds the stick) and no more once it is let go.
         [Fact]
         public void JoystickPushesTheExampleBody()
@@ -154,7 +154,7 @@ namespace Game.Tests
             Assert.Equal(released, example.rb.velocity);
         }
 
-        // S9: in the world, touching the dynamic joystick ends a walk the minimap started.
+        // In the world, touching the dynamic joystick ends a walk the minimap started.
         [Fact]
         public void DynamicJoystickEndsTheMiniMapWalk()
         {
@@ -168,7 +168,7 @@ namespace Game.Tests
             Assert.Equal(StateMove.Normal, Config.Instance.MyPlayer.NavMesh.StateMove);
         }
 
-        // S9: the chicken starts on its first waypoint, pauses, then walks to the next.
+        // The chicken starts on its first waypoint, pauses, then walks to the next.
         [Fact]
         public void ChickenWalksToItsNextWaypoint()
         {
@@ -182,7 +182,7 @@ namespace Game.Tests
             WaitFor(() => Vector3.Distance(chicken.position, next) < 0.1f, 5, "the second waypoint");
         }
 
-        // S9: a ball staying in the shooter's trigger is pushed away from the centre, another body is not; the holder
+        // A ball staying in the shooter's trigger is pushed away from the centre, another body is not; the holder
         // keeps a ball on itself.
         [Fact]
         public void BallIsShotOrHeld()
@@ -203,7 +203,7 @@ namespace Game.Tests
             Assert.Equal(new Vector3(1f, 2f, 3f), ball.transform.position);
         }
 
-        // S9: star totals add up in PlayerPrefs and go with the manager.
+        // Star totals add up in PlayerPrefs and go with the manager.
         [Fact]
         public void StarTotalsAreKeptUntilTheManagerGoes()
         {
@@ -219,7 +219,7 @@ namespace Game.Tests
             Assert.Equal(0, PlayFrebManager.GetRateStarTotal());
         }
 
-        // S9: the sound buttons switch the music and the effects off and on, their ticks follow, and a sound control
+        // The sound buttons switch the music and the effects off and on, their ticks follow, and a sound control
         // made later starts from the kept settings.
         [Fact]
         public void SoundButtonsSwitchAndKeepTheSound()
@@ -246,7 +246,7 @@ namespace Game.Tests
             Assert.Equal(0f, sound.Applause_Sound.volume);
         }
 
-        // S9: invited users are listed by name and a delete button takes its row away.
+        // Invited users are listed by name and a delete button takes its row away.
         [Fact]
         public void InviteRowsAreListedAndDeleted()
         {

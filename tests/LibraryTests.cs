@@ -12,7 +12,7 @@ using ServerUser = server::GameServer.User;
 
 namespace Game.Tests
 {
-    // The library of books (M1–M6): the Library scene opened from the library NPC, against the server stand-in.
+    // The library of books: the Library scene opened from the library NPC, against the server stand-in.
     public class LibraryTests : GameTest
     {
         private const string FirstPage = "Dế Mèn phiêu lưu|Cây tre trăm đốt|Sọ Dừa|Vũ trụ quanh em";
@@ -71,7 +71,7 @@ namespace Game.Tests
             WaitFor(() => Shows("ReadBookUI/leftpageInput = \"" + left + "\"") && Shows("ReadBookUI/rightPageInput = \"" + (left + 1) + "\""), 5, "pages " + left + "-" + (left + 1));
         }
 
-        // M1: the server's categories after "all", and the first page of all books; the close button leaves.
+        // The server's categories after "all", and the first page of all books; the close button leaves.
         [Fact]
         public void OpensTheLibraryWithItsCategoriesAndFirstPage()
         {
@@ -87,7 +87,7 @@ namespace Game.Tests
             WaitFor(() => !IsLoaded("Library"), 5, "Library closed");
         }
 
-        // M2: pages stop at the first and the last; a category lists its own books; an empty one shows its state.
+        // Pages stop at the first and the last; a category lists its own books; an empty one shows its state.
         [Fact]
         public void BrowsesByCategoryAndPage()
         {
@@ -110,7 +110,7 @@ namespace Game.Tests
             Assert.False(Find("LibraryControl/emptyBook").activeSelf);
         }
 
-        // M3: a title search over all books or within the chosen category; cancelling lists the category again.
+        // A title search over all books or within the chosen category; cancelling lists the category again.
         [Fact]
         public void SearchesBooksByTitle()
         {
@@ -126,7 +126,7 @@ namespace Game.Tests
             Assert.Contains("LibraryControl/searchContents = \"\"", Screen);
         }
 
-        // M4: my books are those the server says I own, ready to read; back returns to the category I was in.
+        // My books are those the server says I own, ready to read; back returns to the category I was in.
         [Fact]
         public void ShowsMyBooks()
         {
@@ -143,7 +143,7 @@ namespace Game.Tests
             WaitForBooks("Thánh Gióng|Hai Bà Trưng", "1/1");
         }
 
-        // M5: borrowing asks first, then pays the price and unlocks the book; a book dearer than my gold is refused
+        // Borrowing asks first, then pays the price and unlocks the book; a book dearer than my gold is refused
         // without asking the server.
         [Fact]
         public void BorrowsABookWithGold()
@@ -172,7 +172,7 @@ namespace Game.Tests
             Assert.False(Find("LibraryControl/canNotBuyBook").activeSelf);
         }
 
-        // M6: a book opens at the last page read; pages turn, jump and stay within the book; zoom stays within its
+        // A book opens at the last page read; pages turn, jump and stay within the book; zoom stays within its
         // bounds; the page reached is saved on leaving the book and on quitting, and reopening resumes there.
         [Fact]
         public void ReadsABookAndResumesWhereItWasLeft()

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Start-up, account and entering the world (A1–A7), and the session jobs (B1–B3, B5).
+    // Start-up, account and entering the world, and the session jobs.
     public class LoginTests : GameTest
     {
         private const string Popup = "NoticePopup(Clone)/";

@@ -5,13 +5,13 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Playing a math battle or online typing match with two accounts (jobs P1-P3).
+    // Playing a math battle or online typing match with two accounts.
     public class MathBattleTests : RoomTest
     {
         private const string Balloon = "MathBattleBalloon(Clone)/txtContent";
 
         [Fact]
-        public void P1_ARightAnswerScoresForAllAndAWrongOneDoesNot()
+        public void ARightAnswerScoresForAllAndAWrongOneDoesNot()
         {
             using var binh = new SecondPlayer();
             StartMatch(binh, "objTypingOnline", 2);
@@ -29,7 +29,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void P1_ASpectatorCannotShootAndLeavesAfterTheMatch()
+        public void ASpectatorCannotShootAndLeavesAfterTheMatch()
         {
             Server.State.Seed.Match.Questions = 1;
             using var binh = new SecondPlayer();
@@ -63,7 +63,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void P2_TheLiveRankingOpensAndCloses()
+        public void TheLiveRankingOpensAndCloses()
         {
             CreateRoom();
             JoinReady("chi");
@@ -79,7 +79,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void P3_MathResultsFollowTheScoreboardAndGiveTheTickets()
+        public void MathResultsFollowTheScoreboardAndGiveTheTickets()
         {
             var nam = Server.User("nam");
             int gold = nam.Gold;
@@ -112,7 +112,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void P3_TypingResultsShowTheWordsPerMinute()
+        public void TypingResultsShowTheWordsPerMinute()
         {
             Server.User("nam").Wpm = 0;
             using var binh = new SecondPlayer();

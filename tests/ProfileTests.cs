@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Profile (jobs E1–E8): the Profile scene opened from the HUD, against the server stand-in.
+    // Profile: the Profile scene opened from the HUD, against the server stand-in.
     public class ProfileTests : GameTest
     {
         private const string Info = "UIProfile/profileInfo/";
@@ -14,14 +14,14 @@ namespace Game.Tests
 
         private server::GameServer.User Nam => Server.User("nam");
 
-        // E1 start: the HUD's profile button, then the panels fill once my info and inventory are in.
+        // The HUD's profile button, then the panels fill once my info and inventory are in.
         private void OpenMyProfile()
         {
             Player.Click("UIGlobal/btnProfile");
             WaitForText(Info + "txtDisplayName \"Nam\"");
         }
 
-        // E6 start: Binh stands in front of my avatar (he entered where he last left), and I click his avatar.
+        // Binh stands in front of my avatar (he entered where he last left), and I click his avatar.
         private SecondPlayer OpenBinhsProfile()
         {
             Server.User("binh").Positions["map-city"] = new[] { 0f, 0.5f, 5f };

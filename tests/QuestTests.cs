@@ -6,7 +6,7 @@ using ServerUser = server::GameServer.User;
 
 namespace Game.Tests
 {
-    // Daily quests and achievements (K1–K7): the Quest scene opened from the HUD, against the server stand-in.
+    // Daily quests and achievements: the Quest scene opened from the HUD, against the server stand-in.
     public class QuestTests : GameTest
     {
         private void Change(Action<ServerUser> change, string userName = "nam")
@@ -44,7 +44,7 @@ namespace Game.Tests
 
         private static string Row(string row, string part, string text) => row + "/" + part + " \"" + text + "\"";
 
-        // K1: the list shows each quest's progress from the server, done ones to claim, the others to go to.
+        // The list shows each quest's progress from the server, done ones to claim, the others to go to.
         [Fact]
         public void OpensTheDailyQuestsWithTheirProgress()
         {
@@ -63,7 +63,7 @@ namespace Game.Tests
             WaitFor(() => !IsLoaded("Quest"), 5, "Quest closed");
         }
 
-        // K2: a finished quest pays once; the row then shows it received, also after reopening.
+        // A finished quest pays once; the row then shows it received, also after reopening.
         [Fact]
         public void ClaimsAFinishedQuestOnce()
         {
@@ -83,7 +83,7 @@ namespace Game.Tests
             Assert.Equal(3020, Read(u => u.Gold));
         }
 
-        // K3: "go" on the visit quest closes Quest and walks the avatar to the library NPC.
+        // "go" on the visit quest closes Quest and walks the avatar to the library NPC.
         [Fact]
         public void GoWalksToTheQuestsNpc()
         {
@@ -98,7 +98,7 @@ namespace Game.Tests
             WaitFor(() => me.NavMesh.StateMove == StateMove.Normal && Vector3.Distance(me.transform.position, npc.position) < 0.6f, 10, "arrival at the library");
         }
 
-        // K3: the gift-a-friend quest has no NPC; "go" opens the friends list instead.
+        // The gift-a-friend quest has no NPC; "go" opens the friends list instead.
         [Fact]
         public void GoOnTheGiftQuestOpensFriends()
         {
@@ -108,7 +108,7 @@ namespace Game.Tests
             WaitFor(() => IsLoaded("Friend") && !IsLoaded("Quest"), 5, "Friend open, Quest closed");
         }
 
-        // K4: achievement rows with their level stars and the milestone bar with its four gift thresholds.
+        // Achievement rows with their level stars and the milestone bar with its four gift thresholds.
         [Fact]
         public void ShowsAchievementsWithTheMilestoneBar()
         {
@@ -125,7 +125,7 @@ namespace Game.Tests
             Assert.False(Find("quest0").activeInHierarchy);
         }
 
-        // K5: a reached level is claimed, paid and the list reloads with the next level; an unreached one can't be.
+        // A reached level is claimed, paid and the list reloads with the next level; an unreached one can't be.
         [Fact]
         public void ClaimsAnAchievementLevelWhenReached()
         {
@@ -142,7 +142,7 @@ namespace Game.Tests
             Assert.True(Shows("sliderGift/txtAchieStar \"1\""));
         }
 
-        // K6: claim-all takes the gifts whose threshold is reached and not yet received, and turns their buttons off.
+        // Claim-all takes the gifts whose threshold is reached and not yet received, and turns their buttons off.
         [Fact]
         public void ClaimsTheReachedMilestoneGifts()
         {
@@ -163,7 +163,7 @@ namespace Game.Tests
             Assert.Equal(3050, Read(u => u.Gold));
         }
 
-        // K7: walking into an NPC counts one visit to each NPC for the visit quest, which the quest list then shows.
+        // Walking into an NPC counts one visit to each NPC for the visit quest, which the quest list then shows.
         [Fact]
         public void VisitingNpcsRaisesTheVisitQuest()
         {

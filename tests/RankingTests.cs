@@ -8,7 +8,7 @@ using ServerState = server::GameServer.State;
 
 namespace Game.Tests
 {
-    // Leaderboards (L1–L2): the Ranking scene opened from the ranking NPC, against the server stand-in.
+    // Leaderboards: the Ranking scene opened from the ranking NPC, against the server stand-in.
     public class RankingTests : GameTest
     {
         private void Change(Action<ServerState> change)
@@ -40,7 +40,7 @@ namespace Game.Tests
             WaitForText("RankingInScenePopup/itemPlayer/avatar/txtName \"Nam\"");
         }
 
-        // L1: a button per category; the board's title and periods are those of the server's tree; closing ends it.
+        // A button per category; the board's title and periods are those of the server's tree; closing ends it.
         [Fact]
         public void OpensTheLeaderboardsTheServerLists()
         {
@@ -63,7 +63,7 @@ namespace Game.Tests
             WaitFor(() => !IsLoaded("Ranking"), 5, "Ranking closed");
         }
 
-        // L2: rows ranked by the server from its users' gold, top three with icons, my own row pinned with my rank;
+        // Rows ranked by the server from its users' gold, top three with icons, my own row pinned with my rank;
         // "Quick" ranks only me and my friends.
         [Fact]
         public void ShowsTheBoardRankedByTheServerWithMyRowPinned()
@@ -89,7 +89,7 @@ namespace Game.Tests
             Assert.Contains("itemPlayer/txtRankIndex \"1\"", Screen);
         }
 
-        // L2: a board nobody is on shows its no-data state and "_" for my rank; another period computes it anew.
+        // A board nobody is on shows its no-data state and "_" for my rank; another period computes it anew.
         [Fact]
         public void AnEmptyBoardShowsItsNoDataState()
         {

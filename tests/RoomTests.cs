@@ -12,13 +12,13 @@ using UserGameAction = server::Brirovel.Room.UserGameAction;
 
 namespace Game.Tests
 {
-    // Rooms and the lobby of online typing and math battle (jobs O1-O13, B4).
+    // Rooms and the lobby of online typing and math battle.
     public class RoomTests : RoomTest
     {
         [Theory]
         [InlineData("objMathBattle", "MathBattleGame", "TypingGame")]
         [InlineData("objTypingOnline", "TypingGame", "MathBattleGame")]
-        public void O1_TheNpcOpensTheRoomListOfItsGame(string npc, string game, string otherGame)
+        public void TheNpcOpensTheRoomListOfItsGame(string npc, string game, string otherGame)
         {
             MakeRoom("binh", "Phòng của Bình", game);
             MakeRoom("chi", "Phòng khác", otherGame);
@@ -30,7 +30,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void O2_RefreshShowsTheRoomsMadeSince()
+        public void RefreshShowsTheRoomsMadeSince()
         {
             OpenRooms();
             Assert.DoesNotContain("RoomItem", Screen);
@@ -40,7 +40,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void O3_QuickJoinTakesAnOpenRoomOrSaysThereIsNone()
+        public void QuickJoinTakesAnOpenRoomOrSaysThereIsNone()
         {
             OpenRooms();
             Player.Click("RoomUI/list/btnQuickJoin");
@@ -54,7 +54,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void O4_ALockedRoomAsksForItsPassword()
+        public void ALockedRoomAsksForItsPassword()
         {
             var room = MakeRoom("binh", "Phòng khóa", password: "ab12");
             OpenRooms();
@@ -71,7 +71,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void O4_AFullRoomSaysSoAndTheListRefreshes()
+        public void AFullRoomSaysSoAndTheListRefreshes()
         {
             var room = MakeRoom("binh", "Hai người", size: 2);
             OpenRooms();
@@ -85,7 +85,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void O4_ARoomWhoseMatchRunsIsNotOpen()
+        public void ARoomWhoseMatchRunsIsNotOpen()
         {
             var room = MakeRoom("binh", "Đang thi", "TypingGame");
             MakeRoom("dung", "Phòng toán");
@@ -102,7 +102,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void O5_ANormalRoomChecksEachFieldAndMakesMeItsOwner()
+        public void ANormalRoomChecksEachFieldAndMakesMeItsOwner()
         {
             OpenRooms("binh", "objTypingOnline");
             Player.Click("RoomUI/list/btnCreateRoom");
@@ -129,7 +129,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void O6_ATicketRoomAsksAnEntryTicketAndGivesTickets()
+        public void ATicketRoomAsksAnEntryTicketAndGivesTickets()
         {
             OpenRooms();
             Player.Click("RoomUI/list/btnCreateRoom");
@@ -153,7 +153,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void O6_WithoutTicketsNoTicketRoom()
+        public void WithoutTicketsNoTicketRoom()
         {
             Server.User("nam").Items.Remove("ticket_bronze");
             OpenRooms();
@@ -166,7 +166,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void O7_InvitesOnlyAFreeFriendAndShowsTheAnswer()
+        public void InvitesOnlyAFreeFriendAndShowsTheAnswer()
         {
             Befriend("nam", "binh");
             Befriend("nam", "chi");
@@ -188,7 +188,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void O8_AcceptingAnInvitationJoinsTheRoom()
+        public void AcceptingAnInvitationJoinsTheRoom()
         {
             Befriend("nam", "binh");
             using var binh = new SecondPlayer();
@@ -207,7 +207,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void O9_ReadyTogglesMyReadyFlag()
+        public void ReadyTogglesMyReadyFlag()
         {
             var room = MakeRoom("binh", "Phòng của Bình");
             OpenRooms();
@@ -220,7 +220,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void O10_TheOwnerStartsOnceTwoAreReady()
+        public void TheOwnerStartsOnceTwoAreReady()
         {
             using var binh = new SecondPlayer();
             binh.EnterWorld("binh");
@@ -237,7 +237,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void O10_StartFailsWhenAPlayerNeverConnects()
+        public void StartFailsWhenAPlayerNeverConnects()
         {
             Server.State.Seed.Match.ConnectSeconds = 1;
             CreateRoom();
@@ -249,7 +249,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void O11_LeavingGoesBackToTheWorldAndPassesOwnership()
+        public void LeavingGoesBackToTheWorldAndPassesOwnership()
         {
             CreateRoom();
             var room = JoinReady("chi");
@@ -263,7 +263,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void O12_TheHostCanOnlyWatch()
+        public void TheHostCanOnlyWatch()
         {
             CreateRoom("objMathBattle", "tgViewer");
             Assert.Contains("viewerHolder/viewer/txtName \"Nam\"", Screen);
@@ -274,7 +274,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void O13_ANotReadyPlayerIsSentBackWhenTheMatchStarts()
+        public void ANotReadyPlayerIsSentBackWhenTheMatchStarts()
         {
             var room = MakeRoom("binh", "Phòng của Bình");
             JoinReady("chi", room);
@@ -289,7 +289,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void O13_LosingTheGameConnectionSendsMeBack()
+        public void LosingTheGameConnectionSendsMeBack()
         {
             // Long enough a wait for chi (who never connects) that the match is still starting when my connection drops.
             Server.State.Seed.Match.ConnectSeconds = 60;
@@ -308,7 +308,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void B4_LoggingInAgainRejoinsTheRunningMatch()
+        public void LoggingInAgainRejoinsTheRunningMatch()
         {
             using (var binh = new SecondPlayer())
             {
@@ -402,7 +402,7 @@ namespace Game.Tests
             }
         }
 
-        // O1: into the NPC's trigger, "Có", and the list shows.
+        // Into the NPC's trigger, "Có", and the list shows.
         protected void OpenRooms(string user = "nam", string npc = "objMathBattle")
         {
             if (!IsLoaded("MainGame"))
@@ -451,7 +451,7 @@ namespace Game.Tests
             other.Run("wait 0.1");
         }
 
-        // O5/O6: nam makes a room of the NPC's game from the form (with the toggles clicked) and sits in it as its owner.
+        // Nam makes a room of the NPC's game from the form (with the toggles clicked) and sits in it as its owner.
         protected void CreateRoom(string npc = "objMathBattle", params string[] toggles)
         {
             OpenRooms("nam", npc);

@@ -8,7 +8,7 @@ using UserGameAction = server::Brirovel.Room.UserGameAction;
 
 namespace Game.Tests
 {
-    // The sailing race (jobs R1-R11): rooms from the sailing NPC, boats and seats, readiness, the captaincy, invitations,
+    // The sailing race: rooms from the sailing NPC, boats and seats, readiness, the captaincy, invitations,
     // the race's questions, its scoreboard and results. The other crews are players asking the room server (Ask).
     public class SailingTests : RoomTest
     {
@@ -21,7 +21,7 @@ namespace Game.Tests
         private const int TeamQuestion = 7;
 
         [Fact]
-        public void R1_TheSailingNpcListsSailingRoomsAndJoiningSeatsEveryone()
+        public void TheSailingNpcListsSailingRoomsAndJoiningSeatsEveryone()
         {
             var room = MakeSailingRoom("binh", 3, 4);
             MakeRoom("chi", "Phòng toán");
@@ -39,7 +39,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void R2_BoardingMakesMeCaptainAndLeavingSeatsMeOnLand()
+        public void BoardingMakesMeCaptainAndLeavingSeatsMeOnLand()
         {
             var room = CreateSailingRoom();
             Assert.Equal((server::Brirovel.Room.GameType.SailingGame, 2, 3), (room.Type, room.Teams, room.PlayersPerTeam));
@@ -55,7 +55,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void R2_ABoatFilledMeanwhileTurnsMeAway()
+        public void ABoatFilledMeanwhileTurnsMeAway()
         {
             var room = CreateSailingRoom();
             foreach (string user in new[] { "binh", "chi", "dung" })
@@ -73,7 +73,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void R3_AFullBoatIsReadiedByItsCaptainAndStartWaitsForEveryBoat()
+        public void AFullBoatIsReadiedByItsCaptainAndStartWaitsForEveryBoat()
         {
             var room = CreateSailingRoom();
             Player.Click(Boat0 + "btnJoinBoat");
@@ -95,7 +95,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void R4_ALongPressOnACrewMateHandsThemTheCaptaincy()
+        public void ALongPressOnACrewMateHandsThemTheCaptaincy()
         {
             var room = CreateSailingRoom();
             Player.Click(Boat0 + "btnJoinBoat");
@@ -114,7 +114,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void R6_R5_AFriendInvitedIntoTheRoomIsThenInvitedOntoMyBoat()
+        public void R5_AFriendInvitedIntoTheRoomIsThenInvitedOntoMyBoat()
         {
             Befriend("nam", "binh");
             using var binh = new SecondPlayer();
@@ -143,7 +143,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void R7_R8_R9_TheHostStartsTheRaceTheCaptainAnswersAndTheScoreboardShowsIt()
+        public void R8_R9_TheHostStartsTheRaceTheCaptainAnswersAndTheScoreboardShowsIt()
         {
             var room = StartRace(TeamQuestion, 2);
             Assert.Contains(Question + "txtTitle \"<color=white>Chặng </color>1<color=white>/2</color>\"", Screen);
@@ -171,7 +171,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void R8_ACrewMateAnswersAPersonalQuestionWhenTimeRunsOut()
+        public void ACrewMateAnswersAPersonalQuestionWhenTimeRunsOut()
         {
             Server.State.Seed.Match.SailingTime = 4;
             StartRace(PersonalQuestion, 1, captain: false);
@@ -186,7 +186,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void R10_TheRaceEndsWithMyBoatsResultAndIGoBackAfterConfirming()
+        public void TheRaceEndsWithMyBoatsResultAndIGoBackAfterConfirming()
         {
             var nam = Server.User("nam");
             int gold = nam.Gold;
@@ -214,7 +214,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void R11_PlayersNamesHideAndShowForEveryoneInTheRoom()
+        public void PlayersNamesHideAndShowForEveryoneInTheRoom()
         {
             var room = CreateSailingRoom();
             Player.Click(Game + "tglShowPlayerName");
@@ -244,7 +244,7 @@ namespace Game.Tests
             }
         }
 
-        // R1: nam makes a room from the sailing NPC's form (the player count is the number of boats, 3 seats each).
+        // Nam makes a room from the sailing NPC's form (the player count is the number of boats, 3 seats each).
         private ServerRoom CreateSailingRoom(int boats = 2)
         {
             OpenRooms("nam", "objSailingGame");
@@ -274,7 +274,7 @@ namespace Game.Tests
             Ask("dung", UserGameAction.READY_PLAY_GAME, new { TeamId = "1", RoomId = room.Id });
         }
 
-        // R1-R3 and R7: two full boats, mine (as captain, or as Binh's crew mate) readied, and the race started with
+        // Two full boats, mine (as captain, or as Binh's crew mate) readied, and the race started with
         // that many questions of the type; the others never connect to the race.
         private ServerRoom StartRace(int questionType, int questions, bool captain = true)
         {

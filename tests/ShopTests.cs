@@ -53,7 +53,7 @@ namespace Game.Tests
             WaitFor(() => IsLoaded("Shop") && Rows("UIShop").Count > 0, 10, "the shop's items");
         }
 
-        // G1: only items not yet owned, by category and type; a category all bought says so.
+        // Only items not yet owned, by category and type; a category all bought says so.
         [Fact]
         public void ListsOnlyItemsNotYetOwnedByCategoryAndType()
         {
@@ -83,7 +83,7 @@ namespace Game.Tests
             WaitFor(() => !IsLoaded("Shop") && Active("UIGlobal/currency"), 5, "the shop closed");
         }
 
-        // G2: trying an item on shows its details and the outfit's stats against the worn one.
+        // Trying an item on shows its details and the outfit's stats against the worn one.
         [Fact]
         public void TryingOnShowsDetailsAndStatComparison()
         {
@@ -98,7 +98,7 @@ namespace Game.Tests
             Assert.True(Shows("shopItemInfo/statsItem/luckyCompare \"2\""), Screen);
         }
 
-        // G3: a purchase takes the gold on the server and on screen and puts the item in the inventory.
+        // A purchase takes the gold on the server and on screen and puts the item in the inventory.
         [Fact]
         public void BuyingTakesGoldAndPutsTheItemInTheInventory()
         {
@@ -120,7 +120,7 @@ namespace Game.Tests
             WaitFor(() => Rows("UIInventory").Contains("Mũ len"), 10, "the bought item in the inventory");
         }
 
-        // G3: with too little gold the popup says so, offers no purchase and nothing is bought.
+        // With too little gold the popup says so, offers no purchase and nothing is bought.
         [Fact]
         public void TooLittleGoldSaysSoAndBuysNothing()
         {
@@ -137,7 +137,7 @@ namespace Game.Tests
             Assert.True(Shows("UIShop/txtGold \"500\""), Screen);
         }
 
-        // G4: reset takes the tried-on items off the model and the stats back to the worn outfit.
+        // Reset takes the tried-on items off the model and the stats back to the worn outfit.
         [Fact]
         public void ResetTakesOffTheTryOn()
         {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Issue 15: single-player typing practice, the certificate exams, the typing-levels game and the tuning panel.
+    // Single-player typing practice, the certificate exams, the typing-levels game and the tuning panel.
     public class TypingTests : GameTest
     {
         private TMP_InputField Input => Player.Find("TypingGame/ipfContent").GetComponent<TMP_InputField>();
@@ -58,7 +58,7 @@ namespace Game.Tests
 
         private void WaitForResult() => WaitFor(() => Active("TypingGame/resultPanelOffline"), 15, "the result panel");
 
-        // Q1: the level the server recorded (0) comes from the local data, word by word; a passed level shows its
+        // The level the server recorded (0) comes from the local data, word by word; a passed level shows its
         // result with the WPM and the server's exp and gold, records the next level, and Continue plays it.
         [Fact]
         public void PracticeLevelIsPlayedWordByWordAndPassesToTheNext()
@@ -90,7 +90,7 @@ namespace Game.Tests
             Assert.Contains("txtReward \"0/5\"", Screen);
         }
 
-        // Q1: from level 90 the words come from the server's exam; balloons let go count as missed, too few right
+        // From level 90 the words come from the server's exam; balloons let go count as missed, too few right
         // fails with the words still needed, no gold and the level kept, and Continue replays the same exam.
         [Fact]
         public void ServerExamFailedByMissedBalloonsIsPlayedAgain()
@@ -118,7 +118,7 @@ namespace Game.Tests
             Assert.Equal(first, TypingConfig.CONTENT_CACHE);
         }
 
-        // Q2 and Q5: the practice exam decrypts the server's questions; double spaces are taken out as typed; the
+        // The practice exam decrypts the server's questions; double spaces are taken out as typed; the
         // typed answers go encrypted when the time is up (the unfinished last word is dropped) and the server's
         // accuracy, WPM and exp show with a rank. With no answer the result is zero and nothing is sent.
         [Fact]
@@ -157,7 +157,7 @@ namespace Game.Tests
             Assert.Equal(exp + 1, Server.User("nam").Events.FindAll(e => e.Kind == "exp").Count);
         }
 
-        // Q3: inside the server's window the exam is taken for gold.
+        // Inside the server's window the exam is taken for gold.
         [Fact]
         public void CertificateExamInsideTheWindowPaysGold()
         {
@@ -173,7 +173,7 @@ namespace Game.Tests
             Assert.Equal(gold + 10, Server.User("nam").Gold);
         }
 
-        // Q3: an exam sent after the window closed gets the server's refusal; a dialog opened inside the window
+        // An exam sent after the window closed gets the server's refusal; a dialog opened inside the window
         // refuses the exam once it is over, and hides its button.
         [Fact]
         public void CertificateExamOutsideTheWindowIsRefused()
@@ -206,7 +206,7 @@ namespace Game.Tests
             Assert.False(IsLoaded("TypingGame"));
         }
 
-        // Q4: Back pauses the timer behind the confirmation; Replay restarts the level and waits before it can be
+        // Back pauses the timer behind the confirmation; Replay restarts the level and waits before it can be
         // pressed again; confirming leaves for the world.
         [Fact]
         public void BackPausesReplayRestartsAndConfirmLeaves()
@@ -235,7 +235,7 @@ namespace Game.Tests
             WaitFor(() => IsLoaded("MainGame") && IsLoaded("UIGlobal") && !IsLoaded("TypingGame"), 15, "the world");
         }
 
-        // Q5: the keyboard collapses and expands, the finger hints hide and show, a pressed key lights up with the
+        // The keyboard collapses and expands, the finger hints hide and show, a pressed key lights up with the
         // finger for the next key (Enter); pasting into the answer is undone while typing goes in.
         [Fact]
         public void KeyboardAndHintsShowAndHideAndPastingIsBlocked()
@@ -274,7 +274,7 @@ namespace Game.Tests
             Assert.Equal("ab", Input.text);
         }
 
-        // S1: the typing-levels game put in with add: only the first level is open; its words are typed against the
+        // The typing-levels game put in with add: only the first level is open; its words are typed against the
         // timer (a wrong word is not counted), the passed level shows its reward and Continue goes on to level 2.
         [Fact]
         public void TypingLevelsGameChoosesPlaysAndGoesOn()
@@ -307,7 +307,7 @@ namespace Game.Tests
             Assert.Equal(2, PlayerPrefs.GetInt(ConstTyping.KeyPref));
         }
 
-        // S4: the tuning form opens with the auto button, and OK takes its values into TypingConfig.
+        // The tuning form opens with the auto button, and OK takes its values into TypingConfig.
         [Fact]
         public void TuningPanelValuesGoIntoTypingConfig()
         {

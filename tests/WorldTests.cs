@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Issue 5: walking in the world with other players, the minimap, NPC dialogs, the HUD shortcuts and the settings.
+    // Walking in the world with other players, the minimap, NPC dialogs, the HUD shortcuts and the settings.
     public class WorldTests : GameTest
     {
         private static WorldPlayer Me => Config.Instance.MyPlayer;
@@ -20,7 +20,7 @@ namespace Game.Tests
             Player.Wait(0.1f);
         }
 
-        // C1: the other player's avatar appears hidden while farther than MAX_DISTANCE, shows once near, follows their
+        // The other player's avatar appears hidden while farther than MAX_DISTANCE, shows once near, follows their
         // movement through the UDP relay and goes when they leave.
         [Fact]
         public void SeesAnotherPlayerMoveAndLeave()
@@ -49,7 +49,7 @@ namespace Game.Tests
             Assert.DoesNotContain("\"Binh\"", Screen);
         }
 
-        // C1: keys move the own avatar, but not while a UI scene (Setting) is open.
+        // Keys move the own avatar, but not while a UI scene (Setting) is open.
         [Fact]
         public void MovementIsLockedWhileSettingIsOpen()
         {
@@ -69,7 +69,7 @@ namespace Game.Tests
             Assert.True(Me.transform.position.x > locked.x + 0.05f, "D walks right once Setting is closed");
         }
 
-        // C2: the minimap opens and zooms with the wheel; picking an area walks the avatar there, where it stops;
+        // The minimap opens and zooms with the wheel; picking an area walks the avatar there, where it stops;
         // picking an NPC sets it as the target and walks toward it.
         [Fact]
         public void MiniMapZoomsAndWalksToAnAreaOrNpc()
@@ -106,7 +106,7 @@ namespace Game.Tests
             Assert.False(Player.Find("miniMap/miniMapZoomed").activeInHierarchy);
         }
 
-        // C3: each NPC's trigger opens RoomUI with its own dialog and counts the visit on the server; a step away closes it.
+        // Each NPC's trigger opens RoomUI with its own dialog and counts the visit on the server; a step away closes it.
         [Fact]
         public void WalkingIntoAnNpcOpensItsDialogAndCountsTheVisit()
         {
@@ -146,7 +146,7 @@ namespace Game.Tests
             Assert.Equal(5, Server.User("nam").QuestProgress[3]);
         }
 
-        // C4: each HUD shortcut closes the NPC dialog and opens its own scene; Escape opens Setting.
+        // Each HUD shortcut closes the NPC dialog and opens its own scene; Escape opens Setting.
         [Fact]
         public void HudShortcutsOpenTheirScenes()
         {
@@ -173,7 +173,7 @@ namespace Game.Tests
             WaitFor(() => !IsLoaded("Setting"), 5, "Setting closed");
         }
 
-        // D1: the music volume slider is kept in PlayerPrefs, handed to the background sound and shown when Setting opens again.
+        // The music volume slider is kept in PlayerPrefs, handed to the background sound and shown when Setting opens again.
         [Fact]
         public void MusicVolumeIsKeptAndHandedToTheSound()
         {
@@ -202,7 +202,7 @@ namespace Game.Tests
             WaitFor(() => !IsLoaded("Setting"), 5, "Setting closed");
         }
 
-        // D2: Setting's reset puts the avatar back on the map's default position and closes Setting.
+        // Setting's reset puts the avatar back on the map's default position and closes Setting.
         [Fact]
         public void ResetsToTheDefaultPosition()
         {

@@ -56,7 +56,7 @@ namespace Game.Tests
 
         protected void WaitForText(string text, float seconds = 10) => WaitFor(() => Shows(text), seconds, text);
 
-        // A2: user name and password, then the map selection shows.
+        // User name and password, then the map selection shows.
         protected void LogIn(string userName = "nam", string password = "123456")
         {
             Player.Type("ipfUserName", userName);
@@ -66,7 +66,7 @@ namespace Game.Tests
             Player.Wait(0.2f);
         }
 
-        // A6: a map is chosen and the world with its HUD is entered.
+        // A map is chosen and the world with its HUD is entered.
         protected void EnterWorld(string userName = "nam", string map = "map0")
         {
             LogIn(userName);

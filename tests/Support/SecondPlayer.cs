@@ -62,7 +62,7 @@ namespace Game.Tests
             }
         }
 
-        // A2 + A6 as in GameTest: log in and enter the world on the first map.
+        // As in GameTest: log in and enter the world on the first map.
         public void EnterWorld(string userName, string map = "map0")
         {
             Run("type ipfUserName " + userName);
