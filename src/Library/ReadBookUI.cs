@@ -114,7 +114,7 @@ namespace Library
         {
             loadImage.SetActive(true);
             pageInput.text = string.Empty;
-            UnityWebRequest webData = UnityWebRequestTexture.GetTexture(imageUrl);
+            using UnityWebRequest webData = UnityWebRequestTexture.GetTexture(imageUrl);
             yield return webData.SendWebRequest();
             loadImage.SetActive(false);
             Texture2D tex = null;
@@ -136,7 +136,6 @@ namespace Library
                     checkFirstPage();
                 }
             }
-            webData.Dispose();
         }
 
         private void checkFirstPage()
