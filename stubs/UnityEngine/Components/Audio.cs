@@ -18,7 +18,7 @@ namespace UnityEngine
         public void Play() => isPlaying = true;
 
         // There is no sound output, so a delayed start is playing from the call on.
-        public void PlayDelayed(float delay) => isPlaying = true;
+        public void PlayDelayed(float delay) => Play();
 
         public void Stop() => isPlaying = false;
 
