@@ -219,7 +219,7 @@ public class SailingBoat : MonoBehaviour
 
 	private void ChangeStatusReady(bool isReady)
 	{
-		if (isReady)
+		if (!isReady)
 		{
 			imgReady.gameObject.SetActive(false);
 			imgNotReady.gameObject.SetActive(true);

@@ -82,9 +82,11 @@ namespace Game.Tests
             Board("binh", 0, room);
             Board("chi", 0, room);
             WaitForText("[button] " + Boat0 + "btnReady");
+            Assert.True(UnityPlayer.Player.Find(Boat0 + "imgNotReady").activeSelf && !UnityPlayer.Player.Find(Boat0 + "imgReady").activeSelf);
             Player.Click(Boat0 + "btnReady");
             WaitFor(() => !Shows(Boat0 + "btnExitBoat"), 5, "my boat ready");
             Assert.True(Ready(room, 0));
+            Assert.True(UnityPlayer.Player.Find(Boat0 + "imgReady").activeSelf && !UnityPlayer.Player.Find(Boat0 + "imgNotReady").activeSelf);
             Assert.DoesNotContain(Game + "btnStart", Screen);
             FillOtherBoat(room);
             WaitForText("[button] " + Game + "btnStart");
