@@ -127,7 +127,7 @@ namespace Game.Tests
         }
 
         // The older screen lists the owned items (all, other, fashion), blank cells filling the thirty places, and
-        // shows the chosen one's info.
+        // shows the chosen one's info and image.
         [Fact]
         public void OlderScreenListsOwnedItemsAndShowsTheirInfo()
         {
@@ -139,6 +139,7 @@ namespace Game.Tests
             Player.Click(OlderRows()[0]);
             Assert.True(Shows("itemInfor/txtItemName \"Vé đồng\"") && Shows("txtItemSelectNumber \"Số lượng : <color=white>2</color>\""), Screen);
             Assert.True(Shows("itemInfor/txtDescription \"Vé vào phòng thi đấu\""), Screen);
+            Assert.Equal("item101", Player.Find("InventoryHandle/itemSelectIcon").GetComponent<UnityEngine.UI.Image>().sprite.name);
             Player.Click("InventoryHandle/fashionBtn");
             WaitFor(() => OlderRows().Count == 0, 5, "an empty fashion list");
         }

@@ -35,6 +35,10 @@ namespace Inventory
             {
                 frame.sprite = frameRS[data.itemTier];
             }
+            if (itemIcon != null && itemRS[data.index] != null)
+            {
+                itemIcon.sprite = itemRS[data.index];
+            }
             if (txtItemNumber)
             {
                 txtItemNumber.text = $"{data.amount}";

@@ -41,7 +41,8 @@ namespace UnityPlayer
         }
 
         // The older inventory screen: a full list and a side list, each in a scroll view, the info of the chosen
-        // item, a cell prefab (a button) per item, an empty cell prefab and a frame per tier.
+        // item, a cell prefab (a button) per item, an empty cell prefab, a frame per tier and a blank image per item
+        // index (the seeded tickets have 101 and 102).
         private static void FillInventory_Legacy()
         {
             Component handle = Owner("InventoryHandle", "ItemInventorySample");
@@ -49,6 +50,7 @@ namespace UnityPlayer
             Set(handle, "ItemInventorySample", Engine.CreatePrefab("InventoryItemSample", cell, typeof(Button)).GetComponent(cell));
             Set(handle, "EmptyCell", Engine.CreatePrefab("EmptyCell", typeof(Image)));
             Set(handle, "FrameRs", new List<Sprite>(Sprites("frame", Tiers.Length)));
+            Set(handle, "itemImageRs", new List<Sprite>(Sprites("item", 103)));
             foreach (string list in new[] { "1", "2" })
             {
                 Holder("InventoryHandle", "scroll" + list);
