@@ -67,8 +67,8 @@ namespace Ranking
             var posCategory = Singleton<RankingDataManager>.Instance.bELeaderBoardCategoryRanking[0].Childrens.Where(x=>x.Name.Equals(type.ToString())).ToList();
             txtTitle.text =posCategory[0].Text;
             
-            InitializedDropdownTime();
             gameObject.SetActive(true);
+            InitializedDropdownTime();
         }
 
         void OnClickButtonClose()
