@@ -300,7 +300,7 @@ public partial class TypingGame : MonoBehaviour
             s = s.Replace("  ", " ");
         }
         ipfContent.text = s;
-        btnShoot.interactable = true;
+        btnShoot.interactable = ipfContent.interactable;
     }
 
     private void OnLoadCertificate()
@@ -668,7 +668,6 @@ public partial class TypingGame : MonoBehaviour
     
     private void ShootBallOffline()
     {
-        ipfContent.text = _curWord;
         if (Singleton<TypingGameCollectData>.Instance.GameType == TypingGameType.CERTIFICATE_PRACTICE ||
             Singleton<TypingGameCollectData>.Instance.GameType == TypingGameType.CERTIFICATE_COMPETITION)
         {
@@ -677,6 +676,7 @@ public partial class TypingGame : MonoBehaviour
             q.answer = a;
             _answers.Add(q);
         }
+        ipfContent.text = _curWord;
         BlockReplayButton();
         _totalTimeCorrect += timer.DeltaTime;
         Debug.LogError("EDG _totalTimeCorrect Shot: " + _totalTimeCorrect);
@@ -713,6 +713,7 @@ public partial class TypingGame : MonoBehaviour
         if (_curIndexQuestion == _numberQuestion)
         {
             ShowResultOffline();
+            return;
         }
         DOVirtual.DelayedCall(1.5f, () =>
         {
@@ -740,6 +741,7 @@ public partial class TypingGame : MonoBehaviour
         if (_curIndexQuestion == _numberQuestion)
         {
             ShowResultOffline();
+            return;
         }
         SetStateButtonShoot(false);
         if (_curBalloon)

@@ -59,7 +59,8 @@ namespace Game.Tests
         private void WaitForResult() => WaitFor(() => Active("TypingGame/resultPanelOffline"), 15, "the result panel");
 
         // The level the server recorded (0) comes from the local data, word by word; a passed level shows its
-        // result with the WPM and the server's exp and gold, records the next level, and Continue plays it.
+        // result, with no balloon brought in after the last, the WPM and the server's exp and gold, records the
+        // next level, and Continue plays it.
         [Fact]
         public void PracticeLevelIsPlayedWordByWordAndPassesToTheNext()
         {
@@ -84,6 +85,8 @@ namespace Game.Tests
             Assert.Equal(1, Server.User("nam").TypingLevel);
             Assert.Equal(gold + 10, Server.User("nam").Gold);
 
+            Player.Wait(2);
+            Assert.DoesNotContain("TypingBalloon", Screen);
             Player.Click("btnContinue");
             WaitFor(Ready, 10, "level 1");
             Assert.Equal("d", TypingConfig.CONTENT_CACHE);
@@ -118,26 +121,29 @@ namespace Game.Tests
             Assert.Equal(first, TypingConfig.CONTENT_CACHE);
         }
 
-        // The practice exam decrypts the server's questions; double spaces are taken out as typed; the
-        // typed answers go encrypted when the time is up (the unfinished last word is dropped) and the server's
-        // accuracy, WPM and exp show with a rank. With no answer the result is zero and nothing is sent.
+        // The practice exam decrypts the server's questions; double spaces are taken out as typed; a second Enter
+        // while the arrow flies shoots nothing; the answers go encrypted as typed when the time is up (the
+        // unfinished last word is dropped) and the server's accuracy, WPM and exp show with a rank. With no answer
+        // the result is zero and nothing is sent.
         [Fact]
         public void CertificatePracticeSendsTheAnswersAndNoAnswerGivesZero()
         {
             Server.State.Seed.Typing.CertificateTime = 3;
             StartCertificate("btnCertificatePractice");
             WaitForText("gameTitle \"Thi thử chứng chỉ\"");
-            Assert.Equal("Học thầy không tày học bạn", Shoot("Học  thầy không tày học bạn"));
+            Assert.Equal("Học thầy không tày học bạn", Shoot("Học  thầy không"));
+            Player.Key("Return");
             WaitFor(Ready, 5, "the second question");
+            Assert.Equal("Có công mài sắt có ngày nên kim", TypingConfig.CONTENT_CACHE);
             Player.Type("ipfContent", "Có  công mài");
             Assert.Equal("Có công mài", Input.text);
             int exp = Server.User("nam").Events.FindAll(e => e.Kind == "exp").Count;
             WaitFor(() => Active("TypingGame/resultCertificate"), 10, "the certificate result");
-            // 26 letters of the first saying and 7 of "Có công" out of 120: 27 %, (33 / 5) words in 3 s: 132.
+            // 14 letters of the first saying and 7 of "Có công" out of 120: 17 %, (21 / 5) words in 3 s: 84.
             string screen = Screen;
-            Assert.Contains("txtAccuracy \"<b>27%</b>\"", screen);
-            Assert.Contains("txtWpm \"<b>132</b> <i>từ/phút</i>\"", screen);
-            Assert.Contains("tmpExpBonus \"+ 13\"", screen);
+            Assert.Contains("txtAccuracy \"<b>17%</b>\"", screen);
+            Assert.Contains("txtWpm \"<b>84</b> <i>từ/phút</i>\"", screen);
+            Assert.Contains("tmpExpBonus \"+ 8\"", screen);
             Assert.Contains("tmpGoldBonus \"+ 0\"", screen);
             Assert.Contains("txtTitle \"KẾT QUẢ THI\"", screen);
             Assert.True(Active("resultCertificate/iconRanks6"));

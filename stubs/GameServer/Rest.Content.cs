@@ -78,12 +78,11 @@ namespace GameServer
                 case "/typing/get-typing-area-exam":
                     var t = S.Seed.Typing;
                     var words = t.Words.Values.First();
-                    // One balloon more than the questions: the game brings in the next balloon as the last one goes.
                     return Ok(new
                     {
                         numberOfCorrectWordsToPass = t.ExamPass,
                         numberOfQuestion = t.ExamWords,
-                        ballons = Enumerable.Range(0, t.ExamWords + 1).Select(_ => new { time = t.ExamWordTime, content = AesCrypto.EncryptString(words[S.Random(words.Count)]), type = 0 }).ToList()
+                        ballons = Enumerable.Range(0, t.ExamWords).Select(_ => new { time = t.ExamWordTime, content = AesCrypto.EncryptString(words[S.Random(words.Count)]), type = 0 }).ToList()
                     });
                 case "/typing/get-question-certificate":
                     var stamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss");
