@@ -82,11 +82,11 @@ namespace Game.Tests
             Board("binh", 0, room);
             Board("chi", 0, room);
             WaitForText("[button] " + Boat0 + "btnReady");
-            Assert.True(UnityPlayer.Player.Find(Boat0 + "imgNotReady").activeSelf && !UnityPlayer.Player.Find(Boat0 + "imgReady").activeSelf);
+            Assert.True(Active(Boat0 + "imgNotReady") && !Active(Boat0 + "imgReady"));
             Player.Click(Boat0 + "btnReady");
             WaitFor(() => !Shows(Boat0 + "btnExitBoat"), 5, "my boat ready");
             Assert.True(Ready(room, 0));
-            Assert.True(UnityPlayer.Player.Find(Boat0 + "imgReady").activeSelf && !UnityPlayer.Player.Find(Boat0 + "imgNotReady").activeSelf);
+            Assert.True(Active(Boat0 + "imgReady") && !Active(Boat0 + "imgNotReady"));
             Assert.DoesNotContain(Game + "btnStart", Screen);
             FillOtherBoat(room);
             WaitForText("[button] " + Game + "btnStart");
